@@ -723,7 +723,7 @@ public class MainMenuStatic : MonoBehaviour {
         // The player is marked as rated before the store is opened, so the prompt stays suppressed
         // even if opening the store fails.
         PlayerPrefs.SetInt("Rate", 1);
-        if (ShopController.instanc.TargetMarket == ShopController.MARKET.Cafebazaar)
+        if (ShopController.instanc.TargetMarket == ShopController.MARKET.CafeBazar)
         {
             AndroidJavaClass cls_Intent = new AndroidJavaClass("android.content.Intent");
             AndroidJavaObject objIntent = new AndroidJavaObject("android.content.Intent");
@@ -746,7 +746,7 @@ public class MainMenuStatic : MonoBehaviour {
     public void Rate_Exit()
     {
         PlayerPrefs.SetInt("Rate", 1);
-        if (ShopController.instanc.TargetMarket == ShopController.MARKET.Cafebazaar)
+        if (ShopController.instanc.TargetMarket == ShopController.MARKET.CafeBazar)
         {
             AndroidJavaClass cls_Intent = new AndroidJavaClass("android.content.Intent");
             AndroidJavaObject objIntent = new AndroidJavaObject("android.content.Intent");

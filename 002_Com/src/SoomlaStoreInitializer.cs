@@ -9,7 +9,7 @@ public class SoomlaStoreInitializer : MonoBehaviour
     void Start()
     {
         // ShopController.instanc must already exist when Start runs.
-        if (ShopController.instanc.TargetMarket == MarketName.Default)
+        if (ShopController.instanc.TargetMarket == ShopController.MARKET.CafeBazar)
         {
             // Subscribed before Initialize so the initialized event is not missed.
             StoreEvents.OnSoomlaStoreInitialized += OnSoomlaStoreInitialized;
