@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using DataBeenLibrary;
 
 /// <summary>
 /// Chest screen: spends keys on chests, shows the card reveal, and grants one key per completed

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Soomla.Store;
 using JsonFx.Json;
+using DataBeenLibrary;
 
 
 /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using DataBeenLibrary;
 
 /// <summary>
 /// Pre-play screen. Powerup field i holds PowerupType i, and select slots store that index, which

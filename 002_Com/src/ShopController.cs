@@ -115,6 +115,16 @@ public class ShopController : MonoBehaviour
 
     void Start()
     {
+        // Starts the analytics SDK for this market; the player packet goes once per install.
+        DaldaTra.PacketsIdentity.Init();
+        DaldaTra.PacketsIdentity.SetData(TargetMarket.ToString(), DaldaTra.PacketsIdentity.location, DaldaTra.PacketsIdentity.secretKey);
+        DaldaTra.WebConnection.Init();
+        if (DaldaTra.BeenDatas.IntroductSended == 0)
+        {
+            DataBeen.SendPlayerData();
+            DaldaTra.BeenDatas.IntroductSended = 1;
+        }
+
         CoinToggle.isOn = true;
         SetupSocial();
 

@@ -1,0 +1,66 @@
+// Stands in for Unity's audio: AudioSource, AudioClip and the AudioMixer, as state only (no sound).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        public float length { get; set; }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1f;
+        public float pitch = 1f;
+        public bool loop;
+        public float time;
+
+        bool playing;
+        float startedAt;
+
+        // Playback runs in real time: a clip that is not looping ends after its length.
+        public bool isPlaying
+        {
+            get
+            {
+                return playing && (loop || clip != null && time + (Time.unscaledTime - startedAt) * pitch < clip.length);
+            }
+        }
+
+        public void Play()
+        {
+            if (playing && !isPlaying)
+            {
+                time = 0f;
+            }
+            playing = clip != null;
+            startedAt = Time.unscaledTime;
+        }
+
+        public void Stop()
+        {
+            playing = false;
+            time = 0f;
+        }
+    }
+}
+
+namespace UnityEngine.Audio
+{
+    public class AudioMixer : Object
+    {
+        Dictionary<string, float> values = new Dictionary<string, float>();
+
+        public bool SetFloat(string name, float value)
+        {
+            values[name] = value;
+            return true;
+        }
+
+        public bool GetFloat(string name, out float value)
+        {
+            return values.TryGetValue(name, out value);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for Unity's Sprite: a blank placeholder image with a name.
+namespace UnityEngine
+{
+    public class Sprite : Object
+    {
+    }
+}
