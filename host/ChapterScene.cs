@@ -459,7 +459,7 @@ namespace Host
                 P("Ground", 5, -1, 10, 2), P("Ground", 25, -1, 10, 2), P("Finish", 30, 0),
                 P("BoxCollider", 5, -1, 10, 2), P("BoxCollider", 25, -1, 10, 2), P("DeadArea", 15, -8, 10, 2),
                 Clasp(15, 6), P("Platform", 13, 2, 3, 0.5f), Destructible(17, 2), P("LineCollider", 15, -0.5f, 4, 1),
-                Movable(20, 6, 20, -0.5f), P("Squirrel", 27, 3), P("Coin", 13, 3f), P("Coin", 17, 3f), P("Coin", 15, 7f));
+                Movable(11.5f, 6, 11.5f, -0.5f), P("Squirrel", 27, 3), P("Coin", 13, 3f), P("Coin", 17, 3f), P("Coin", 15, 7f));
             return new ChunkGenaratorEntries
             {
                 Packages = new[]
@@ -750,7 +750,7 @@ namespace Host
             debug.DescriptionText = Kit.InputField("Description", debug.DescriptionPanel.transform);
             Kit.Button("Submit", debug.DescriptionPanel.transform, debug.Submit);
             debug.LogPanel = Kit.Ui("LogPanel", d);
-            debug.LogList = Kit.Rect("List", debug.LogPanel.transform);
+            debug.LogList = Kit.Rect("LogList", d);
             debug.Grid = debug.LogList.gameObject.AddComponent<GridLayoutGroup>();
             debug.Grid.cellSize = new Vector2(400f, 40f);
             debug.Grid.spacing = new Vector2(0f, 5f);

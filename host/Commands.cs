@@ -193,13 +193,17 @@ namespace Host
                 if (found != null) components.Add(found);
             }
             if (go == null && type == null) throw new ArgumentException("no object or component type " + target);
-            foreach (Component c in components)
+            // A type with no object in the scene still offers its static methods.
+            List<(Type, Component)> targets = components.Select(c => (c.GetType(), c)).ToList();
+            if (type != null) targets.Add((type, null));
+            foreach ((Type owner, Component c) in targets)
             {
-                foreach (MethodInfo m in c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static))
+                foreach (MethodInfo m in owner.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static))
                 {
-                    if (m.Name != method || !Fits(m.GetParameters(), args, out object[] values)) continue;
+                    if (m.Name != method || (c == null && !m.IsStatic) || !Fits(m.GetParameters(), args, out object[] values)) continue;
                     object result = m.Invoke(m.IsStatic ? null : c, values);
-                    if (m.ReturnType != typeof(void)) output.WriteLine(result);
+                    if (m.ReturnType != typeof(void))
+                        output.WriteLine(result is string || result is ValueType ? result : Newtonsoft.Json.JsonConvert.SerializeObject(result));
                     return;
                 }
             }

@@ -51,6 +51,8 @@ public class AnalyticsTests
         File.Copy(prefs, Environment.GetEnvironmentVariable("GAME_PREFS"));
         Scenes.Load("Main_Menu");
 
+        // The SDK still sends (the unregistered player's gift of power-ups), only not the player packet.
+        Assert.NotEmpty(Packets());
         Assert.DoesNotContain(Packets(), IsPlayer);
     }
 

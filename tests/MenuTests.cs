@@ -192,6 +192,13 @@ public class MenuTests
         Harness.Do("call Shop/FreePanel/Frame/Instagram Press");
         Harness.Do("wait 2");
         Assert.Equal(1100, Config.GetCoin());
+
+        // No network: the page check fails and the game says so.
+        Environment.SetEnvironmentVariable("GAME_HOSTS", "");
+        Harness.Do("call Shop/FreePanel/Frame/Facebook Press");
+        Harness.Do("wait 1");
+        Assert.Equal("!ﺎﻄﺧ", At("Shop/Message/Panel/Title").GetComponent<Text>().text);
+        Assert.Equal(1100, Config.GetCoin());
     }
 
     [Fact]

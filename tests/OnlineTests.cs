@@ -2,7 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Host;
 using UnityEngine;
 using UnityEngine.UI;
@@ -224,16 +228,31 @@ public class OnlineTests
     }
 
     [Fact]
-    public void CancelWhileConnectingDropsTheRequestInFlight()
+    public void CancelledRequestCallsNoHandler()
     {
-        Start(1500);
-        OpenLeaderboard();
-        Until(() => Active("Canvas/Exception/Main"));
+        Start();
+        // A server that answers a third of a second late, so that the request is still in flight.
+        TcpListener late = new TcpListener(IPAddress.Loopback, 0);
+        late.Start();
+        Task answer = Task.Run(() =>
+        {
+            using (TcpClient client = late.AcceptTcpClient())
+            {
+                client.GetStream().Read(new byte[4096], 0, 4096);
+                Thread.Sleep(300);
+                byte[] reply = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 22\r\nConnection: close\r\n\r\n{\"Result\":\"Sucessful\"}");
+                client.GetStream().Write(reply, 0, reply.Length);
+            }
+        });
+        Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + ((IPEndPoint)late.LocalEndpoint).Port + "/");
+        List<GameCenterCallBack> answers = new List<GameCenterCallBack>();
 
-        Harness.Do("call Canvas/Exception/Main/Message/Panel/Cancel Press");
+        Center.Register(answers.Add, Detail(2, "rider"));
+        Center.CancleAllProgress();
+        answer.Wait();
         Settle();
-        Assert.False(Config.GetRegistration());
-        Assert.False(Active("Canvas/Exception/Main"));
+        late.Stop();
+        Assert.Empty(answers);
     }
 
     [Fact]

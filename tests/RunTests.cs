@@ -183,6 +183,15 @@ public class RunTests
     }
 
     [Fact]
+    public void FlyingSquirrelComesAtTheHero()
+    {
+        Run(3);
+        Place("Squirrel", 10f, 1.5f);
+        Harness.Do("wait 2");
+        Assert.Equal(2, Player.GetHp());
+    }
+
+    [Fact]
     public void CoinsAreCountedAndLeave()
     {
         Run();
@@ -239,7 +248,6 @@ public class RunTests
     public void FirstRunShowsTheComicThenTheHandTutorial()
     {
         Harness.Start("Chapter_Number_One");
-        System.Console.WriteLine("DBG " + Harness.Do("tree Chapter/Canvas/GUI/Comic") + Configurables.Instance.GetComic());
         Harness.Do("call GUIController HideComic");
         Assert.True(Build.Find("Chapter/Canvas/GUI/Comic").activeSelf);
         Harness.Do("wait 2");
@@ -248,7 +256,7 @@ public class RunTests
         Harness.Do("wait 2");
         Assert.True(Build.Find("Chapter/Canvas/GUI/Tutorial/RightHand").activeSelf);
         Harness.Do("call UiTutorialController ClearTutorial");
-        Harness.Do("wait 1");
+        Harness.Do("wait 2");
         Assert.True(Configurables.Instance.GetTutorial());
     }
 
@@ -322,6 +330,24 @@ public class RunTests
     }
 
     [Fact]
+    public void GambleSpinCostsCoinsAndEndsInTheResult()
+    {
+        Run();
+        Configurables.Instance.GiveCoin(2000);
+        Place("Wolf_Type_1", 0.5f, 0.75f);
+        Harness.Do("wait 1.2");
+        Harness.Do("call ResultMenu GiveUp");
+        Harness.Do("wait 1");
+        int distance = Object.FindObjectOfType<GameManager>().GetDistance();
+        Harness.Do("call Chapter/Canvas/GUI/Gambeling/Rotate Press");
+        Assert.Equal(1000, Configurables.Instance.GetCoin());
+        Assert.False(Find<Button>("Chapter/Canvas/GUI/Gambeling/Rotate").interactable);
+        Harness.Do("wait 12");
+        Assert.True(Build.Find("Chapter/Canvas/GUI/ResultMenu/ResultPanel").activeSelf);
+        Assert.True(Configurables.Instance.GetHighScore(0) >= distance);
+    }
+
+    [Fact]
     public void HudShopButtonOpensTheHeartShop()
     {
         Run();
@@ -344,10 +370,12 @@ public class RunTests
     {
         Run();
         Harness.Do("set Chapter/DevTools/DebugController/DescriptionPanel/Description \"fell here\"");
-        System.Console.WriteLine("DBG " + Harness.Do("call DebugController Submit"));
-        System.Console.WriteLine("DBG " + Harness.Do("call DebugController ShowLog") + Text("Chapter/DevTools/DebugController/Error"));
+        Harness.Do("call DebugController Submit");
+        Harness.Do("call DebugController ShowLog");
         Assert.True(Build.Find("Chapter/DevTools/DebugController/LogPanel").activeSelf);
-        Assert.Contains("fell here", Find<DebugController>("Chapter/DevTools/DebugController").LogList.GetChild(0).GetComponentInChildren<Text>().text);
+        string entry = Find<DebugController>("Chapter/DevTools/DebugController").LogList.GetChild(0).GetComponentInChildren<Text>().text;
+        Assert.StartsWith("Start", entry);
+        Assert.Contains("fell here", entry);
     }
 
     [Fact]

@@ -40,10 +40,48 @@ public class GameCenter : MonoBehaviour
     }
 
     /// <summary>
-    /// The last band board downloaded for each chapter (by scene name), kept across scene loads for
-    /// the rival of a run.
+    /// The last board downloaded for each chapter (by scene name), kept across scene loads for the
+    /// rival of a run.
     /// </summary>
     public static readonly Dictionary<string, leaderboardOut> Boards = new Dictionary<string, leaderboardOut>();
+
+    /// <summary>
+    /// The player with the lowest score above Score on the chapter's last board, as the run's rival
+    /// bubble shows one; null when there is none.
+    /// </summary>
+    public static GameManager.GamePlayLeaderboardProperty NextRecord(string Chapter, int Score)
+    {
+        leaderboardOut board;
+        if (!Boards.TryGetValue(Chapter, out board))
+        {
+            return null;
+        }
+        UserOutLB next = null;
+        foreach (UserOutLB[] players in new[] { board.TopPalyer, board.DownPlayer, board.UpPlayer })
+        {
+            for (int i = 0; players != null && i < players.Length; i++)
+            {
+                if (players[i].Score > Score && (next == null || players[i].Score < next.Score))
+                {
+                    next = players[i];
+                }
+            }
+        }
+        if (next == null)
+        {
+            return null;
+        }
+        Configurables config = Configurables.Instance;
+        string[] profile = config.MakeDetailProperty(next.Detail).ProfileStatus.Split(config.GetSeparators(), StringSplitOptions.RemoveEmptyEntries);
+        AvatarProperty[] avatars = Resources.Load<RegistryProperty>("RegistryProperty").Avatars;
+        int avatar = int.Parse(profile[0]);
+        return new GameManager.GamePlayLeaderboardProperty
+        {
+            Name = profile[1],
+            Sprite = avatars[avatar < avatars.Length ? avatar : 0].AvatarImage,
+            Best = next.Score
+        };
+    }
 
     public void Register(Delegates.GameCenterValue Callback, string Detail)
     {
@@ -90,7 +128,11 @@ public class GameCenter : MonoBehaviour
     public void KingLeaderBord(string Chapter, int TopCount, Delegates.leaderboardValue Value, Delegates.GameCenterValue Callback)
     {
         string query = string.Format("&Chapter={0}&Top={1}", Uri.EscapeDataString(Chapter), TopCount);
-        StartCoroutine(Request("KingLeaderBoard", query, reply => Value(reply), Callback));
+        StartCoroutine(Request("KingLeaderBoard", query, reply =>
+        {
+            Boards[Chapter] = reply;
+            Value(reply);
+        }, Callback));
     }
 
     /// <summary>
@@ -103,7 +145,6 @@ public class GameCenter : MonoBehaviour
 
     private IEnumerator Request(string Api, string Query, Action<ServerReply> Received, Delegates.GameCenterValue Callback)
     {
-        Console.Error.WriteLine("GCDBG start " + Api + " t " + Time.unscaledDeltaTime);
         WWW www = new WWW(string.Format("{0}api/{1}?Player={2}{3}", Address(), Api, Uri.EscapeDataString(PacketsIdentity.GetAndroidID()), Query));
         yield return www;
 
@@ -131,7 +172,6 @@ public class GameCenter : MonoBehaviour
         {
             Received(reply);
         }
-        Console.Error.WriteLine("GCDBG " + Api + " " + status + " t " + Time.unscaledDeltaTime);
         Callback(status);
     }
 

@@ -122,10 +122,11 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// The first run shows the tutorial, whose close starts the countdown; later runs count down at
-    /// once.
+    /// once. The comic closes once.
     /// </summary>
     private void StartGame()
     {
+        _refGUI.SetComicSkip(false);
         if (!_config.GetTutorial())
         {
             _refGUI.ShowTutorial(_config.GetLeftHand());

@@ -1,7 +1,4 @@
 // Stands in for UnityEngine.Component: a part of a GameObject, and component look-ups.
-using System;
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -24,7 +21,6 @@ namespace UnityEngine
         public string tag
         {
             get { return gameObject.tag; }
-            set { gameObject.tag = value; }
         }
 
         public bool CompareTag(string tag)

@@ -15,7 +15,6 @@ namespace UnityEngine
         static readonly List<(Object obj, float time)> Doomed = new List<(Object, float)>();
         static float _fixedTime;
 
-        public static Dictionary<string, long> Prof = new Dictionary<string, long>();
         public static bool QuitRequested { get; internal set; }
 
         public static void Step()
@@ -30,17 +29,12 @@ namespace UnityEngine
                 _fixedTime -= Time.fixedDeltaTime;
                 Time.inFixedStep = true;
                 SendAll("FixedUpdate");
-                var w2 = System.Diagnostics.Stopwatch.StartNew();
                 Physics2D.Simulate(Time.fixedDeltaTime);
-                Prof.TryGetValue("ALL.Physics", out long v1); Prof["ALL.Physics"] = v1 + w2.ElapsedTicks;
                 Time.inFixedStep = false;
             }
             StartNew();
-            var w = System.Diagnostics.Stopwatch.StartNew();
             SendAll("Update");
-            Prof.TryGetValue("ALL.Update", out long v0); Prof["ALL.Update"] = v0 + w.ElapsedTicks; w.Restart();
             Coroutine.RunAll(false);
-            Prof.TryGetValue("ALL.Coroutines", out long v2); Prof["ALL.Coroutines"] = v2 + w.ElapsedTicks; w.Restart();
             Invoker.RunAll();
             SendAll("LateUpdate");
             Coroutine.RunAll(true);
@@ -58,20 +52,13 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            // As a new process would, without running the old objects' OnDisable/OnDestroy.
-            foreach (GameObject go in GameObject.All)
+            // As the player quitting: every object is destroyed (OnDisable, OnDestroy) and the prefs saved.
+            foreach (GameObject go in GameObject.All.Where(g => g.transform.parent == null).ToList())
             {
-                foreach (Component c in go.components)
-                {
-                    c.destroyed = true;
-                    if (c is Behaviour b)
-                    {
-                        b.live = false;
-                    }
-                }
-                go.destroyed = true;
+                DestroyNow(go);
             }
             GameObject.All.Clear();
+            PlayerPrefs.Save();
             Doomed.Clear();
             Coroutine.All.Clear();
             Invoker.All.Clear();
@@ -135,7 +122,6 @@ namespace UnityEngine
             {
                 return null;
             }
-            var sw = System.Diagnostics.Stopwatch.StartNew();
             try
             {
                 return method.Invoke(target, method.GetParameters().Length == 0 ? null : args);
@@ -144,11 +130,6 @@ namespace UnityEngine
             {
                 Debug.LogException(e.InnerException);
                 return null;
-            }
-            finally
-            {
-                string k = target.GetType().Name + "." + message;
-                Prof.TryGetValue(k, out long v); Prof[k] = v + sw.ElapsedTicks;
             }
         }
 

@@ -1,7 +1,5 @@
 // Stands in for UnityEngine.Behaviour and MonoBehaviour: enabling, coroutines and Invoke timers.
-using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

@@ -1,6 +1,5 @@
 // Stands in for UnityEngine.Object: names, destroy, instantiate, find, and the null test of destroyed objects.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
