@@ -13,14 +13,14 @@ namespace Host
     public static class ChapterScene
     {
         // The physics layers of the scene.
-        public const int GroundLayer = 8, EnemyLayer = 9, TouchLayer = 10, CollectibleLayer = 11;
+        const int GroundLayer = 8, EnemyLayer = 9, TouchLayer = 10, CollectibleLayer = 11;
 
         const float ClipLength = 0.5f;
 
         /// <summary>
         /// Builds the scene as Unity loads one: under one root that stays off until every field is
-        /// set, then switched on, so that each Awake finds the others. The loading system, audio and shop come from the menu when it ran
-        /// first, else they are made here as the menu makes them.
+        /// set, then switched on, so that each Awake finds the others. The loading system, audio and
+        /// shop come from the menu when it ran first, else they are made here as the menu makes them.
         /// </summary>
         public static void Build()
         {

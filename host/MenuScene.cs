@@ -267,7 +267,10 @@ namespace Host
             animator.OnParameter("Show", false, ClipLength, panel.HidePanelCompleted);
         }
 
-        /// <summary>What a ToggleGroup does: switching one on switches the others off.</summary>
+        /// <summary>
+        /// What a ToggleGroup does: switching one on switches the others off. Made before the toggles'
+        /// other listeners, so that, as with the group, the ones switched off hear of it first.
+        /// </summary>
         static void Group(params Toggle[] toggles)
         {
             foreach (Toggle toggle in toggles)

@@ -148,18 +148,21 @@ namespace Host
                 (m, on) => m.SetScoreGroup4(on), (m, on) => m.SetScoreGroup5(on), (m, on) => m.SetScoreGroup6(on),
                 (m, on) => m.SetScoreGroup7(on), (m, on) => m.SetScoreGroup8(on), (m, on) => m.SetScoreGroup9(on)
             };
-            for (int i = 0; i < board.ScoreRangeToggleTabs.Length; i++)
+            LeaderboardToggleAnim[] anims = new LeaderboardToggleAnim[groups.Length];
+            for (int i = 0; i < groups.Length; i++)
             {
-                Toggle tab = Kit.Toggle("Tab" + (i + 1), tabs);
-                LeaderboardToggleAnim anim = Kit.Add<LeaderboardToggleAnim>("Anim", tab.transform);
-                anim.transform.SetSiblingIndex(0);
-                Images("Part", anim.transform, 3);
-                System.Action<MainMenuStatic, bool> group = groups[i];
-                tab.onValueChanged.AddListener(on => group(menu.Static, on));
-                tab.onValueChanged.AddListener(anim.OnValueChange);
-                board.ScoreRangeToggleTabs[i] = tab;
+                board.ScoreRangeToggleTabs[i] = Kit.Toggle("Tab" + (i + 1), tabs);
+                anims[i] = Kit.Add<LeaderboardToggleAnim>("Anim", board.ScoreRangeToggleTabs[i].transform);
+                anims[i].transform.SetSiblingIndex(0);
+                Images("Part", anims[i].transform, 3);
             }
             Group(board.ScoreRangeToggleTabs);
+            for (int i = 0; i < groups.Length; i++)
+            {
+                System.Action<MainMenuStatic, bool> group = groups[i];
+                board.ScoreRangeToggleTabs[i].onValueChanged.AddListener(on => group(menu.Static, on));
+                board.ScoreRangeToggleTabs[i].onValueChanged.AddListener(anims[i].OnValueChange);
+            }
             Kit.Image("Cover", tabs);
 
             board.Sakoo = Kit.Go("Podium", t).transform;

@@ -37,6 +37,8 @@ namespace Host
                 Commands.Execute(line, Console.Out);
             }
             if (!EngineLoop.QuitRequested) Application.Quit();
+            // Unity destroys every object when it quits (OnDisable, OnDestroy), then the prefs are saved.
+            EngineLoop.Reset();
         }
 
         /// <summary>GAME_HOSTS mapping the version service and the social page hosts that the code names to address.</summary>

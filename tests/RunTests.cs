@@ -289,6 +289,40 @@ public class RunTests
     }
 
     [Fact]
+    public void TooFewHeartsOpenTheHeartShopWhoseUnpaidMessageShowsAndTheOfferGoesOn()
+    {
+        Run();
+        Configurables.Instance.TakeHeart(Configurables.Instance.GetHeart());
+        Place("Wolf_Type_1", 0.5f, 0.75f);
+        Harness.Do("wait 1.2");
+        Harness.Do("call Chapter/Canvas/GUI/ResultMenu/RevivePanel/Revive Press");
+        ShopController shop = Object.FindObjectOfType<ShopController>();
+        Assert.True(shop.HeartToggle.isOn);
+        Harness.Do("call Shop/HeartPanel/Frame/Pack1 Press");
+        Assert.True(shop.MessagePanel.MainPanel.activeSelf);
+        Assert.Equal(0, Configurables.Instance.GetHeart());
+        string time = Text("Chapter/Canvas/GUI/ResultMenu/RevivePanel/Time");
+        Harness.Do("call Shop/Close Press");
+        Harness.Do("wait 2");
+        Assert.NotEqual(time, Text("Chapter/Canvas/GUI/ResultMenu/RevivePanel/Time"));
+    }
+
+    [Fact]
+    public void StatusReachingATierAdvancesTheAchievement()
+    {
+        Harness.Start(null);
+        Configurables.Instance.SetComic(false);
+        Configurables.Instance.SetTutorial(true);
+        Configurables.Instance.AddToPlayerStatus(PlayerStatusModel.TotalCoin, 99u);
+        Scenes.Load("Chapter_Number_One");
+        Harness.Do("wait 9");
+        Place("Coin", 0.2f, 1f);
+        Harness.Do("wait 0.1");
+        Assert.Equal(100u, Configurables.Instance.GetPlayerStatus(PlayerStatusModel.TotalCoin));
+        Assert.Equal(1, GameManager.Achiveindex[(int)PlayerStatusModel.TotalCoin]);
+    }
+
+    [Fact]
     public void WatchedVideoRevivesForFree()
     {
         Run();

@@ -40,8 +40,8 @@ public class GameCenter : MonoBehaviour
     }
 
     /// <summary>
-    /// The last board downloaded for each chapter (by scene name), kept across scene loads for the
-    /// rival of a run.
+    /// The last band board downloaded for each chapter (by scene name), kept across scene loads for
+    /// the rival of a run.
     /// </summary>
     public static readonly Dictionary<string, leaderboardOut> Boards = new Dictionary<string, leaderboardOut>();
 
@@ -78,7 +78,7 @@ public class GameCenter : MonoBehaviour
         return new GameManager.GamePlayLeaderboardProperty
         {
             Name = profile[1],
-            Sprite = avatars[avatar < avatars.Length ? avatar : 0].AvatarImage,
+            Sprite = avatars[avatar >= 0 && avatar < avatars.Length ? avatar : 0].AvatarImage,
             Best = next.Score
         };
     }
@@ -128,11 +128,7 @@ public class GameCenter : MonoBehaviour
     public void KingLeaderBord(string Chapter, int TopCount, Delegates.leaderboardValue Value, Delegates.GameCenterValue Callback)
     {
         string query = string.Format("&Chapter={0}&Top={1}", Uri.EscapeDataString(Chapter), TopCount);
-        StartCoroutine(Request("KingLeaderBoard", query, reply =>
-        {
-            Boards[Chapter] = reply;
-            Value(reply);
-        }, Callback));
+        StartCoroutine(Request("KingLeaderBoard", query, reply => Value(reply), Callback));
     }
 
     /// <summary>

@@ -150,7 +150,8 @@ public class GameManager : MonoBehaviour
             Time.timeScale = 1;
             if (_running)
                 _refPlayer.Play();
-            _refGenerator.Play();
+            if (_running || _refGenerator.Is_starter)
+                _refGenerator.Play();
         }
         else if (_refGenerator.Is_starter)
         {

@@ -21,6 +21,7 @@ using System.Net;
 using System.Text;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace GameServer
 {
@@ -252,7 +253,7 @@ namespace GameServer
 
         static string Result(string result, object values = null)
         {
-            var reply = values == null ? new Newtonsoft.Json.Linq.JObject() : Newtonsoft.Json.Linq.JObject.FromObject(values);
+            JObject reply = values == null ? new JObject() : JObject.FromObject(values);
             reply["Result"] = result;
             return reply.ToString(Formatting.None);
         }
