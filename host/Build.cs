@@ -1,7 +1,6 @@
 // The scene builders' kit: makes in code what Unity's scene files hold (objects, components,
 // UI elements and inspector fields).
 using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
@@ -11,7 +10,6 @@ namespace Host
 {
     public static class Build
     {
-        const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         /// <summary>A GameObject under parent (null: a scene root) with the given components.</summary>
         public static GameObject Go(string name, Transform parent, params Type[] comps)
@@ -104,28 +102,20 @@ namespace Host
             return new Sprite { name = name };
         }
 
-        /// <summary>Sets an inspector field (public or private, declared here or in a base class) by name.</summary>
-        public static T Set<T>(T target, string field, object value)
+        /// <summary>Dialog lines of a dialog clip, as start/end pairs.</summary>
+        public static DialogPackage Dialogs(params float[] times)
         {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
+            DialogPackage package = new DialogPackage { Times = new DialogTimes[times.Length / 2] };
+            for (int i = 0; i < package.Times.Length; i++)
             {
-                FieldInfo info = type.GetField(field, Fields | BindingFlags.DeclaredOnly);
-                if (info == null) continue;
-                info.SetValue(target, value);
-                return target;
+                package.Times[i] = Line(times[2 * i], times[2 * i + 1]);
             }
-            throw new MissingFieldException(target.GetType().Name, field);
+            return package;
         }
 
-        /// <summary>Reads a field (public or private) by name.</summary>
-        public static object Get(object target, string field)
+        public static DialogTimes Line(float start, float end)
         {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo info = type.GetField(field, Fields | BindingFlags.DeclaredOnly);
-                if (info != null) return info.GetValue(target);
-            }
-            throw new MissingFieldException(target.GetType().Name, field);
+            return new DialogTimes { StartTime = start, EndTime = end };
         }
 
         /// <summary>An object by path from a scene root ("Canvas/Menu/Play"), inactive ones too; null if none.</summary>

@@ -101,9 +101,9 @@ namespace Host
             player.GroundLayer = 1 << GroundLayer;
             player.InteractiveLayer = 1 << TouchLayer;
             player.AllTouchableLayer = 1 << TouchLayer;
-            player.DamageDialog = Dialogs(13f, 14f);
-            player.CrushDialogs = new RandomDialogs { ChancePercent = 50, Dialogs = Dialogs(14f, 15f) };
-            player.SpringDialogs = new RandomDialogs { ChancePercent = 50, Dialogs = Dialogs(15f, 16f) };
+            player.DamageDialog = Kit.Dialogs(13f, 14f);
+            player.CrushDialogs = new RandomDialogs { ChancePercent = 50, Dialogs = Kit.Dialogs(14f, 15f) };
+            player.SpringDialogs = new RandomDialogs { ChancePercent = 50, Dialogs = Kit.Dialogs(15f, 16f) };
             player.ChoobIsNull = Kit.Add<Animator>("NoStick", t);
             animator.OnParameter("State", (int)PlayerController.status.Dead, 1f, player.DieAnimationFinish);
 
@@ -113,8 +113,8 @@ namespace Host
             powerup.ReviveShieldParticles = new[] { Kit.Add<ParticleSystem>("ReviveShield", t) };
             powerup.ShieldParticles = new[] { Kit.Add<ParticleSystem>("Shield", t) };
             powerup.MagnetParticles = new[] { Kit.Add<ParticleSystem>("Magnet", t) };
-            powerup.BoltDialogs = new RandomDialogs { ChancePercent = 50, Dialogs = Dialogs(16f, 17f) };
-            powerup.DunkyDialogs = new RandomDialogs { ChancePercent = 50, Dialogs = Dialogs(17f, 18f) };
+            powerup.BoltDialogs = new RandomDialogs { ChancePercent = 50, Dialogs = Kit.Dialogs(16f, 17f) };
+            powerup.DunkyDialogs = new RandomDialogs { ChancePercent = 50, Dialogs = Kit.Dialogs(17f, 18f) };
 
             GameObject rope = Kit.Go("Rope", parent);
             rope.tag = "Rope";
@@ -546,8 +546,8 @@ namespace Host
             MessageSource coinShop = Kit.Button("CoinShop", t).gameObject.AddComponent<MessageSource>();
             coinShop.GetComponent<Button>().onClick.AddListener(() => coinShop.MakeMessage(MessageType2.Coin));
             gui.MessageSources = new[] { timerSource, heartShop, coinShop };
-            gui.PlayDialogs = Dialogs(18f, 19f, 19f, 20f);
-            gui.ExitDialogs = Dialogs(20f, 21f);
+            gui.PlayDialogs = Kit.Dialogs(18f, 19f, 19f, 20f);
+            gui.ExitDialogs = Kit.Dialogs(20f, 21f);
 
             gui.PauseMenu = Pause(t, gui);
             gui.TutorialMenu = Tutorial(t);
@@ -643,7 +643,7 @@ namespace Host
                 Cooldown = Kit.Image("Cooldown", button.transform),
                 AmountField = Kit.Text("Amount", button.transform),
                 AlarmAnimator = Kit.Add<Animator>("Alarm", button.transform),
-                Dialogs = Dialogs(21f, 22f)
+                Dialogs = Kit.Dialogs(21f, 22f)
             };
         }
 
@@ -763,7 +763,7 @@ namespace Host
 
             test tester = Kit.Add<test>("test", t);
             tester.Type = test.TestType.Wolf;
-            tester._times = new[] { Line(0f, 2f), Line(2f, 4.5f), Line(4.5f, 5f) };
+            tester._times = new[] { Kit.Line(0f, 2f), Kit.Line(2f, 4.5f), Kit.Line(4.5f, 5f) };
 
             FormiulaTest formula = Kit.Add<FormiulaTest>("FormiulaTest", t);
             formula.Line = formula.gameObject.AddComponent<LineRenderer>();
@@ -811,20 +811,6 @@ namespace Host
             return go;
         }
 
-        static DialogPackage Dialogs(params float[] times)
-        {
-            DialogPackage package = new DialogPackage { Times = new DialogTimes[times.Length / 2] };
-            for (int i = 0; i < package.Times.Length; i++)
-            {
-                package.Times[i] = Line(times[2 * i], times[2 * i + 1]);
-            }
-            return package;
-        }
-
-        static DialogTimes Line(float start, float end)
-        {
-            return new DialogTimes { StartTime = start, EndTime = end };
-        }
 
         #endregion
     }

@@ -53,6 +53,7 @@ namespace Host
             menu.Dynamic.ExceptionPanel = Exception(c);
             menu.Dynamic.TutorialPanel = Tutorial(c, menu);
             TutorialSteps(c, menu.Main.gameObject);
+            DevTools(c);
 
             if (loadingRoot != null) loadingRoot.SetActive(true);
             if (shopRoot != null) shopRoot.SetActive(true);
@@ -73,7 +74,8 @@ namespace Host
         static GameObject Loading(out LoadingSystem loading)
         {
             GameObject root = Root("LoadingSystem");
-            root.AddComponent<Animator>();
+            // Its clips run on unscaled time: a paused run (timeScale 0) can still leave for the menu.
+            root.AddComponent<Animator>().updateMode = AnimatorUpdateMode.UnscaledTime;
             loading = root.AddComponent<LoadingSystem>();
             loading.LoadScreenImage = Kit.Image("LoadScreen", root.transform, "LoadScreen");
             loading.SplashScreen = Kit.Go("Splash", root.transform);
@@ -107,6 +109,7 @@ namespace Host
         static void Audio(Transform parent, AudioClip music)
         {
             GameObject go = Kit.Go("AudioController", parent);
+            go.tag = "AudioController";
             go.AddComponent<AudioSource>().clip = music;
             AudioMixer mixer = new AudioMixer { name = "Mixer" };
             mixer.SetFloat("MusicVol", 0f);
@@ -181,13 +184,13 @@ namespace Host
         {
             menu.WelcomeAnimator = Kit.Add<Animator>("Welcome", parent);
             Kit.Button("Touch", menu.WelcomeAnimator.transform, menu.PlayerTouched);
-            menu.WelcomeDialogs = Dialogs(0f, 2f, 2f, 4f);
-            menu.SettingDialogs = Dialogs(4f, 5f);
-            menu.CoinShopDialogs = Dialogs(5f, 6f);
-            menu.GemShopDialogs = Dialogs(6f, 7f);
-            menu.OpenShopDialogs = Dialogs(7f, 8f, 8f, 9f);
-            menu.PlayChapterDialogs = Dialogs(9f, 10f);
-            menu.OpenUpgradeDialogs = Dialogs(10f, 11f);
+            menu.WelcomeDialogs = Kit.Dialogs(0f, 2f, 2f, 4f);
+            menu.SettingDialogs = Kit.Dialogs(4f, 5f);
+            menu.CoinShopDialogs = Kit.Dialogs(5f, 6f);
+            menu.GemShopDialogs = Kit.Dialogs(6f, 7f);
+            menu.OpenShopDialogs = Kit.Dialogs(7f, 8f, 8f, 9f);
+            menu.PlayChapterDialogs = Kit.Dialogs(9f, 10f);
+            menu.OpenUpgradeDialogs = Kit.Dialogs(10f, 11f);
 
             menu.CurrencyAnimator = Kit.Add<Animator>("Currency", parent);
             menu.CoinField = Kit.Text("Coin", menu.CurrencyAnimator.transform);
@@ -244,21 +247,6 @@ namespace Host
             return source;
         }
 
-        /// <summary>Dialog lines of the dialog clip, as start/end pairs.</summary>
-        static DialogPackage Dialogs(params float[] times)
-        {
-            DialogPackage package = new DialogPackage { Times = new DialogTimes[times.Length / 2] };
-            for (int i = 0; i < package.Times.Length; i++)
-            {
-                package.Times[i] = Line(times[2 * i], times[2 * i + 1]);
-            }
-            return package;
-        }
-
-        static DialogTimes Line(float start, float end)
-        {
-            return new DialogTimes { StartTime = start, EndTime = end };
-        }
 
         /// <summary>The show clip of bool "Show" ends in ShowPanelCompleted, the hide clip in HidePanelCompleted.</summary>
         static void PanelEvents(UiPanel panel, Animator animator)

@@ -20,9 +20,9 @@ namespace Host
             chest.TapsellButton = Kit.Button("Video", t, chest.PlayerWantVideo);
             chest.TapsellPoints = Images("Point", chest.TapsellButton.transform, 3);
             chest.RestTime = 60 * 9;
-            chest.VideoDialogs = Dialogs(13f, 14f);
-            chest.SelectChest = Line(14f, 15f);
-            chest.SelectTake = Line(15f, 16f);
+            chest.VideoDialogs = Kit.Dialogs(13f, 14f);
+            chest.SelectChest = Kit.Line(14f, 15f);
+            chest.SelectTake = Kit.Line(15f, 16f);
             chest.ChestBackground = Kit.Image("Background", t);
 
             chest.ChestsPanel = Kit.Go("Chests", t);
@@ -58,9 +58,9 @@ namespace Host
             Kit.Button("Yes", cards.ResetPanel.transform, cards.ResetChest);
             Kit.Button("No", cards.ResetPanel.transform, cards.CloseResetPanel);
             cards.ResetPrice = 5;
-            cards.RollingCards = Line(16f, 17f);
-            cards.CompletedShowCards = Line(17f, 18f);
-            cards.SelectReset = Line(18f, 19f);
+            cards.RollingCards = Kit.Line(16f, 17f);
+            cards.CompletedShowCards = Kit.Line(17f, 18f);
+            cards.SelectReset = Kit.Line(18f, 19f);
 
             cards.CardsLayout = Kit.Go("Cards", ct).AddComponent<GridLayoutGroup>();
             cards.Cards = new CardProperty[5];
@@ -293,6 +293,32 @@ namespace Host
                     Message = "Your coins and hearts: buy more in the shop", MessageIconType = TutorialMessageIconType.Attention
                 }
             };
+        }
+
+        /// <summary>The testers' panel: a log, and an amount of a currency or a status given to the player.</summary>
+        static void DevTools(Transform parent)
+        {
+            Transform t = Kit.Go("DevTools", parent).transform;
+            DebuggerLog debug = Kit.Ui("DebuggerLog", t).AddComponent<DebuggerLog>();
+            Transform d = debug.transform;
+            debug.LogField = Kit.Text("Log", d);
+            debug.AmountField = Kit.InputField("Amount", d).transform.Find("Text").GetComponent<Text>();
+            debug.OptionList = Dropdown("Option", d, debug.SetOption, "Currency", "Status");
+            debug.CurrencyList = Dropdown("Currency", d, debug.SetCurrencyItem, System.Enum.GetNames(typeof(CurrencyType)));
+            debug.StatusList = Dropdown("Status", d, debug.SetStatusItem, System.Enum.GetNames(typeof(PlayerStatusModel)));
+            Kit.Button("Submit", d, debug.Submit);
+            Kit.Button("Clear", d, debug.Reset);
+        }
+
+        static Dropdown Dropdown(string name, Transform parent, UnityEngine.Events.UnityAction<int> onChange, params string[] options)
+        {
+            Dropdown list = Kit.Ui(name, parent, typeof(Image)).AddComponent<Dropdown>();
+            foreach (string option in options)
+            {
+                list.options.Add(new Dropdown.OptionData(option));
+            }
+            list.onValueChanged.AddListener(onChange);
+            return list;
         }
     }
 }

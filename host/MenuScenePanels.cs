@@ -296,7 +296,7 @@ namespace Host
             AudioManager sound = go.GetComponent<AudioManager>();
             Transform t = go.transform;
             shop.TargetMarket = ShopController.MARKET.CafeBazar;
-            shop.PurchaseDialogs = Dialogs(11f, 12f, 12f, 13f);
+            shop.PurchaseDialogs = Kit.Dialogs(11f, 12f, 12f, 13f);
             Kit.Text("Title", t, "Shop").gameObject.AddComponent<Translator>().TranslateTag = "Shop";
             Kit.Button("Close", t, () => shop.Show(false));
 

@@ -327,4 +327,37 @@ public class MenuTests
         audio.Mixer.GetFloat("EffectVol", out effects);
         Assert.Equal(0f, effects);
     }
+
+    [Fact]
+    public void DebuggerLogLogsAndGivesCurrencyAndStatus()
+    {
+        FirstRun();
+        Harness.Do("call DebuggerLog AddLog synced");
+        Harness.Do("set Canvas/DevTools/DebuggerLog/Amount 250");
+        Harness.Do("call Canvas/DevTools/DebuggerLog/Submit Press");
+        Harness.Do("call DebuggerLog SetOption 1");
+        Harness.Do("call DebuggerLog SetStatusItem 2");
+        Harness.Do("call Canvas/DevTools/DebuggerLog/Submit Press");
+        Harness.Do("wait 1");
+        Assert.Equal("\nsynced\n------", At("Canvas/DevTools/DebuggerLog/Log").GetComponent<Text>().text);
+        Assert.Equal("1,250", Find<MainMenuStatic>().CoinField.text);
+        Assert.Equal(250u, Config.GetPlayerStatus(PlayerStatusModel.TotalKill));
+        Assert.False(Config.GetSyncData());
+    }
+
+    [Fact]
+    public void HomeFromAPausedRunLoadsTheMenu()
+    {
+        Harness.Start(null);
+        Config.SetComic(false);
+        Config.SetTutorial(true);
+        Scenes.Load("Chapter_Number_One");
+        Harness.Do("wait 9");
+        Harness.Do("call Chapter/Canvas/GUI/PauseButton Press");
+        Harness.Do("wait 1");
+        Assert.Equal(0f, Time.timeScale);
+        Harness.Do("call Chapter/Canvas/GUI/PausePanel/Home Press");
+        Harness.Do("wait 3");
+        Assert.Equal("Main_Menu", SceneManager.GetActiveScene().name);
+    }
 }
