@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using DaldaTra;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -8,7 +9,7 @@ public class SavedDataTests
     [Fact]
     public void ConfigurablesReadsBackWhatItSaved()
     {
-        Harness.Start();
+        Harness.Start(null);
         var saved = new Configurables();
         saved.LoadAllData();
         saved.SetNickname("rider");
@@ -16,6 +17,10 @@ public class SavedDataTests
         saved.SetMusic(false);
         saved.AddToPlayerStatus(PlayerStatusModel.TotalKill, 7u);
         saved.SaveAllData();
+        // A restart: the engine quits, and the next start reads the same file.
+        string file = Environment.GetEnvironmentVariable("GAME_PREFS");
+        Harness.Start(null);
+        File.Copy(file, Environment.GetEnvironmentVariable("GAME_PREFS"));
 
         var loaded = new Configurables();
         loaded.LoadAllData();
