@@ -203,7 +203,7 @@ namespace Host
                     if (m.Name != method || (c == null && !m.IsStatic) || !Fits(m.GetParameters(), args, out object[] values)) continue;
                     object result = m.Invoke(m.IsStatic ? null : c, values);
                     if (m.ReturnType != typeof(void))
-                        output.WriteLine(result is string || result is ValueType ? result : Newtonsoft.Json.JsonConvert.SerializeObject(result));
+                        output.WriteLine(result is string || result is ValueType || result is UnityEngine.Object ? result : Newtonsoft.Json.JsonConvert.SerializeObject(result));
                     return;
                 }
             }

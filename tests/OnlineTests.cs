@@ -156,6 +156,10 @@ public class OnlineTests
         Assert.Equal(new[] { "lale", "6" }, new[] { Row("Scroll/OtherPlayers/Winner0", "Name"), Row("Scroll/OtherPlayers/Winner0", "Rank") });
         Assert.Equal("nima", Row("Scroll/OtherPlayers/Winner1", "Name"));
         Assert.Equal("8", Row("Scroll/OtherPlayers/Loser0", "Rank"));
+        // The run's rival: the nearest player above a score on this board.
+        Assert.Equal("lale", GameCenter.NextRecord(One, 1500).Name);
+        Assert.Equal(1550, GameCenter.NextRecord(One, 1520).Best);
+        Assert.Null(GameCenter.NextRecord(One, 1900));
 
         Harness.Do("set Canvas/Leaderboard/Tabs/Tab9 true");
         Until(() => Active("Canvas/Leaderboard/KingPlayers/King2/Name"));
