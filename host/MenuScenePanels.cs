@@ -85,7 +85,7 @@ namespace Host
             field.ImageField = Kit.Image("Image", t);
             field.SubImage = Kit.Image("Level", t);
             field.AmountBar = Kit.Slider("Amount", t);
-            field.RewardButton = Kit.Button("Reward", t);
+            field.RewardButton = Kit.Button("Reward", t, field.PressRewardButton);
             field.RewardField = field.RewardButton.GetComponentInChildren<Text>(true);
             field.RewardImageField = Kit.Image("RewardImage", field.RewardButton.transform);
             field.RewardButtonChild = new Graphic[] { field.RewardField, field.RewardImageField };
@@ -197,6 +197,7 @@ namespace Host
             prePlay.AmountField = Kit.Text("Amount", shop);
             prePlay.BuyButton = Kit.Button("Buy", shop, prePlay.ItemBuy);
             prePlay.SliderField = Kit.Slider("Slider", shop, 1, 1, 10);
+            prePlay.SliderField.wholeNumbers = true;
             prePlay.SliderField.onValueChanged.AddListener(prePlay.SliderChange);
             prePlay.LocalCursor = Kit.Image("Cursor", t);
 
@@ -221,7 +222,8 @@ namespace Host
                 prePlay.SelectFields[i] = slot;
             }
             Kit.Button("Play", t, dynamic.PlayGame);
-            Kit.Button("Close", t, prePlay.Closed);
+            // Closing hides the panel, then hands back to the chapter list.
+            Kit.Button("Close", t, prePlay.Hide).onClick.AddListener(prePlay.Closed);
             Kit.Button("Stick", t, () => prePlay.ShowStickPanel(true));
             Kit.Button("Upgrade", t, prePlay.ShowUpgradeMenu);
 
@@ -240,6 +242,7 @@ namespace Host
             prePlay.StickFactorField = Kit.Text("StickFactor", stickGo.transform);
             prePlay.BuyWithCoinButton = Kit.Button("Buy", stickGo.transform, prePlay.BuyStickWithCoin);
             prePlay.StickSliderField = Kit.Slider("Slider", stickGo.transform, 1, 1, prePlay.SliderLimit);
+            prePlay.StickSliderField.wholeNumbers = true;
             prePlay.StickSliderField.onValueChanged.AddListener(prePlay.StickSliderChange);
             Kit.Button("Back", stickGo.transform, () => prePlay.ShowStickPanel(false));
             stickGo.SetActive(false);

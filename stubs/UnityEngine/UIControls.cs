@@ -60,6 +60,7 @@ namespace UnityEngine.UI
         }
 
         public SliderEvent onValueChanged = new SliderEvent();
+        public bool wholeNumbers;
         float min, max = 1, current;
 
         public float minValue
@@ -83,6 +84,10 @@ namespace UnityEngine.UI
         void Set(float input)
         {
             float v = Mathf.Clamp(input, min, max);
+            if (wholeNumbers)
+            {
+                v = Mathf.Clamp((float)System.Math.Round(v), (float)System.Math.Ceiling(min), (float)System.Math.Floor(max));
+            }
             if (current == v)
             {
                 return;
