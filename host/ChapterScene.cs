@@ -176,7 +176,9 @@ namespace Host
             GameObject axe = Axe();
             GameObject shieldBreak = Effect("ShieldBreak");
             GameObject shooter = Shooter(axe);
-            pool.InitEnemyPrefab = new[] { Value(Shield(shooter, shieldBreak), 4), Value(shooter, 4) };
+            // Enough of each enemy for every chunk on screen (the shooters also stand in for broken
+            // shields): a unit the pool grows later has no kill counter listening.
+            pool.InitEnemyPrefab = new[] { Value(Shield(shooter, shieldBreak), 4), Value(shooter, 8) };
             pool.InitObjPrefab = new ObjectValue[0];
             pool.EnemyObjPrefab = new[] { Value(Wolf(), 4), Value(Squirrel(), 4), Value(Saw(), 4), Value(Mushroom(), 4) };
             pool.DefaultObjPrefab = new[]
@@ -457,9 +459,9 @@ namespace Host
                 P("Mushroom", 20, 0.75f), P("Coin", 4, 1.5f), P("Coin", 5, 1.5f), P("Coin", 16, 3f));
             ChunkProperty air = Layout(holder, "Air",
                 P("Ground", 5, -1, 10, 2), P("Ground", 25, -1, 10, 2), P("Finish", 30, 0),
-                P("BoxCollider", 5, -1, 10, 2), P("BoxCollider", 25, -1, 10, 2), P("DeadArea", 15, -8, 10, 2),
+                P("BoxCollider", 5, -1, 10, 2), P("BoxCollider", 25, -1, 10, 2), P("DeadArea", 15, -3, 10, 2),
                 Clasp(15, 6), P("Platform", 13, 2, 3, 0.5f), Destructible(17, 2), P("LineCollider", 15, -0.5f, 4, 1),
-                Movable(11.5f, 6, 11.5f, -0.5f), P("Squirrel", 27, 3), P("Coin", 13, 3f), P("Coin", 17, 3f), P("Coin", 15, 7f));
+                Movable(11.5f, 8, 11.5f, -0.5f), P("Squirrel", 27, 3), P("Coin", 13, 3f), P("Coin", 17, 3f), P("Coin", 15, 7f));
             return new ChunkGenaratorEntries
             {
                 Packages = new[]

@@ -64,6 +64,7 @@ public static class Harness
         MainMenuController.is_Back_from_result_menu = false;
         MainMenuStatic.is_show_rate_menu = false;
         LeaderboardToggleAnim.CurrentToggle = -1;
+        GameCenter.Boards.Clear();
         // The store's events start as one empty delegate each; drop the last run's subscribers.
         foreach (FieldInfo field in typeof(Soomla.Store.StoreEvents).GetFields(BindingFlags.Static | BindingFlags.Public))
         {

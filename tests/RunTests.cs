@@ -229,19 +229,20 @@ public class RunTests
     }
 
     [Fact]
-    public void PauseStopsTheRunAndResumeCountsDownFirst()
+    public void PauseStopsTheRunAndResumeCountsDownWithoutTheBoostOffer()
     {
         Run();
-        Harness.Do("call GUIController PasueButton");
+        Harness.Do("call Chapter/Canvas/GUI/PauseButton Press");
         int distance = Object.FindObjectOfType<GameManager>().GetDistance();
         Harness.Do("wait 1");
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(distance, Object.FindObjectOfType<GameManager>().GetDistance());
-        Harness.Do("call GUIController Pause");
+        Harness.Do("call Chapter/Canvas/GUI/PauseButton Press");
         Harness.Do("wait 3.5");
         Assert.Equal(1f, Time.timeScale);
         Harness.Do("wait 1");
         Assert.True(Object.FindObjectOfType<GameManager>().GetDistance() > distance);
+        Assert.True(Build.Find("Chapter/Canvas/GUI/Boost").transform.position.y > 900f);
     }
 
     [Fact]
@@ -336,7 +337,7 @@ public class RunTests
     }
 
     [Fact]
-    public void WithoutReviveTheResultSavesDistanceCoinsAndKillsAndTheMenuShowsIt()
+    public void WithoutReviveTheResultSavesDistanceCoinsAndKillsAndTheMenuShowsTheHighScore()
     {
         Run();
         Place("Coin", 0.2f, 1f);
@@ -358,9 +359,13 @@ public class RunTests
         Assert.Equal(distance, Configurables.Instance.GetHighScore(0));
         Assert.Equal(1u, Configurables.Instance.GetPlayerStatus(PlayerStatusModel.WolfTypeOneKill));
 
-        Harness.Do("call GUIController LoadMainMenu true");
+        Harness.Do("call Chapter/Canvas/GUI/ResultMenu/ResultPanel/Home Press");
+        Harness.Do("wait 4");
+        Harness.Do("call MainMenuStatic PlayerTouched");
         Harness.Do("wait 3");
-        Assert.Equal("Main_Menu", Harness.Do("scene").Trim());
+        Harness.Do("call MainMenuStatic ShowChapter");
+        Harness.Do("wait 3");
+        Assert.Equal(distance.ToString("###,###,###,##0"), Text("Canvas/Chapters/Item0/HighScore"));
     }
 
     [Fact]
@@ -385,7 +390,7 @@ public class RunTests
     public void HudShopButtonOpensTheHeartShop()
     {
         Run();
-        Harness.Do("call Chapter/Canvas/GUI/HeartShop MakeMessage Heart");
+        Harness.Do("call Chapter/Canvas/GUI/HeartShop Press");
         Assert.True(Object.FindObjectOfType<ShopController>().HeartToggle.isOn);
     }
 

@@ -1031,7 +1031,7 @@ public class GUIController : MonoBehaviour
     {
         if (_pause)
         {
-            Play();
+            Play_from_pause_menu();
         }
         else
         {

@@ -109,8 +109,17 @@ public class GameManager : MonoBehaviour
         }
         else
         {
-            StartGame();
+            StartCoroutine(StartAfterFirstFrame());
         }
+    }
+
+    /// <summary>
+    /// GUIController sets its tutorial up in its own Start: the game starts once every Start has run.
+    /// </summary>
+    private IEnumerator StartAfterFirstFrame()
+    {
+        yield return null;
+        StartGame();
     }
 
     private IEnumerator ShowComic()
@@ -266,8 +275,8 @@ public class GameManager : MonoBehaviour
 
     #region Rival
     /// <summary>
-    /// The record to beat is the player's own best in this chapter; once passed, the bubble
-    /// runs by and no further record is shown.
+    /// The first record to beat is the player's own best in this chapter; once a record is passed,
+    /// the bubble runs by and the next one is the nearest player above on the chapter's leaderboard.
     /// </summary>
     private void SetupRecord()
     {
@@ -296,8 +305,19 @@ public class GameManager : MonoBehaviour
         if (_nextRecord > 0 && _curDistance >= _nextRecord)
         {
             _nextRecord = -1;
-            StartCoroutine(_refGUI.StartBestPlayerMove(_refGenerator.GetSpeed(), () => _refGUI.SetNextRecord(-1)));
+            StartCoroutine(_refGUI.StartBestPlayerMove(_refGenerator.GetSpeed(), SetupNextRival));
         }
+    }
+
+    private void SetupNextRival()
+    {
+        GamePlayLeaderboardProperty rival = GameCenter.NextRecord(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name, GetDistance());
+        if (rival != null)
+        {
+            _refGUI.SetupBestAvatar(rival);
+            _nextRecord = rival.Best;
+        }
+        _refGUI.SetNextRecord(_nextRecord);
     }
     #endregion
 
