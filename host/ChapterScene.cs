@@ -686,10 +686,12 @@ namespace Host
         static void Best(Transform parent, GUIController gui)
         {
             Transform best = Kit.Go("Best", parent).transform;
+            // The bubble waits by the hero (x 229 of the 1280 screen pixels) and, once passed,
+            // slides off the left edge.
             gui.BestStartPoint = Kit.Rect("Start", best);
-            gui.BestStartPoint.localPosition = new Vector3(600f, 0f, 0f);
+            gui.BestStartPoint.localPosition = new Vector3(250f, 0f, 0f);
             gui.BestEndPoint = Kit.Rect("End", best);
-            gui.BestEndPoint.localPosition = new Vector3(-600f, 0f, 0f);
+            gui.BestEndPoint.localPosition = new Vector3(-100f, 0f, 0f);
             gui.BestPlayerBubble = Kit.Rect("Bubble", best);
             Transform bubble = gui.BestPlayerBubble;
             gui.BestPlayerField = new LeaderboardProperty

@@ -35,6 +35,8 @@ public static class Harness
         Environment.SetEnvironmentVariable("GAME_HOSTS", Program.Hosts(address));
 
         ResetStatics();
+        // The same chunks and rewards every time, so that a test does not hang on luck.
+        UnityEngine.Random.InitState(1);
         Scenes.RegisterAll();
         if (scene != null) Scenes.Load(scene);
     }

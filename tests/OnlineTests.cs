@@ -168,6 +168,27 @@ public class OnlineTests
     }
 
     [Fact]
+    public void RunShowsTheNextRivalFromTheLeaderboardOncePastOwnRecord()
+    {
+        Start(1020);
+        Others();
+        OpenLeaderboard();
+        Until(() => GameCenter.Boards.ContainsKey(One));
+        Config.SetComic(false);
+        Config.SetTutorial(true);
+        // Named before the store started, this player got no first-run coins: enough for the boost.
+        Config.GiveCoin(1000);
+        Harness.Do("call LoadingSystem LoadChapterNumber 0");
+        Harness.Do("wait 5");
+        Harness.Do("call GUIController Add_Point Chapter/Canvas/GUI/Boost/Boost1000/Text");
+        Harness.Do("wait 10");
+        Assert.Equal(new[] { "1020", "rider" }, new[] { Text("Chapter/Canvas/GUI/NextRecord"), Text("Chapter/Canvas/GUI/Best/Bubble/Name") });
+
+        Harness.Do("wait 12");
+        Assert.Equal(new[] { "1200", GUIController.nextRec, "mina" }, new[] { Text("Chapter/Canvas/GUI/NextRecord"), Text("Chapter/Canvas/GUI/NextRecordTitle"), Text("Chapter/Canvas/GUI/Best/Bubble/Name") });
+    }
+
+    [Fact]
     public void BandHoldsOnlyScoresWithinItsLimits()
     {
         Start();

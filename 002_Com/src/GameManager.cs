@@ -317,6 +317,7 @@ public class GameManager : MonoBehaviour
             _refGUI.SetupBestAvatar(rival);
             _nextRecord = rival.Best;
         }
+        _refGUI.ShowHideBestAvatar(rival != null);
         _refGUI.SetNextRecord(_nextRecord);
     }
     #endregion
