@@ -11,6 +11,14 @@ namespace Host
     public static class Build
     {
 
+        /// <summary>A scene root, off until the whole scene is built.</summary>
+        public static GameObject Root(string name)
+        {
+            GameObject go = new GameObject(name);
+            go.SetActive(false);
+            return go;
+        }
+
         /// <summary>A GameObject under parent (null: a scene root) with the given components.</summary>
         public static GameObject Go(string name, Transform parent, params Type[] comps)
         {

@@ -27,7 +27,7 @@ namespace Host
             MenuScene.KeepAcrossLoads();
             UnityEngine.Object.FindObjectOfType<AudioController>().gameObject.tag = "AudioController";
 
-            GameObject scene = Root("Chapter");
+            GameObject scene = Kit.Root("Chapter");
             Transform s = scene.transform;
             Kit.Go("TapsellPlugin", Kit.Go("Services", s).transform, typeof(TapsellPlugin));
             GameObject cameraObject = Camera(s);
@@ -803,18 +803,6 @@ namespace Host
                 Layers = new[] { new ChunkMaker.ChunkLayer { LayerTransform = layer, Depth = 0 } }
             };
         }
-
-        #endregion
-
-        #region Helpers
-
-        static GameObject Root(string name)
-        {
-            GameObject go = new GameObject(name);
-            go.SetActive(false);
-            return go;
-        }
-
 
         #endregion
     }

@@ -24,7 +24,7 @@ namespace Host
             GameObject loadingRoot = loading == null ? Loading(out loading) : null;
             GameObject shopRoot = UnityEngine.Object.FindObjectOfType<ShopController>() == null ? Shop() : null;
 
-            GameObject canvas = Root("Canvas");
+            GameObject canvas = Kit.Root("Canvas");
             Transform c = canvas.transform;
 
             // The leaderboard's tabs come first: their Start must run before the menu's Start switches the panel off.
@@ -73,7 +73,7 @@ namespace Host
 
         static GameObject Loading(out LoadingSystem loading)
         {
-            GameObject root = Root("LoadingSystem");
+            GameObject root = Kit.Root("LoadingSystem");
             // Its clips run on unscaled time: a paused run (timeScale 0) can still leave for the menu.
             root.AddComponent<Animator>().updateMode = AnimatorUpdateMode.UnscaledTime;
             loading = root.AddComponent<LoadingSystem>();
@@ -226,14 +226,6 @@ namespace Host
         #endregion
 
         #region Helpers
-
-        /// <summary>A scene root, off until the whole scene is built.</summary>
-        static GameObject Root(string name)
-        {
-            GameObject go = new GameObject(name);
-            go.SetActive(false);
-            return go;
-        }
 
         static AudioClip Clip(string name, float length)
         {

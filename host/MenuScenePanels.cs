@@ -292,7 +292,7 @@ namespace Host
         /// <summary>The shop: coin, heart and free pages, the social rewards and its message box; it lives on across loads.</summary>
         static GameObject Shop()
         {
-            GameObject go = Root("Shop");
+            GameObject go = Kit.Root("Shop");
             go.AddComponent<Animator>();
             ShopController shop = go.AddComponent<ShopController>();
             go.AddComponent<AudioManager>();
