@@ -1,8 +1,5 @@
-using System;
-using System.IO;
 using System.Linq;
 using DaldaTra;
-using Host;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
@@ -44,12 +41,7 @@ public class AnalyticsTests
     public void ALaterStartSendsNoPlayerPacket()
     {
         Harness.Start();
-        PlayerPrefs.Save();
-        string prefs = Environment.GetEnvironmentVariable("GAME_PREFS");
-        EngineLoop.Reset();
-        Harness.Start(null);
-        File.Copy(prefs, Environment.GetEnvironmentVariable("GAME_PREFS"));
-        Scenes.Load("Main_Menu");
+        Harness.Restart();
 
         // The SDK still sends (the unregistered player's gift of power-ups), only not the player packet.
         Assert.NotEmpty(Packets());

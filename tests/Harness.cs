@@ -41,6 +41,15 @@ public static class Harness
         if (scene != null) Scenes.Load(scene);
     }
 
+    /// <summary>The host quits and starts again on the same saved data; a scene given is loaded.</summary>
+    public static void Restart(string scene = "Main_Menu")
+    {
+        string prefs = Environment.GetEnvironmentVariable("GAME_PREFS");
+        Start(null);
+        File.Copy(prefs, Environment.GetEnvironmentVariable("GAME_PREFS"));
+        if (scene != null) Scenes.Load(scene);
+    }
+
     /// <summary>Runs a host command; returns what it and the game printed meanwhile.</summary>
     public static string Do(string command)
     {

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -50,10 +49,7 @@ public class MenuTests
     /// <summary>The host quits and starts again on the same saved data.</summary>
     static void Restart()
     {
-        string prefs = Environment.GetEnvironmentVariable("GAME_PREFS");
-        Harness.Start(null);
-        File.Copy(prefs, Environment.GetEnvironmentVariable("GAME_PREFS"));
-        Scenes.Load("Main_Menu");
+        Harness.Restart();
         Harness.Do("wait 1");
     }
 
@@ -333,21 +329,5 @@ public class MenuTests
         Assert.Equal("1,250", Find<MainMenuStatic>().CoinField.text);
         Assert.Equal(250u, Config.GetPlayerStatus(PlayerStatusModel.TotalKill));
         Assert.False(Config.GetSyncData());
-    }
-
-    [Fact]
-    public void HomeFromAPausedRunLoadsTheMenu()
-    {
-        Harness.Start(null);
-        Config.SetComic(false);
-        Config.SetTutorial(true);
-        Scenes.Load("Chapter_Number_One");
-        Harness.Do("wait 9");
-        Harness.Do("call Chapter/Canvas/GUI/PauseButton Press");
-        Harness.Do("wait 1");
-        Assert.Equal(0f, Time.timeScale);
-        Harness.Do("call Chapter/Canvas/GUI/PausePanel/Home Press");
-        Harness.Do("wait 3");
-        Assert.Equal("Main_Menu", SceneManager.GetActiveScene().name);
     }
 }

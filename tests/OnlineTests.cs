@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -46,7 +45,6 @@ public class OnlineTests
     /// <summary>A fresh install with the menu up; a named player ("rider", avatar 2) if high scores are given.</summary>
     static void Start(params int[] highScores)
     {
-        EngineLoop.Reset();
         Harness.Start(null);
         if (highScores.Length > 0)
         {
@@ -345,20 +343,11 @@ public class OnlineTests
     public void ArioSignInAnswersNotSignedIn()
     {
         Start();
-        StringWriter output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        try
-        {
-            ArioLeaderBoardController.Instance.SignIn();
-            ArioLeaderBoardController.Instance.SubmitScoreToLeaderboard(One, "1", 1500);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.Contains("ARIO CONNECTION FAILED", output.ToString());
-        Assert.Contains("leaderboard 21 not shown", output.ToString());
-        Assert.Contains("score 1500 for leaderboard 21 not sent", output.ToString());
+        // Nothing in the scenes holds the controller: its first use makes it.
+        Assert.NotNull(ArioLeaderBoardController.Instance);
+        string output = Harness.Do("call ArioLeaderBoardController SignIn") + Harness.Do("call ArioLeaderBoardController SubmitScoreToLeaderboard " + One + " 1 1500");
+        Assert.Contains("ARIO CONNECTION FAILED", output);
+        Assert.Contains("leaderboard 21 not shown", output);
+        Assert.Contains("score 1500 for leaderboard 21 not sent", output);
     }
 }

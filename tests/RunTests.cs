@@ -3,26 +3,28 @@
 using System.Linq;
 using Host;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 public class RunTests
 {
     /// <summary>The chapter with the comic and the hand tutorial already seen: the countdown ends and the boost is offered.</summary>
-    static void Offer(uint hearts = 1)
+    static void Offer(uint hearts = 1, System.Action seed = null)
     {
         Harness.Start(null);
         Configurables.Instance.SetComic(false);
         Configurables.Instance.SetTutorial(true);
         Configurables.Instance.SetMaxHeart(hearts);
+        seed?.Invoke();
         Scenes.Load("Chapter_Number_One");
         Harness.Do("wait 4");
     }
 
     /// <summary>The offer let pass: the hero runs on the chunks.</summary>
-    static void Run(uint hearts = 1)
+    static void Run(uint hearts = 1, System.Action seed = null)
     {
-        Offer(hearts);
+        Offer(hearts, seed);
         Harness.Do("wait 5");
     }
 
@@ -205,12 +207,7 @@ public class RunTests
     [Fact]
     public void EveryPowerupTakenFromPrePlayIsUsed()
     {
-        Harness.Start(null);
-        Configurables.Instance.SetComic(false);
-        Configurables.Instance.SetTutorial(true);
-        Configurables.Instance.SetTakenPowerup(new[] { PowerupType.Shield, PowerupType.Bolt, PowerupType.Dunky, PowerupType.Magnet });
-        Scenes.Load("Chapter_Number_One");
-        Harness.Do("wait 9");
+        Run(1, () => Configurables.Instance.SetTakenPowerup(new[] { PowerupType.Shield, PowerupType.Bolt, PowerupType.Dunky, PowerupType.Magnet }));
         PowerupController powerups = Player.GetComponent<PowerupController>();
         foreach (PowerupType type in new[] { PowerupType.Shield, PowerupType.Bolt, PowerupType.Dunky, PowerupType.Magnet })
         {
@@ -243,6 +240,17 @@ public class RunTests
         Harness.Do("wait 1");
         Assert.True(Object.FindObjectOfType<GameManager>().GetDistance() > distance);
         Assert.True(Build.Find("Chapter/Canvas/GUI/Boost").transform.position.y > 900f);
+    }
+
+    [Fact]
+    public void HomeFromAPausedRunLoadsTheMenu()
+    {
+        Run();
+        Harness.Do("call Chapter/Canvas/GUI/PauseButton Press");
+        Harness.Do("wait 1");
+        Harness.Do("call Chapter/Canvas/GUI/PausePanel/Home Press");
+        Harness.Do("wait 3");
+        Assert.Equal("Main_Menu", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -311,12 +319,7 @@ public class RunTests
     [Fact]
     public void StatusReachingATierAdvancesTheAchievement()
     {
-        Harness.Start(null);
-        Configurables.Instance.SetComic(false);
-        Configurables.Instance.SetTutorial(true);
-        Configurables.Instance.AddToPlayerStatus(PlayerStatusModel.TotalCoin, 99u);
-        Scenes.Load("Chapter_Number_One");
-        Harness.Do("wait 9");
+        Run(1, () => Configurables.Instance.AddToPlayerStatus(PlayerStatusModel.TotalCoin, 99u));
         Place("Coin", 0.2f, 1f);
         Harness.Do("wait 0.1");
         Assert.Equal(100u, Configurables.Instance.GetPlayerStatus(PlayerStatusModel.TotalCoin));

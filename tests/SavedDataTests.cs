@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using DaldaTra;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -18,9 +17,7 @@ public class SavedDataTests
         saved.AddToPlayerStatus(PlayerStatusModel.TotalKill, 7u);
         saved.SaveAllData();
         // A restart: the engine quits, and the next start reads the same file.
-        string file = Environment.GetEnvironmentVariable("GAME_PREFS");
-        Harness.Start(null);
-        File.Copy(file, Environment.GetEnvironmentVariable("GAME_PREFS"));
+        Harness.Restart(null);
 
         var loaded = new Configurables();
         loaded.LoadAllData();
@@ -52,5 +49,11 @@ public class SavedDataTests
         Assert.Throws<Exception>(() => PacketManager.GetPurchasePacket("coins", "token", infos));
         Array.Resize(ref infos, infos.Length - 1);
         JObject.Parse(PacketManager.GetPurchasePacket("coins", "token", infos));
+    }
+
+    [Fact]
+    public void SimpleJsonParsesText()
+    {
+        Assert.Equal("{\"a\":[1,\"b\"]}", SimpleJSON.JSON.Parse("{ \"a\": [1, \"b\"] }").ToString());
     }
 }

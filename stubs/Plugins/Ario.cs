@@ -1,6 +1,5 @@
 // Stands in for the Ario market plugins: ArioPurchaseInterface (billing: every purchase fails
-// unpaid; only a test may set MarketPays to make one succeed) and ArioGameService (sign-in: the
-// store app is not installed, so nobody is signed in).
+// unpaid) and ArioGameService (sign-in: the store app is not installed, so nobody is signed in).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,17 +8,10 @@ public class ArioPurchaseInterface
 {
     public static readonly ArioPurchaseInterface Instance = new ArioPurchaseInterface();
 
-    /// <summary>Purchase token the market answers with; null (always, outside tests) means unpaid.</summary>
-    public static string MarketPays;
-
     public Action<string> OnPurchaseFailed;
     public Action<string, string> OnPurchseSucceed;
     public Action<string> OnConsumeFailed;
     public Action<string, string> OnConsumeSucceed;
-
-    List<string> _skus = new List<string>();
-    string _sku;
-    string _token;
 
     public bool IsStorePackageInstalled()
     {
@@ -28,31 +20,16 @@ public class ArioPurchaseInterface
 
     public void SetSKUList(List<string> skus)
     {
-        _skus = skus;
     }
 
     public void Purchase(string sku)
     {
-        if (!_skus.Contains(sku) || MarketPays == null)
-        {
-            OnPurchaseFailed?.Invoke("purchase of " + sku + " not paid");
-            return;
-        }
-        _sku = sku;
-        _token = MarketPays;
-        OnPurchseSucceed?.Invoke(sku, _token);
+        OnPurchaseFailed?.Invoke("purchase of " + sku + " not paid");
     }
 
     public void Consume()
     {
-        if (_sku == null)
-        {
-            OnConsumeFailed?.Invoke("nothing to consume");
-            return;
-        }
-        string sku = _sku;
-        _sku = null;
-        OnConsumeSucceed?.Invoke(sku, _token);
+        OnConsumeFailed?.Invoke("nothing to consume");
     }
 
     public void Rate()

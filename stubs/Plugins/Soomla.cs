@@ -1,6 +1,6 @@
 // Stands in for the Soomla Store SDK (Soomla.Store): the item classes the game builds, the store
 // events, and an inventory that keeps balances in PlayerPrefs. The market answers every purchase
-// unpaid; only a test may set MarketPays to make one succeed.
+// unpaid.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,14 +18,10 @@ namespace Soomla.Store
 
     public abstract class VirtualItem
     {
-        public string Name;
-        public string Description;
         public string ItemId;
 
         protected VirtualItem(string name, string description, string itemId)
         {
-            Name = name;
-            Description = description;
             ItemId = itemId;
         }
     }
@@ -43,36 +39,23 @@ namespace Soomla.Store
 
     public class PurchaseWithMarket : PurchaseType
     {
-        public string ProductId;
-        public double Price;
-
         public PurchaseWithMarket(string productId, double price)
         {
-            ProductId = productId;
-            Price = price;
         }
     }
 
     public abstract class PurchasableVirtualItem : VirtualItem
     {
-        public PurchaseType PurchaseType;
-
         protected PurchasableVirtualItem(string name, string description, string itemId, PurchaseType purchaseType) : base(name, description, itemId)
         {
-            PurchaseType = purchaseType;
         }
     }
 
     public class VirtualCurrencyPack : PurchasableVirtualItem
     {
-        public int CurrencyAmount;
-        public string CurrencyItemId;
-
         public VirtualCurrencyPack(string name, string description, string itemId, int currencyAmount, string currencyItemId, PurchaseType purchaseType)
             : base(name, description, itemId, purchaseType)
         {
-            CurrencyAmount = currencyAmount;
-            CurrencyItemId = currencyItemId;
         }
     }
 
@@ -118,9 +101,6 @@ namespace Soomla.Store
 
     public static class StoreInventory
     {
-        /// <summary>Purchase token the market answers with; null (always, outside tests) means unpaid.</summary>
-        public static string MarketPays;
-
         const string Prefix = "soomla.balance.";
 
         public static int GetItemBalance(string itemId)
@@ -148,16 +128,7 @@ namespace Soomla.Store
             }
             StoreEvents.OnItemPurchaseStarted(pvi);
             StoreEvents.OnMarketPurchaseStarted(pvi);
-            if (MarketPays == null)
-            {
-                StoreEvents.OnMarketPurchaseCancelled(pvi);
-                return;
-            }
-            VirtualCurrencyPack pack = pvi as VirtualCurrencyPack;
-            if (pack != null)
-                GiveItem(pack.CurrencyItemId, pack.CurrencyAmount);
-            StoreEvents.OnMarketPurchase(pvi, payload, new Dictionary<string, string> { { "purchaseToken", MarketPays } });
-            StoreEvents.OnItemPurchased(pvi, payload);
+            StoreEvents.OnMarketPurchaseCancelled(pvi);
         }
     }
 }

@@ -6,9 +6,7 @@ namespace UnityEngine
 {
     public enum AnimatorUpdateMode
     {
-        Normal,
-        AnimatePhysics,
-        UnscaledTime
+        UnscaledTime = 2
     }
 
     public class Animator : Behaviour

@@ -6,15 +6,7 @@ namespace UnityEngine.EventSystems
 {
     public enum EventTriggerType
     {
-        PointerEnter = 0,
-        PointerExit = 1,
-        PointerDown = 2,
-        PointerUp = 3,
-        PointerClick = 4,
-        Drag = 5,
-        Drop = 6,
-        BeginDrag = 13,
-        EndDrag = 14
+        PointerClick = 4
     }
 
     public class BaseEventData

@@ -54,11 +54,6 @@ namespace UnityEngine
             EngineLoop.Destroy(obj, 0f);
         }
 
-        public static void Destroy(Object obj, float t)
-        {
-            EngineLoop.Destroy(obj, t);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;

@@ -33,11 +33,6 @@ namespace UnityEngine
             }
             positions[index] = position;
         }
-
-        public Vector3 GetPosition(int index)
-        {
-            return positions[index];
-        }
     }
 
     public class TextMesh : Component

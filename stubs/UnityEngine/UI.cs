@@ -3,9 +3,7 @@ namespace UnityEngine
 {
     public enum TextAnchor
     {
-        UpperLeft, UpperCenter, UpperRight,
-        MiddleLeft, MiddleCenter, MiddleRight,
-        LowerLeft, LowerCenter, LowerRight
+        MiddleLeft = 3
     }
 
     public class Font : Object
@@ -14,7 +12,7 @@ namespace UnityEngine
 
     public class RectOffset
     {
-        public int left, right, top, bottom;
+        public int top;
     }
 
     public class RectTransform : Transform
