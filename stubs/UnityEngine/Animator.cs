@@ -15,7 +15,6 @@ namespace UnityEngine
         {
             public string Name;
             public object Value;
-            public bool IsState;
             public float Length;
             public Action Call;
             public float Left = -1f;
@@ -33,12 +32,6 @@ namespace UnityEngine
             clips.Add(new Clip { Name = name, Value = value, Length = length, Call = call });
         }
 
-        // Not Unity API: the same when Play(state) is called.
-        public void OnState(string state, float length, Action call)
-        {
-            clips.Add(new Clip { Name = state, IsState = true, Length = length, Call = call });
-        }
-
         public void SetBool(string name, bool value) { Set(name, value, false); }
         public void SetInteger(string name, int value) { Set(name, value, false); }
         public void SetFloat(string name, float value) { Set(name, value, false); }
@@ -50,19 +43,9 @@ namespace UnityEngine
             return parameters.TryGetValue(name, out v) ? (float)v : 0f;
         }
 
+        // The scenes register no calls against states, so playing one starts nothing to wait for.
         public void Play(string stateName)
         {
-            if (!gameObject.activeInHierarchy)
-            {
-                return;
-            }
-            foreach (Clip c in clips)
-            {
-                if (c.IsState && c.Name == stateName)
-                {
-                    c.Left = c.Length;
-                }
-            }
         }
 
         // Like Unity, an animator whose object is off takes no parameters; unset ones are 0 or false.
@@ -81,7 +64,7 @@ namespace UnityEngine
             }
             foreach (Clip c in clips)
             {
-                if (!c.IsState && c.Name == name)
+                if (c.Name == name)
                 {
                     c.Left = c.Value == null || Same(c.Value, value) ? c.Length : -1f;
                 }

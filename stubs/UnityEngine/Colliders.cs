@@ -4,17 +4,16 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
 
         public Rigidbody2D attachedRigidbody
         {
             get { return GetComponentInParent<Rigidbody2D>(); }
         }
 
-        // The box in local units, around the offset.
+        // The box in local units.
         internal virtual Rect LocalBox()
         {
-            return new Rect(offset.x, offset.y, 0f, 0f);
+            return new Rect(0f, 0f, 0f, 0f);
         }
 
         internal Rect Box()
@@ -34,7 +33,7 @@ namespace UnityEngine
 
         internal override Rect LocalBox()
         {
-            return new Rect(offset.x - size.x / 2, offset.y - size.y / 2, size.x, size.y);
+            return new Rect(-size.x / 2, -size.y / 2, size.x, size.y);
         }
     }
 
@@ -52,7 +51,7 @@ namespace UnityEngine
                 x2 = Mathf.Max(x2, p.x);
                 y2 = Mathf.Max(y2, p.y);
             }
-            return new Rect(offset.x + x1, offset.y + y1, x2 - x1, y2 - y1);
+            return new Rect(x1, y1, x2 - x1, y2 - y1);
         }
     }
 }

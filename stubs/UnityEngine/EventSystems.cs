@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.EventSystems: the EventTrigger component and its entries, callable through Raise.
+// Stands in for UnityEngine.EventSystems: the EventTrigger component and its entries.
 using System.Collections.Generic;
 using UnityEngine.Events;
 
@@ -26,18 +26,5 @@ namespace UnityEngine.EventSystems
         }
 
         public List<Entry> triggers = new List<Entry>();
-
-        // Not Unity API: what the event system does when this kind of pointer event hits the object.
-        public void Raise(EventTriggerType type)
-        {
-            BaseEventData data = new BaseEventData();
-            foreach (Entry entry in triggers.ToArray())
-            {
-                if (entry.eventID == type)
-                {
-                    entry.callback.Invoke(data);
-                }
-            }
-        }
     }
 }

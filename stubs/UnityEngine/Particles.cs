@@ -18,8 +18,6 @@ namespace UnityEngine
         const float Duration = 1f;
         const float Lifetime = 1f;
 
-        public bool playOnAwake = true;
-
         bool on;
         bool looping = true;
         bool playing;
@@ -90,7 +88,7 @@ namespace UnityEngine
             if (now != on || fresh && now)
             {
                 on = now;
-                playing = now && playOnAwake;
+                playing = now;
                 startedAt = Time.time;
                 stoppedAt = float.NegativeInfinity;
             }

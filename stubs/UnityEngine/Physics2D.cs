@@ -15,7 +15,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float distance;
 
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
@@ -55,7 +54,7 @@ namespace UnityEngine
                 float t;
                 if (Enter(c.Box(), origin, d, out t) && t <= distance && t < best.distance)
                 {
-                    best = new RaycastHit2D { collider = c, point = origin + d * t, distance = t };
+                    best = new RaycastHit2D { collider = c, distance = t };
                 }
             }
             return best.collider != null ? best : new RaycastHit2D();
@@ -96,7 +95,7 @@ namespace UnityEngine
                 Vector3 p = ray.GetPoint(t);
                 if (t >= 0f && t <= distance && t < best.distance && (ray.direction.z != 0f || z == ray.origin.z) && Contains(c.Box(), p))
                 {
-                    best = new RaycastHit2D { collider = c, point = p, distance = t };
+                    best = new RaycastHit2D { collider = c, distance = t };
                 }
             }
             return best.collider != null ? best : new RaycastHit2D();
