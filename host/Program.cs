@@ -9,10 +9,10 @@ namespace Host
         public static void Main()
         {
             int port = GameServer.Server.SettingsPort();
-            if (Environment.GetEnvironmentVariable("GAME_HOSTS") == null)
-            {
-                Environment.SetEnvironmentVariable("GAME_HOSTS", Hosts("127.0.0.1:" + port));
-            }
+            // The settings that name the server stand-in default to its port on this machine.
+            Default("GAME_HOSTS", Hosts("127.0.0.1:" + port));
+            Default("GAME_SERVER", "http://127.0.0.1:" + port + "/");
+            Default("ANALYTICS_URL", "http://127.0.0.1:" + port + "/collect");
             // GAME_SERVER_START=0: the stand-in runs on its own (dotnet run --project stubs/GameServer).
             if (Environment.GetEnvironmentVariable("GAME_SERVER_START") != "0")
             {
@@ -39,6 +39,14 @@ namespace Host
             if (!EngineLoop.QuitRequested) Application.Quit();
             // Unity destroys every object when it quits (OnDisable, OnDestroy), then the prefs are saved.
             EngineLoop.Reset();
+        }
+
+        static void Default(string setting, string value)
+        {
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable(setting)))
+            {
+                Environment.SetEnvironmentVariable(setting, value);
+            }
         }
 
         /// <summary>GAME_HOSTS mapping the version service and the social page hosts that the code names to address.</summary>

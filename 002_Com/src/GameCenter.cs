@@ -9,7 +9,7 @@ using DaldaTra;
 /// Client of the game's server. Each call is one WWW request in a coroutine of this behaviour; the
 /// player is known by the device's android id. Every call ends with its GameCenterValue handler,
 /// after the value handler when there is one and the server answered Sucessful.
-/// The address is the GAME_SERVER setting, by default http://127.0.0.1:GAME_SERVER_PORT/ (5080).
+/// The address is the GAME_SERVER setting.
 /// </summary>
 public class GameCenter : MonoBehaviour
 {
@@ -174,11 +174,6 @@ public class GameCenter : MonoBehaviour
     private static string Address()
     {
         string address = Environment.GetEnvironmentVariable("GAME_SERVER");
-        if (string.IsNullOrEmpty(address))
-        {
-            string port = Environment.GetEnvironmentVariable("GAME_SERVER_PORT");
-            address = string.Format("http://127.0.0.1:{0}/", string.IsNullOrEmpty(port) ? "5080" : port);
-        }
         return address.EndsWith("/") ? address : address + "/";
     }
 }

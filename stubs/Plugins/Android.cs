@@ -1,6 +1,6 @@
 // Stands in for the Java classes that the game reaches through AndroidJavaClass/AndroidJavaObject:
 // the analytics SDK's queue com.norrira.dalrinixlib.HttpManager (posts each packet to the collector
-// at ANALYTICS_URL, default http://127.0.0.1:<GAME_SERVER_PORT or 5080>/collect), the device
+// at ANALYTICS_URL), the device
 // (android.os.Build$VERSION, Settings$Secure with the id from DEVICE_ID), Unity's player activity,
 // Intent and Uri (starting an activity prints its data URI), and the game's own Android plugin that
 // ArioLeaderBoardController loads (no Ario player signed in, so no number). Registered by Java name
@@ -45,8 +45,7 @@ namespace AndroidSide
         {
             get
             {
-                return Environment.GetEnvironmentVariable("ANALYTICS_URL")
-                    ?? "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("GAME_SERVER_PORT") ?? "5080") + "/collect";
+                return Environment.GetEnvironmentVariable("ANALYTICS_URL");
             }
         }
 
