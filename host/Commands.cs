@@ -189,7 +189,7 @@ namespace Host
             Type type = FindType(target);
             if (type != null)
             {
-                Component found = (Component)UnityEngine.Object.FindObjectOfType(type) ?? FindInactive(type);
+                Component found = typeof(Component).IsAssignableFrom(type) ? (Component)UnityEngine.Object.FindObjectOfType(type) ?? FindInactive(type) : null;
                 if (found != null) components.Add(found);
             }
             if (go == null && type == null) throw new ArgumentException("no object or component type " + target);
@@ -203,7 +203,7 @@ namespace Host
                     if (m.Name != method || (c == null && !m.IsStatic) || !Fits(m.GetParameters(), args, out object[] values)) continue;
                     object result = m.Invoke(m.IsStatic ? null : c, values);
                     if (m.ReturnType != typeof(void))
-                        output.WriteLine(result is string || result is ValueType || result is UnityEngine.Object ? result : Newtonsoft.Json.JsonConvert.SerializeObject(result));
+                        output.WriteLine(result is UnityEngine.Object || result != null && result.GetType().GetMethod("ToString", Type.EmptyTypes).DeclaringType != typeof(object) ? result : Newtonsoft.Json.JsonConvert.SerializeObject(result));
                     return;
                 }
             }
@@ -215,7 +215,7 @@ namespace Host
             foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
             {
                 Type type = assembly.GetType(name);
-                if (type != null && typeof(Component).IsAssignableFrom(type)) return type;
+                if (type != null) return type;
             }
             return null;
         }

@@ -110,7 +110,10 @@ namespace Host
         {
             GameObject go = Kit.Go("AudioController", parent);
             go.tag = "AudioController";
-            go.AddComponent<AudioSource>().clip = music;
+            AudioSource source = go.AddComponent<AudioSource>();
+            source.clip = music;
+            source.loop = true;
+            source.playOnAwake = true;
             AudioMixer mixer = new AudioMixer { name = "Mixer" };
             mixer.SetFloat("MusicVol", 0f);
             mixer.SetFloat("EffectVol", 0f);

@@ -11,7 +11,6 @@ namespace Host
             int port = GameServer.Server.SettingsPort();
             // The settings that name the server stand-in default to its port on this machine.
             Default("GAME_HOSTS", Hosts("127.0.0.1:" + port));
-            Default("GAME_SERVER", "http://127.0.0.1:" + port + "/");
             Default("ANALYTICS_URL", "http://127.0.0.1:" + port + "/collect");
             // GAME_SERVER_START=0: the stand-in runs on its own (dotnet run --project stubs/GameServer).
             if (Environment.GetEnvironmentVariable("GAME_SERVER_START") != "0")
@@ -49,10 +48,10 @@ namespace Host
             }
         }
 
-        /// <summary>GAME_HOSTS mapping the version service and the social page hosts that the code names to address.</summary>
+        /// <summary>GAME_HOSTS mapping the game server, the version service and the social page hosts that the code names to address.</summary>
         public static string Hosts(string address)
         {
-            return string.Join(",", Array.ConvertAll(new[] { "www.version-service.example", "www.facebook.com", "www.instagram.com", "t.me" },
+            return string.Join(",", Array.ConvertAll(new[] { "www.game-server.example", "www.version-service.example", "www.facebook.com", "www.instagram.com", "t.me" },
                 host => host + "=" + address));
         }
     }

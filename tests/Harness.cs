@@ -30,7 +30,6 @@ public static class Harness
         Server.Start();
         string address = "127.0.0.1:" + port;
         Environment.SetEnvironmentVariable("GAME_SERVER_PORT", port.ToString());
-        Environment.SetEnvironmentVariable("GAME_SERVER", "http://" + address + "/");
         Environment.SetEnvironmentVariable("ANALYTICS_URL", "http://" + address + "/collect");
         Environment.SetEnvironmentVariable("GAME_HOSTS", Program.Hosts(address));
 

@@ -287,6 +287,7 @@ public class MenuTests
         FirstRun();
         Harness.Do("call MainMenuStatic ShowSetting");
         Harness.Do("set Canvas/Setting/Music false");
+        Harness.Do("set Canvas/Setting/LeftHand true");
         Harness.Do("call MainMenuStatic Exit");
 
         Restart();
@@ -295,6 +296,7 @@ public class MenuTests
         Assert.Equal(1000, Config.GetCoin());
         Assert.Equal(15u, Config.GetStick());
         Assert.False(At("Canvas/Setting/Music").GetComponent<Toggle>().isOn);
+        Assert.True(At("Canvas/Setting/LeftHand").GetComponent<Toggle>().isOn);
     }
 
     [Fact]
@@ -302,6 +304,7 @@ public class MenuTests
     {
         Fresh();
         AudioController audio = Find<AudioController>();
+        Assert.True(audio.GetComponent<AudioSource>().isPlaying);
         Harness.Do("call MainMenuStatic ShowShop");
         Assert.True(audio.DialogSource.isPlaying);
         Harness.Do("call MainMenuStatic ShowSetting");

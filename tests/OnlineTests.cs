@@ -172,6 +172,9 @@ public class OnlineTests
         Others();
         OpenLeaderboard();
         Until(() => GameCenter.Boards.ContainsKey(One));
+        // Home again: the menu's start-up sync asks for an empty band, which must not replace the board.
+        Scenes.Load("Main_Menu");
+        Harness.Do("wait 4");
         Config.SetComic(false);
         Config.SetTutorial(true);
         // Named before the store started, this player got no first-run coins: enough for the boost.
@@ -243,7 +246,7 @@ public class OnlineTests
     public void UnresolvedServerNameIsNoInternet()
     {
         Start(1500);
-        Environment.SetEnvironmentVariable("GAME_SERVER", "http://game-server.example/");
+        Environment.SetEnvironmentVariable("GAME_HOSTS", Environment.GetEnvironmentVariable("GAME_HOSTS").Replace("www.game-server.example", "unmapped.example"));
 
         OpenLeaderboard();
         Until(() => Active("Canvas/Exception/Main/Message/Panel/Again"));
@@ -267,7 +270,7 @@ public class OnlineTests
                 client.GetStream().Write(reply, 0, reply.Length);
             }
         });
-        Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:" + ((IPEndPoint)late.LocalEndpoint).Port + "/");
+        Environment.SetEnvironmentVariable("GAME_HOSTS", Program.Hosts("127.0.0.1:" + ((IPEndPoint)late.LocalEndpoint).Port));
         List<GameCenterCallBack> answers = new List<GameCenterCallBack>();
 
         Center.Register(answers.Add, Detail(2, "rider"));

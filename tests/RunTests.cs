@@ -202,6 +202,18 @@ public class RunTests
         Assert.False(coin.activeSelf);
         Assert.Equal(1, Object.FindObjectOfType<GameManager>().GetCoins());
         Assert.Equal("1", Text("Chapter/Canvas/GUI/Coins"));
+        Assert.True(Object.FindObjectOfType<AudioController>().EffectList.Collected_Coin.isPlaying);
+    }
+
+    [Fact]
+    public void ChildIsCountedAndGrantsAPowerup()
+    {
+        Run();
+        GameObject child = Place("Child", 0.2f, 1f);
+        Harness.Do("wait 0.1");
+        Assert.False(child.activeSelf);
+        PowerupController powerups = Player.GetComponent<PowerupController>();
+        Assert.Contains(new[] { PowerupType.Shield, PowerupType.Bolt, PowerupType.Dunky, PowerupType.Magnet }, powerups.GetPowerupActive);
     }
 
     [Fact]
@@ -364,6 +376,7 @@ public class RunTests
 
         Harness.Do("call Chapter/Canvas/GUI/ResultMenu/ResultPanel/Home Press");
         Harness.Do("wait 4");
+        Assert.True(Build.Find("Canvas/RateInMenu").activeSelf);
         Harness.Do("call MainMenuStatic PlayerTouched");
         Harness.Do("wait 3");
         Harness.Do("call MainMenuStatic ShowChapter");

@@ -54,6 +54,6 @@ public class SavedDataTests
     [Fact]
     public void SimpleJsonParsesText()
     {
-        Assert.Equal("{\"a\":[1,\"b\"]}", SimpleJSON.JSON.Parse("{ \"a\": [1, \"b\"] }").ToString());
+        Assert.Equal("[1,2,{\"a\":3}]", Harness.Do("call SimpleJSON.JSON Parse [1,2,{a:3}]").Trim());
     }
 }

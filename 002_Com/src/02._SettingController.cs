@@ -29,6 +29,8 @@ public class SettingController : UiPanel
 		// raise change events or write back.
 		MusicSwitch.isOn = _config.GetMusic();
 		EffectSwitch.isOn = _config.GetEffect();
+		RightHand.isOn = !_config.GetLeftHand();
+		LeftHand.isOn = _config.GetLeftHand();
 
 		MusicSwitch.onValueChanged.AddListener(SetMusic);
 		EffectSwitch.onValueChanged.AddListener(SetEffect);

@@ -936,7 +936,7 @@ public class GUIController : MonoBehaviour
     #region Handle Menu Button
     public void LoadMainMenu(bool is_result)
     {
-        MainMenuController.is_Back_from_result_menu = is_result;
+        MainMenuStatic.is_show_rate_menu = is_result;
         _config.SetComic(true);
         DissmisAds();
         _refLoadingSystem.LoadLevelWithName("Main_Menu", true, true);

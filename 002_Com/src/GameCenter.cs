@@ -9,10 +9,12 @@ using DaldaTra;
 /// Client of the game's server. Each call is one WWW request in a coroutine of this behaviour; the
 /// player is known by the device's android id. Every call ends with its GameCenterValue handler,
 /// after the value handler when there is one and the server answered Sucessful.
-/// The address is the GAME_SERVER setting.
+/// The server is named by URL.
 /// </summary>
 public class GameCenter : MonoBehaviour
 {
+    private const string URL = "http://www.game-server.example/";
+
     public class UserOutLB
     {
         public string Detail;
@@ -110,14 +112,18 @@ public class GameCenter : MonoBehaviour
 
     /// <summary>
     /// The board of the players whose score lies in [MinScore, MaxScore]: the first TopCount of it,
-    /// the player if inside it, and up to AroundCount players on each side of the player.
+    /// the player if inside it, and up to AroundCount players on each side of the player. Only a
+    /// band wider than one score is kept for the rival (the menu's start-up sync asks for 0 to 0).
     /// </summary>
     public void LeaderBord(string Chapter, int TopCount, int AroundCount, int MinScore, int MaxScore, Delegates.leaderboardValue Value, Delegates.GameCenterValue Callback)
     {
         string query = string.Format("&Chapter={0}&Top={1}&Around={2}&Min={3}&Max={4}", Uri.EscapeDataString(Chapter), TopCount, AroundCount, MinScore, MaxScore);
         StartCoroutine(Request("LeaderBoard", query, reply =>
         {
-            Boards[Chapter] = reply;
+            if (MaxScore > MinScore)
+            {
+                Boards[Chapter] = reply;
+            }
             Value(reply);
         }, Callback));
     }
@@ -141,7 +147,7 @@ public class GameCenter : MonoBehaviour
 
     private IEnumerator Request(string Api, string Query, Action<ServerReply> Received, Delegates.GameCenterValue Callback)
     {
-        WWW www = new WWW(string.Format("{0}api/{1}?Player={2}{3}", Address(), Api, Uri.EscapeDataString(PacketsIdentity.GetAndroidID()), Query));
+        WWW www = new WWW(string.Format("{0}api/{1}?Player={2}{3}", URL, Api, Uri.EscapeDataString(PacketsIdentity.GetAndroidID()), Query));
         yield return www;
 
         ServerReply reply = null;
@@ -169,11 +175,5 @@ public class GameCenter : MonoBehaviour
             Received(reply);
         }
         Callback(status);
-    }
-
-    private static string Address()
-    {
-        string address = Environment.GetEnvironmentVariable("GAME_SERVER");
-        return address.EndsWith("/") ? address : address + "/";
     }
 }

@@ -68,6 +68,8 @@ public class GameManager : MonoBehaviour
         _refGUI = FindObjectOfType<GUIController>();
         _refGenerator = FindObjectOfType<ChunkGenerator>();
         _refAudio = FindObjectOfType<AudioController>();
+        // The menu switches the in-run effects off; the run's sounds play only with them on.
+        _refAudio.EffectList.SetGameEffects(true);
         _achievements = Resources.Load<AchievementProperty>(AchievementProperty.ResourcePath);
 
         // The player raises these with no null check, so they are taken before anything moves.
@@ -446,11 +448,4 @@ public class GameManager : MonoBehaviour
         _running = true;
     }
     #endregion
-
-    private void OnDestroy()
-    {
-        // The pause of a left scene must not carry over.
-        if (_pause)
-            Time.timeScale = 1;
-    }
 }

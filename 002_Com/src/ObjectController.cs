@@ -97,8 +97,8 @@ public class ObjectController : MonoBehaviour
     }
 
     /// <summary>
-    /// A coin touched by the player is counted by the player; a child is counted here. A tutorial
-    /// trigger shows the hand tutorial of the run.
+    /// A coin touched by the player is counted by the player; a child is counted here and grants
+    /// one of the four power-ups at random. A tutorial trigger shows the hand tutorial of the run.
     /// </summary>
     private void OnTriggerEnter2D(Collider2D Other)
     {
@@ -111,6 +111,7 @@ public class ObjectController : MonoBehaviour
         else if (CompareTag("Child"))
         {
             GameManager.instanc.AddStatus(PlayerStatusModel.Childs);
+            PowerupController.instanc.SetupPowerupItemFromChild((PowerupType)Random.Range(0, 4));
             gameObject.SetActive(false);
         }
         else if (CompareTag("Tutorial"))

@@ -15,6 +15,8 @@ namespace UnityEngine
         public float pitch = 1f;
         public bool loop;
         public float time;
+        // Set by a scene builder on the sources that play as their object comes on.
+        public bool playOnAwake;
 
         bool playing;
         float startedAt;
@@ -28,14 +30,29 @@ namespace UnityEngine
             }
         }
 
+        // As in Unity, a source on an inactive object, or a disabled one, plays nothing.
         public void Play()
         {
+            if (!isActiveAndEnabled)
+            {
+                return;
+            }
             if (playing && !isPlaying)
             {
                 time = 0f;
             }
             playing = clip != null;
             startedAt = Time.unscaledTime;
+        }
+
+        internal override void Refresh()
+        {
+            bool was = live;
+            base.Refresh();
+            if (playOnAwake && live && !was)
+            {
+                Play();
+            }
         }
 
         public void Stop()
