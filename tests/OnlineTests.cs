@@ -166,7 +166,7 @@ public class OnlineTests
     }
 
     [Fact]
-    public void RunShowsTheNextRivalFromTheLeaderboardOncePastOwnRecord()
+    public void RunShowsTheNextRivalFromTheLeaderboardOncePastOwnRecordAndUploadsItsRecord()
     {
         Start(1020);
         Others();
@@ -187,6 +187,20 @@ public class OnlineTests
 
         Harness.Do("wait 12");
         Assert.Equal(new[] { "1200", GUIController.nextRec, "mina" }, new[] { Text("Chapter/Canvas/GUI/NextRecord"), Text("Chapter/Canvas/GUI/NextRecordTitle"), Text("Chapter/Canvas/GUI/Best/Bubble/Name") });
+        // The new record goes up when the player comes home.
+        Harness.Do("key Space");
+        Harness.Do("wait 40");
+        Harness.Do("call GUIController Close_Gambeling");
+        Harness.Do("wait 3");
+        Harness.Do("call Chapter/Canvas/GUI/ResultMenu/ResultPanel/Home Press");
+        Harness.Do("wait 4");
+        int uploaded = 0;
+        Until(() =>
+        {
+            Center.GetScore(One, value => uploaded = value, status => { });
+            Harness.Do("wait 0.5");
+            return uploaded == Config.GetHighScore(0) && uploaded > 1020;
+        });
     }
 
     [Fact]

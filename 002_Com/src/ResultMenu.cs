@@ -222,6 +222,8 @@ public class ResultMenu : MonoBehaviour
         if (newRecord)
         {
             _config.SetHighScore(chapter, distance);
+            // Marks local data as changed since the last sync: the menu uploads the new record.
+            _config.SetSyncData(false);
         }
         _config.SaveAllData();
         PlayerPrefs.Save();
