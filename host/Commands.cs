@@ -20,7 +20,7 @@ namespace Host
         public static void Execute(string line, TextWriter output)
         {
             List<string> words = Split(line);
-            if (words.Count == 0 || words[0].StartsWith("#")) return;
+            if (words.Count == 0) return;
             try
             {
                 Run(words[0], words.Skip(1).ToArray(), output);
@@ -112,6 +112,8 @@ namespace Host
             bool quoted = false;
             foreach (char c in line ?? "")
             {
+                // A word that starts with # begins a comment, to the end of the line.
+                if (c == '#' && word == null && !quoted) break;
                 if (c == '"')
                 {
                     quoted = !quoted;
