@@ -35,7 +35,7 @@ namespace DaldaTra
         public const string EXITCODE_FORCE = "900";
 
 
-        public const string SERVER_URL = "http://senddata.collector.example/Service/index.php/Ggi";
+        public const string SERVER_URL = "https://senddata.collector.example/Service/index.php/Ggi";
         
         public const string DATA_KEY = "Data";
         /// <summary>

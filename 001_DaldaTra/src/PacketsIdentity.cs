@@ -82,8 +82,8 @@ namespace DaldaTra
         {
             try
             {
-                AndroidJavaClass clssName = new AndroidJavaClass("android.os.Build$VERSION");
-                return ((AndroidJavaObject)clssName).GetStatic<int>("SDK_INT");
+                using (AndroidJavaClass clssName = new AndroidJavaClass("android.os.Build$VERSION"))
+                    return ((AndroidJavaObject)clssName).GetStatic<int>("SDK_INT");
 
             }
             catch
@@ -101,7 +101,8 @@ namespace DaldaTra
             {
 
                 string ip = "";
-                ip = new WebClient().DownloadString("http://checkip.dyndns.org/");
+                using (WebClient client = new WebClient())
+                    ip = client.DownloadString("http://checkip.dyndns.org/");
                 ip = new Regex(@"\d{1,3}\.\d{1,3}\.\d{1,3}\.\d{1,3}").Matches(ip)[0].ToString();
                 return ip;
             }
@@ -115,12 +116,14 @@ namespace DaldaTra
         {
             try
             {
-                AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-                AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-                AndroidJavaObject contentResolver = currentActivity.Call<AndroidJavaObject>("getContentResolver");
-                AndroidJavaClass secure = new AndroidJavaClass("android.provider.Settings$Secure");
-                string android_id = secure.CallStatic<string>("getString", contentResolver, "android_id");
-                return android_id;
+                using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
+                using (AndroidJavaObject contentResolver = currentActivity.Call<AndroidJavaObject>("getContentResolver"))
+                using (AndroidJavaClass secure = new AndroidJavaClass("android.provider.Settings$Secure"))
+                {
+                    string android_id = secure.CallStatic<string>("getString", contentResolver, "android_id");
+                    return android_id;
+                }
             }
             catch
             {

@@ -36,13 +36,14 @@ namespace DaldaTra
         {
             try
             {
-                // Errors are swallowed, including when Init never ran off Android and clssName is
-                // null, so the packet is silently dropped.
+                // A failure, including Init never having run off Android (clssName null), drops
+                // the packet and is raised as OnEroor.
                 clssName.CallStatic("addRequest",info.id, info.data);
             }
-            catch
+            catch (Exception e)
             {
-
+                if (OnEroor != null)
+                    OnEroor.Invoke(e.Message);
             }
         }
         public static DatabaseRowInfo[] GetRows()
@@ -66,9 +67,10 @@ namespace DaldaTra
                 clssName.CallStatic("deleteAllRequests");
                 
             }
-            catch
+            catch (Exception e)
             {
-
+                if (OnEroor != null)
+                    OnEroor.Invoke(e.Message);
             }
         }
 

@@ -11,7 +11,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         static readonly Dictionary<string, Type> Classes = new Dictionary<string, Type>();
 
@@ -46,6 +46,11 @@ namespace UnityEngine
 
         // Not Unity API: the C# stand-in object behind this Java object (null for a class).
         public object Instance { get; private set; }
+
+        // No Java reference is held here, so there is nothing to release.
+        public void Dispose()
+        {
+        }
 
         public void Call(string methodName, params object[] args)
         {
