@@ -140,7 +140,6 @@ namespace Host
             GameObject back = Kit.Go("Background", parent);
             FollowCamera follow = back.AddComponent<FollowCamera>();
             follow.target = cameraRoot;
-            follow.offset = new Vector3(0f, 0f, 10f);
             GameObject tree = GameObject.CreatePrefab("Tree");
             tree.AddComponent<SpriteRenderer>();
             BackgroundGenerator background = Kit.Add<BackgroundGenerator>("Trees", back.transform);

@@ -73,6 +73,10 @@ public class RunTests
         Harness.Do("wait 2");
         Assert.True(chunk.position.x < x);
         Assert.True(int.Parse(Text("Chapter/Canvas/GUI/Distance")) > before);
+        // Each tree on the rail draws by its own depth.
+        SpriteRenderer[] trees = Object.FindObjectOfType<BackgroundGenerator>().GetComponentsInChildren<SpriteRenderer>();
+        Assert.NotEmpty(trees);
+        Assert.All(trees, t => Assert.Equal((int)t.transform.position.z * -1, t.sortingOrder));
     }
 
     [Fact]

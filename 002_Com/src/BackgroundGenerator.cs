@@ -139,9 +139,6 @@ public class BackgroundGenerator : MonoBehaviour
             Inserted.SetAlpha(UnityEngine.Random.Range(MinAlpha, MaxAlpha));
 
 
-            // The sort order is taken from the pooled object's old z before the new position is
-            // set. SetSprite also computes it with rounding instead of truncation.
-            Inserted.Renderer.sortingOrder = (int)Inserted.Pos.position.z * -1;
             if (UnityEngine.Random.Range(0f, 1f) > 0.5f)
             {
                 Inserted.Renderer.flipX = true;
@@ -164,6 +161,8 @@ public class BackgroundGenerator : MonoBehaviour
 
             Inserted.Pos.transform.localScale = _randScale;
             Inserted.Pos.transform.localPosition = _randPosition;
+            // The sort order follows the new z; SetSprite's, from the old z, is replaced.
+            Inserted.Renderer.sortingOrder = (int)Inserted.Pos.position.z * -1;
 
 
             Inserted.Pos.gameObject.SetActive(true);
