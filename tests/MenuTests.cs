@@ -94,6 +94,7 @@ public class MenuTests
     public void NicknameAvatarProfileAndAchievementReward()
     {
         Fresh(() => PlayerPrefs.SetString("PlayerStatus", "150!0!0!0!0!0!0!0!0!0!"));
+        Resources.Load<RegistryProperty>("RegistryProperty").DialogsClip.length = 30f;
         Harness.Do("call MainMenuStatic PlayerTouched");
         Harness.Do("set Canvas/Registry/Nickname/Field \"\"");
         Harness.Do("call Canvas/Registry/Nickname/Submit Press");
@@ -106,6 +107,7 @@ public class MenuTests
         Harness.Do("set Canvas/Registry/Nickname/Field rider");
         Harness.Do("call Canvas/Registry/Nickname/Submit Press");
         Harness.Do("wait 1");
+        Assert.True(Find<AudioController>().DialogSource.isPlaying);   // the avatar line, from the avatar clip at the first open
         Harness.Do("call RegistryController SelectAvatar 3");
         Harness.Do("call Canvas/Registry/Avatar/Submit Press");
         Harness.Do("wait 3");

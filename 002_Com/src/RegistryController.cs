@@ -72,6 +72,8 @@ public class RegistryController : UiPanel
             _avatarList.Add(tempRegistry.Avatars[i]);
 
         yield return new WaitForEndOfFrame();
+        _avatarDialogClip = tempRegistry.DialogsClip;
+        _refAudioController.SetDialogs(_avatarDialogClip);
         SelectAvatar(CurAvatar);
 
         if (ContentFrame.childCount < 1)
@@ -111,9 +113,6 @@ public class RegistryController : UiPanel
 
         yield return new WaitForSeconds(.1f);
         RegistryAnimator.enabled = true;
-
-        _avatarDialogClip = tempRegistry.DialogsClip;
-        _refAudioController.SetDialogs(_avatarDialogClip);
     }
     public void ShowNicknamePanel(Delegates.StringValue Callback = null, bool CanClose = true, string CurName = "")
     {
@@ -260,7 +259,7 @@ public class RegistryController : UiPanel
 
     private void SetAvatarContentSize(int Amount)
     {
-        Amount = Amount / MaxItemInRow;
+        Amount = (Amount - 1) / MaxItemInRow;
         Amount++;
 
         int tempSize = ContentGride.padding.top;

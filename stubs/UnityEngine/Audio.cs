@@ -10,7 +10,20 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
+        AudioClip _clip;
+        // As in Unity, another clip stops the one playing.
+        public AudioClip clip
+        {
+            get { return _clip; }
+            set
+            {
+                if (value != _clip)
+                {
+                    Stop();
+                }
+                _clip = value;
+            }
+        }
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
