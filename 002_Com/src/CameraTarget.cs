@@ -98,11 +98,12 @@ public class CameraTarget : MonoBehaviour
         // Target trails the raw slope point so the camera does not snap at corners.
         Target = Vector3.SmoothDamp(Target, transform.position, ref traj, SmoothTime, SmoothMaxSpeed, Time.deltaTime);
 
-        // The section is dropped once x passes its end; if the list then runs empty, the next call
-        // throws on SectionList[0].
+        // The section is dropped once x passes its end; with none left, updating waits for the
+        // next AddNode.
         if (transform.position.x >= node2.x)
         {
             SectionList.RemoveAt(0);
+            doUpdate = SectionList.Count > 0;
         }
     }
 }
