@@ -269,6 +269,8 @@ public class MenuTests
     public void KeysByVideoUntilThePointsAreUsed()
     {
         Fresh();
+        int offered = 0;
+        Find<TapsellPlugin>().EvnAvailableAd += () => offered++;   // each video comes through the key zone's request
         Harness.Do("call MainMenuStatic ShowTapsell");
         for (int i = 0; i < 3; i++)
         {
@@ -277,6 +279,7 @@ public class MenuTests
         }
         Assert.Equal(6u, Config.GetKey());
         Assert.Equal(3, Config.GetWatched());
+        Assert.Equal(3, offered);
         Assert.False(Find<ChestPanel>().TapsellButton.interactable);
         Harness.Do("call Canvas/Chest/Video Press");
         Harness.Do("wait 1");

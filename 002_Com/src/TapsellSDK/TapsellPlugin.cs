@@ -42,7 +42,7 @@ public class TapsellPlugin : MonoBehaviour
     private readonly string ReviveZoneId = "YOUR_REVIVE_ZONE_ID";
     private readonly string KeyZoneId = "YOUR_KEY_ZONE_ID";
     /// <summary>
-    /// Counts failed Tapligh loads against the retry limit in OnLoadError.
+    /// Counts failed Tapligh loads of one showAd request against the retry limit in OnLoadError.
     /// </summary>
     private int TryTaplighCount;
 
@@ -106,6 +106,7 @@ public class TapsellPlugin : MonoBehaviour
     /// </summary>
     public void showAd()
     {
+        TryTaplighCount = 0;
         TaplighInterface.Instance.OnAdListener = OnAdResult;
         TaplighInterface.Instance.OnRewardReadyListener = onGetRewardFinished;
         TaplighInterface.Instance.LoadAd("YOUR_TAPLIGH_AD_UNIT_CODE");
@@ -213,13 +214,14 @@ public class TapsellPlugin : MonoBehaviour
     }
 
     /// <summary>
-    /// With no ad flagged available, this goes through the Tapligh load-and-show path; otherwise it
-    /// notifies listeners at once. CacheKeyAd behaves the same way.
+    /// With no ad flagged available, this requests a cached ad for the revive zone, which
+    /// onAdAvailableAd reports; otherwise it notifies listeners at once. CacheKeyAd does the same
+    /// for the key zone.
     /// </summary>
     public void CacheAd()
     {
         if (!_availableAd)
-            showAd();
+            RequestAd(true);
         else if (EvnAvailableAd != null)
             EvnAvailableAd();
     }
@@ -227,7 +229,7 @@ public class TapsellPlugin : MonoBehaviour
     public void CacheKeyAd()
     {
         if (!_availableAd)
-            showAd();
+            RequestKeyAd(true);
         else if (EvnAvailableAd != null)
             EvnAvailableAd();
     }
