@@ -99,9 +99,8 @@ public class WeatherController : MonoBehaviour
 		}
 		else
 		{
-			// Float Range excludes its max here in practice, so the floored index stays within the
-			// array.
-			_curWeather =Mathf.FloorToInt( Random.Range ( 0f,(float) Weathers.Length));
+			// The int Range excludes its max, so the index stays within the array.
+			_curWeather = Random.Range ( 0, Weathers.Length);
 		}
 
 		Weathers[_curWeather].SetLoop(true);
