@@ -200,7 +200,8 @@ public class AudioController : MonoBehaviour
         // Lerp only approaches -40, so the loop exits at -35. With a 1 s wait at 60 fps, about 3%
         // of the gap closes each frame. A zero wait divides to infinity, Lerp clamps it to 1 and
         // the fade takes one frame.
-        while (tempVol > -35f)
+        // Music switched off meanwhile ends the fade, and CheckMusic keeps it muted.
+        while (tempVol > -35f && _config.GetMusic())
         {
             tempVol = Mathf.Lerp(tempVol, -40f, Time.unscaledDeltaTime / CurWaitingTime * 2f);
             Mixer.SetFloat("MusicVol", tempVol);
@@ -211,14 +212,14 @@ public class AudioController : MonoBehaviour
         _musicSource.Play();
 
         // Stops within 1 dB of the default, then snaps to it exactly.
-        while (tempVol < _musicDefault - 1f)
+        while (tempVol < _musicDefault - 1f && _config.GetMusic())
         {
             tempVol = Mathf.Lerp(tempVol, _musicDefault, Time.unscaledDeltaTime / NextWaitingTime * 2f);
             Mixer.SetFloat("MusicVol", tempVol);
             yield return new WaitForEndOfFrame();
         }
 
-        Mixer.SetFloat("MusicVol", _musicDefault);
+        CheckMusic();
     }
  
     private void OnDestroy()
