@@ -96,9 +96,10 @@ public class ChestPanel : MonoBehaviour
     private string GetTime(bool wantMin = false)
     {
         string tempResult = "00:00";
-        // Only the day-of-month difference is used, so the count of elapsed days comes from
-        // Mathf.Abs of the two day numbers.
-        int pastDay = Mathf.Abs(DateTime.Now.Day - _config.GetDay());
+        // Only the day of month is saved; a smaller day now means the month has turned since.
+        int pastDay = DateTime.Now.Day - _config.GetDay();
+        if (pastDay < 0)
+            pastDay += DateTime.DaysInMonth(DateTime.Now.AddMonths(-1).Year, DateTime.Now.AddMonths(-1).Month);
         int minutes = 0;
         int lastMinutes = _config.GetMinute();
         int RightNow = DateTime.Now.Minute;
@@ -206,6 +207,9 @@ public class ChestPanel : MonoBehaviour
         ChestsPanel.SetActive(true);
         CheckVideoButton();
         CheckVideoPoint();
+        // The cooldown's timer, stopped by Hide, runs again while watched points are used.
+        if (!_timerVideo && _config.GetWatched() > 0)
+            StartCoroutine(TimerCheck());
         MainAnimator.SetBool("Show", true);
     }
 
