@@ -91,9 +91,8 @@ public class ChunkGenerator : MonoBehaviour
             {
                 case MoveStatus.Forward:
                     DefaultValue.speed = Mathf.Lerp(DefaultValue.speed, _maxSpeed, Time.deltaTime * ChunkAcceleration);
-                    // Adds rather than subtracts, so with a positive top speed this stays above
-                    // 0.01 and the lerp keeps running each frame.
-                    if (Mathf.Abs(DefaultValue.speed + _maxSpeed) < .01f)
+                    // Ends once the top speed is reached, so a later ChangeSpeed factor holds.
+                    if (Mathf.Abs(DefaultValue.speed - _maxSpeed) < .01f)
                     {
                         _changeState = false;
                     }
@@ -239,9 +238,10 @@ public class ChunkGenerator : MonoBehaviour
             _inProgress = false;
 
             // Reaches zero once the initial batch of chunks is spawned; loading is dismissed 5
-            // seconds after.
+            // seconds after, once (-1 marks it done).
             if (MaxChunkActive == 0)
             {
+                MaxChunkActive--;
                 yield return new WaitForSeconds(5);
                 FindObjectOfType<LoadingSystem>().DismissLoading();
             }
