@@ -439,8 +439,9 @@ public class ChunkMaker : MonoBehaviour
         for (int i = 0; i < Properties.Layers.Length; i++)
         {
             // Every listed layer must have a transform, or this throws. Names are reset to
-            // "Layer_" plus the index, so the name always follows the array order.
-            Properties.Layers[i].LayerTransform.name = "Layer_" + i;
+            // "Layer_" plus the index, so the name always follows the array order; a removed
+            // (inactive) layer keeps its "*" mark.
+            Properties.Layers[i].LayerTransform.name = "Layer_" + i + (Properties.Layers[i].LayerTransform.gameObject.activeSelf ? "" : "*");
             Vector3 newPosition = Properties.Layers[i].LayerTransform.position;
             newPosition.z = Properties.Layers[i].Depth;
             Properties.Layers[i].LayerTransform.position = newPosition;
