@@ -32,6 +32,10 @@ public class CreditsController : UiPanel
 
     public override void Show()
     {
+        // A scroll or fade still running stops, and the texts show fully again.
+        StopAllCoroutines();
+        foreach (Text text in Content.GetComponentsInChildren<Text>())
+            text.color = new Color(text.color.r, text.color.g, text.color.b, 1);
         Content.localPosition = Vector2.zero;
         CloseButton.interactable = true;
         StartCoroutine(MoveCredit());
