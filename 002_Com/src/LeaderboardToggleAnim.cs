@@ -39,9 +39,11 @@ public class LeaderboardToggleAnim : MonoBehaviour
 
 		if (on)
 		{
-			// Guards against replaying the slide when an already selected toggle is set on again.
+			// Guards against replaying the slide when an already selected toggle is set on again;
+			// a slide still running stops first, so only one moves the tab.
 			if (!isOn)
 			{
+				StopAllCoroutines();
 				StartCoroutine(Select());
 			}
 
@@ -49,8 +51,14 @@ public class LeaderboardToggleAnim : MonoBehaviour
 		}
 		else
 		{
+			// Likewise a toggle already off does not slide back again.
+			if (isOn)
+			{
+				StopAllCoroutines();
+				StartCoroutine(Deselect());
+			}
+
 			isOn = false;
-			StartCoroutine(Deselect());
 		}
 	}
 
