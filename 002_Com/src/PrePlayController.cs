@@ -302,7 +302,7 @@ public class PrePlayController : UiPanel {
 				// Casts the field index to the type, which relies on field i holding PowerupType
 				// i.
 				PowerupPackage Target = _config.GetPowerup((PowerupType)SelectFields[i].GetItemIndex());
-				TargetField.text = Target.Amount.ToString();
+				TargetField.text = Target.Amount.ToString("###,###,###,##0");
 			}
 		}
 	}
