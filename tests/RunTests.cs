@@ -238,6 +238,18 @@ public class RunTests
     }
 
     [Fact]
+    public void AChildPowerupDuringUseOrCooldownStartsItAfresh()
+    {
+        Run(1, () => Configurables.Instance.SetTakenPowerup(new[] { PowerupType.Shield }));
+        PowerupController powerups = Player.GetComponent<PowerupController>();
+        Harness.Do("call GUIController TakePowerup Shield");
+        Harness.Do("wait 2");
+        Harness.Do("call PowerupController SetupPowerupItemFromChild Shield");
+        Harness.Do("wait 3.5");
+        Assert.True(powerups.GetPowerupActive(PowerupType.Shield));
+    }
+
+    [Fact]
     public void PauseStopsTheRunAndResumeCountsDownWithoutTheBoostOffer()
     {
         Run();

@@ -27,6 +27,8 @@ public class PowerupController : MonoBehaviour
     private bool _inReviveShield, _inShield, _inBolt, _inDunky, _inMagnet;
     private bool _shieldEnabled, _boltEnabled, _dunkyEnabled, _magnetEnabled;
     private float _shieldTimer, _boltTimer, _dunkyTimer, _magnetTimer;
+    // The coroutine last started for each power-up, by type index.
+    private Coroutine[] _updates = new Coroutine[4];
     public float ReviveShieldTime = 5;
 
     public float TimePerDamage = 0.2f;
@@ -75,35 +77,36 @@ public class PowerupController : MonoBehaviour
         }
         else
         {
-            // If it is already running, the timer is reset and a second coroutine is started at
-            // normal speed. The earlier coroutine keeps going and shares the same timer field.
+            // If it is already running, its coroutine is stopped and a new one is started at normal
+            // speed, so the timer starts again from 0.
+            StopCoroutine(_updates[(int)Type]);
             switch (Type){
                     case PowerupType.Magnet:
                         GUIController.instanc.powerupsButt[3].interactable = false;
                         _magnetTimer = 0;
                         var packageMagpet = _config.GetPowerup(Type);
-                        StartCoroutine(MagnetUpdate(packageMagpet.Package.Time, 1));
+                        _updates[(int)Type] = StartCoroutine(MagnetUpdate(packageMagpet.Package.Time, 1));
                     break;
 
                     case PowerupType.Shield:
                         GUIController.instanc.powerupsButt[0].interactable = false;
                         _shieldTimer = 0;
                         var packageShild = _config.GetPowerup(Type);
-                        StartCoroutine(ShieldUpdate(packageShild.Package.Time, 1));
+                        _updates[(int)Type] = StartCoroutine(ShieldUpdate(packageShild.Package.Time, 1));
                     break;
 
                     case PowerupType.Bolt:
                         GUIController.instanc.powerupsButt[1].interactable = false;
                         _boltTimer = 0;
                         var packageBolt = _config.GetPowerup(Type);
-                        StartCoroutine(BoltUpdate(packageBolt.Package.Time, 1));
+                        _updates[(int)Type] = StartCoroutine(BoltUpdate(packageBolt.Package.Time, 1));
                     break;
 
                     case PowerupType.Dunky:
                         GUIController.instanc.powerupsButt[2].interactable = false;
                         _dunkyTimer = 0;
                         var packageDunky = _config.GetPowerup(Type);
-                        StartCoroutine(DunkyUpdate(packageDunky.Package.Time, 1));
+                        _updates[(int)Type] = StartCoroutine(DunkyUpdate(packageDunky.Package.Time, 1));
                     break;
             }
 
@@ -494,16 +497,16 @@ public class PowerupController : MonoBehaviour
             {
                 case PowerupType.Bolt:
                     
-                    StartCoroutine(BoltUpdate(package_Delaying, zarib));
+                    _updates[(int)Type] = StartCoroutine(BoltUpdate(package_Delaying, zarib));
                     break;
                 case PowerupType.Dunky:
-                    StartCoroutine(DunkyUpdate(package_Delaying, zarib));
+                    _updates[(int)Type] = StartCoroutine(DunkyUpdate(package_Delaying, zarib));
                     break;
                 case PowerupType.Magnet:
-                    StartCoroutine(MagnetUpdate(package_Delaying, zarib));
+                    _updates[(int)Type] = StartCoroutine(MagnetUpdate(package_Delaying, zarib));
                     break;
                 case PowerupType.Shield:
-                    StartCoroutine(ShieldUpdate(package_Delaying, zarib));
+                    _updates[(int)Type] = StartCoroutine(ShieldUpdate(package_Delaying, zarib));
                     break;
             }
         }
