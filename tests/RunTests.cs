@@ -247,6 +247,10 @@ public class RunTests
         Harness.Do("call PowerupController SetupPowerupItemFromChild Shield");
         Harness.Do("wait 3.5");
         Assert.True(powerups.GetPowerupActive(PowerupType.Shield));
+        Harness.Do("wait 2");
+        Harness.Do("call PowerupController SetupPowerupItemFromChild Shield");
+        Harness.Do("wait 16");
+        Assert.False(powerups.GetPowerupEnabled(PowerupType.Shield));
     }
 
     [Fact]

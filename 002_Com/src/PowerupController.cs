@@ -493,6 +493,11 @@ public class PowerupController : MonoBehaviour
 
 
             _config.AddPowerup(Type, -1);
+            // A cooldown still running from the last use is stopped, so it cannot end during this use.
+            if (_updates[(int)Type] != null)
+            {
+                StopCoroutine(_updates[(int)Type]);
+            }
             switch (Type)
             {
                 case PowerupType.Bolt:
