@@ -268,6 +268,11 @@ public class PowerupController : MonoBehaviour
 
                 for (int i = 0; i < Targets.Length; i++)
                 {
+                    // A target destroyed during an earlier target's frame wait is skipped.
+                    if (!Targets[i])
+                    {
+                        continue;
+                    }
                     // Assumes every hit collider has a parent. "Saw" and "Movable" targets take
                     // the effect on the collider itself, while everything else takes it on the
                     // parent and may trigger a voice line.
@@ -284,7 +289,7 @@ public class PowerupController : MonoBehaviour
                         FindEffect("Bolt", false).GetComponent<ParticleController>().SetTarget(Targets[i].transform.parent);
 
                         // Waits one frame before the dialog chance. The Targets array was captured
-                        // earlier, so targets destroyed in that frame can still be visited.
+                        // earlier, so it can hold targets destroyed in that frame; they are skipped.
                         yield return new WaitForEndOfFrame();
 
 
@@ -294,7 +299,7 @@ public class PowerupController : MonoBehaviour
                         }
                     }
 
-                    if (Targets[i].GetComponentInParent<ObjectController>())
+                    if (Targets[i] && Targets[i].GetComponentInParent<ObjectController>())
                     {
                         Targets[i].GetComponentInParent<ObjectController>().DieNow();
                     }
