@@ -322,13 +322,13 @@ public class PowerupController : MonoBehaviour
             
             while (_boltTimer > 0)
             {
-                // Cooldown pauses while the player is dead. When alive, each iteration waits two
-                // frames but subtracts only one frame's time, so the cooldown takes about twice as
-                // long in real time.
+                // Cooldown pauses while the player is dead. When alive, each iteration waits one
+                // frame and subtracts that frame's time.
                 if (_refPlayer._state != PlayerController.status.Dead)
                 {
                     _boltTimer -= Time.deltaTime / LifeTime;
                     yield return new WaitForEndOfFrame();
+                    continue;
                 }
                 yield return new WaitForEndOfFrame();
             }
@@ -444,6 +444,7 @@ public class PowerupController : MonoBehaviour
                 {
                     _magnetTimer -= Time.deltaTime / LifeTime;
                     yield return new WaitForEndOfFrame();
+                    continue;
                 }
                 yield return new WaitForEndOfFrame();
             }
