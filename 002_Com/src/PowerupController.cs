@@ -225,10 +225,10 @@ public class PowerupController : MonoBehaviour
 
             _shieldTimer = 0;
             _shieldEnabled = true;
-            _inReviveShield = false;
 
             GUIController.instanc.powerupsButt[0].interactable = true;
         }
+        _inReviveShield = false;
     }
 
     IEnumerator BoltUpdate(float LifeTime, int zarib = 1)
