@@ -721,6 +721,7 @@ public class PowerupController : MonoBehaviour
         Gizmos.DrawLine(Points[0], new Vector2(Points[1].x, Points[0].y));
         Gizmos.DrawLine(Points[1], new Vector2(Points[1].x, Points[0].y));
         Gizmos.DrawLine(Points[1], new Vector2(Points[0].x, Points[1].y));
+        Gizmos.DrawLine(Points[0], new Vector2(Points[0].x, Points[1].y));
     }
 }
 
