@@ -27,6 +27,8 @@ public class PowerupController : MonoBehaviour
     private bool _inReviveShield, _inShield, _inBolt, _inDunky, _inMagnet;
     private bool _shieldEnabled, _boltEnabled, _dunkyEnabled, _magnetEnabled;
     private float _shieldTimer, _boltTimer, _dunkyTimer, _magnetTimer;
+    // The coroutine last started for each power-up, by type index.
+    private Coroutine[] _updates = new Coroutine[4];
     public float ReviveShieldTime = 5;
 
     public float TimePerDamage = 0.2f;
@@ -75,35 +77,36 @@ public class PowerupController : MonoBehaviour
         }
         else
         {
-            // If it is already running, the timer is reset and a second coroutine is started at
-            // normal speed. The earlier coroutine keeps going and shares the same timer field.
+            // If it is already running, its coroutine is stopped and a new one is started at normal
+            // speed, so the timer starts again from 0.
+            StopCoroutine(_updates[(int)Type]);
             switch (Type){
                     case PowerupType.Magnet:
                         GUIController.instanc.powerupsButt[3].interactable = false;
                         _magnetTimer = 0;
                         var packageMagpet = _config.GetPowerup(Type);
-                        StartCoroutine(MagnetUpdate(packageMagpet.Package.Time, 1));
+                        _updates[(int)Type] = StartCoroutine(MagnetUpdate(packageMagpet.Package.Time, 1));
                     break;
 
                     case PowerupType.Shield:
                         GUIController.instanc.powerupsButt[0].interactable = false;
                         _shieldTimer = 0;
                         var packageShild = _config.GetPowerup(Type);
-                        StartCoroutine(ShieldUpdate(packageShild.Package.Time, 1));
+                        _updates[(int)Type] = StartCoroutine(ShieldUpdate(packageShild.Package.Time, 1));
                     break;
 
                     case PowerupType.Bolt:
                         GUIController.instanc.powerupsButt[1].interactable = false;
                         _boltTimer = 0;
                         var packageBolt = _config.GetPowerup(Type);
-                        StartCoroutine(BoltUpdate(packageBolt.Package.Time, 1));
+                        _updates[(int)Type] = StartCoroutine(BoltUpdate(packageBolt.Package.Time, 1));
                     break;
 
                     case PowerupType.Dunky:
                         GUIController.instanc.powerupsButt[2].interactable = false;
                         _dunkyTimer = 0;
                         var packageDunky = _config.GetPowerup(Type);
-                        StartCoroutine(DunkyUpdate(packageDunky.Package.Time, 1));
+                        _updates[(int)Type] = StartCoroutine(DunkyUpdate(packageDunky.Package.Time, 1));
                     break;
             }
 
@@ -222,10 +225,10 @@ public class PowerupController : MonoBehaviour
 
             _shieldTimer = 0;
             _shieldEnabled = true;
-            _inReviveShield = false;
 
             GUIController.instanc.powerupsButt[0].interactable = true;
         }
+        _inReviveShield = false;
     }
 
     IEnumerator BoltUpdate(float LifeTime, int zarib = 1)
@@ -265,6 +268,11 @@ public class PowerupController : MonoBehaviour
 
                 for (int i = 0; i < Targets.Length; i++)
                 {
+                    // A target destroyed during an earlier target's frame wait is skipped.
+                    if (!Targets[i])
+                    {
+                        continue;
+                    }
                     // Assumes every hit collider has a parent. "Saw" and "Movable" targets take
                     // the effect on the collider itself, while everything else takes it on the
                     // parent and may trigger a voice line.
@@ -281,7 +289,7 @@ public class PowerupController : MonoBehaviour
                         FindEffect("Bolt", false).GetComponent<ParticleController>().SetTarget(Targets[i].transform.parent);
 
                         // Waits one frame before the dialog chance. The Targets array was captured
-                        // earlier, so targets destroyed in that frame can still be visited.
+                        // earlier, so it can hold targets destroyed in that frame; they are skipped.
                         yield return new WaitForEndOfFrame();
 
 
@@ -291,7 +299,7 @@ public class PowerupController : MonoBehaviour
                         }
                     }
 
-                    if (Targets[i].GetComponentInParent<ObjectController>())
+                    if (Targets[i] && Targets[i].GetComponentInParent<ObjectController>())
                     {
                         Targets[i].GetComponentInParent<ObjectController>().DieNow();
                     }
@@ -314,13 +322,13 @@ public class PowerupController : MonoBehaviour
             
             while (_boltTimer > 0)
             {
-                // Cooldown pauses while the player is dead. When alive, each iteration waits two
-                // frames but subtracts only one frame's time, so the cooldown takes about twice as
-                // long in real time.
+                // Cooldown pauses while the player is dead. When alive, each iteration waits one
+                // frame and subtracts that frame's time.
                 if (_refPlayer._state != PlayerController.status.Dead)
                 {
                     _boltTimer -= Time.deltaTime / LifeTime;
                     yield return new WaitForEndOfFrame();
+                    continue;
                 }
                 yield return new WaitForEndOfFrame();
             }
@@ -436,6 +444,7 @@ public class PowerupController : MonoBehaviour
                 {
                     _magnetTimer -= Time.deltaTime / LifeTime;
                     yield return new WaitForEndOfFrame();
+                    continue;
                 }
                 yield return new WaitForEndOfFrame();
             }
@@ -490,20 +499,25 @@ public class PowerupController : MonoBehaviour
 
 
             _config.AddPowerup(Type, -1);
+            // A cooldown still running from the last use is stopped, so it cannot end during this use.
+            if (_updates[(int)Type] != null)
+            {
+                StopCoroutine(_updates[(int)Type]);
+            }
             switch (Type)
             {
                 case PowerupType.Bolt:
                     
-                    StartCoroutine(BoltUpdate(package_Delaying, zarib));
+                    _updates[(int)Type] = StartCoroutine(BoltUpdate(package_Delaying, zarib));
                     break;
                 case PowerupType.Dunky:
-                    StartCoroutine(DunkyUpdate(package_Delaying, zarib));
+                    _updates[(int)Type] = StartCoroutine(DunkyUpdate(package_Delaying, zarib));
                     break;
                 case PowerupType.Magnet:
-                    StartCoroutine(MagnetUpdate(package_Delaying, zarib));
+                    _updates[(int)Type] = StartCoroutine(MagnetUpdate(package_Delaying, zarib));
                     break;
                 case PowerupType.Shield:
-                    StartCoroutine(ShieldUpdate(package_Delaying, zarib));
+                    _updates[(int)Type] = StartCoroutine(ShieldUpdate(package_Delaying, zarib));
                     break;
             }
         }
@@ -707,6 +721,7 @@ public class PowerupController : MonoBehaviour
         Gizmos.DrawLine(Points[0], new Vector2(Points[1].x, Points[0].y));
         Gizmos.DrawLine(Points[1], new Vector2(Points[1].x, Points[0].y));
         Gizmos.DrawLine(Points[1], new Vector2(Points[0].x, Points[1].y));
+        Gizmos.DrawLine(Points[0], new Vector2(Points[0].x, Points[1].y));
     }
 }
 
