@@ -384,8 +384,10 @@ public class RunTests
         Assert.Equal(distance.ToString("###,###,###,##0"), Text("Canvas/Chapters/Item0/HighScore"));
     }
 
-    [Fact]
-    public void GambleSpinCostsCoinsAndEndsInTheResult()
+    [Theory]
+    [InlineData(1)]
+    [InlineData(4)] // rolls the wheel's highest number
+    public void GambleSpinCostsCoinsAndEndsInTheResult(int seed)
     {
         Run();
         Configurables.Instance.GiveCoin(2000);
@@ -394,6 +396,7 @@ public class RunTests
         Harness.Do("call ResultMenu GiveUp");
         Harness.Do("wait 1");
         int distance = Object.FindObjectOfType<GameManager>().GetDistance();
+        UnityEngine.Random.InitState(seed);
         Harness.Do("call Chapter/Canvas/GUI/Gambeling/Rotate Press");
         Assert.Equal(1000, Configurables.Instance.GetCoin());
         Assert.False(Find<Button>("Chapter/Canvas/GUI/Gambeling/Rotate").interactable);

@@ -437,10 +437,10 @@ public class GUIController : MonoBehaviour
     {
         // The spin lasts a random 2 to 4 seconds before the result is chosen.
         yield return new WaitForSeconds(Random.Range(2f, 4f));
-        // Random.Range with ints excludes the max, so _temp is 0..63. Band widths out of 64 are:
+        // Random.Range with ints excludes the max, so _temp is 0..62. Band widths out of 63 are:
         // three empty slots at 4 each, then +100 at 10, +200 at 20, +300 at 14, +1000 at 4, +2500
         // at 2 and +5000 at 1.
-        int _temp = Random.Range(0, 64);
+        int _temp = Random.Range(0, 63);
         if (_temp >= 0 && _temp < 4)
             gam.SetInteger("Item", (int)GambelingItems.empty);
         else if (_temp >= 4 && _temp < 8)
