@@ -33,10 +33,11 @@ public class MenuTests
         Harness.Do("wait 1");
     }
 
-    /// <summary>The first run up to the main menu: touch, nickname, avatar, registration with the game server.</summary>
-    static void FirstRun()
+    /// <summary>The first run up to the main menu: touch, nickname, avatar, registration with the game server; an early command runs before the touch.</summary>
+    static void FirstRun(string early = null)
     {
         Fresh();
+        if (early != null) Harness.Do(early);
         Harness.Do("call MainMenuStatic PlayerTouched");
         Harness.Do("set Canvas/Registry/Nickname/Field rider");
         Harness.Do("call Canvas/Registry/Nickname/Submit Press");
@@ -243,7 +244,7 @@ public class MenuTests
     [Fact]
     public void MenuTutorialsShowOnceAndPass()
     {
-        FirstRun();
+        FirstRun("call Canvas/TaplighButton Press");
         TutorialManagerUI guide = Find<TutorialManagerUI>();
         Assert.True(guide.MessageBoxDown.gameObject.activeSelf);
         Assert.Equal("Layer", Find<MainMenuStatic>().TaplighButt.transform.parent.name);

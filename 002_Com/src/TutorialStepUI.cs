@@ -102,10 +102,11 @@ public class TutorialStepUI {
 
 	/// <summary>
 	/// Pass does not check isPassed, so a repeated click restores the objects again and hides the
-	/// message again. It relies on Setup having filled activeObjInfo.
+	/// message again. A click before the step has shown does nothing, since it relies on Setup
+	/// having filled activeObjInfo.
 	/// </summary>
 	public void Pass () {
-		if (!isInit) {
+		if (!isInit || activeObjInfo == null) {
 			return;
 		}
 
