@@ -249,10 +249,14 @@ public class MenuTests
         Assert.True(guide.MessageBoxDown.gameObject.activeSelf);
         Assert.Equal("Layer", Find<MainMenuStatic>().TaplighButt.transform.parent.name);
         Harness.Do("call Canvas/TutorialUI/Layer/TaplighButton Press");
+        Harness.Do("call TutorialManagerUI ShowStep Shop");
         Harness.Do("wait 1");
         Assert.Equal(1, PlayerPrefs.GetInt("tutorial_ui_Welcome"));
-        Assert.False(guide.MessageBoxDown.gameObject.activeSelf);
         Assert.Equal("Canvas", Find<MainMenuStatic>().TaplighButt.transform.parent.name);
+        Assert.True(guide.MessageBoxDown.gameObject.activeSelf);
+        Harness.Do("call TutorialManagerUI Pass");
+        Harness.Do("wait 1");
+        Assert.False(guide.MessageBoxDown.gameObject.activeSelf);
 
         Harness.Do("call Canvas/Chest/Close Press");
         Harness.Do("call MainMenuStatic ShowChapter");

@@ -27,6 +27,10 @@ public class TutorialMessageBox : MonoBehaviour {
 			initY = transform.localPosition.y;
 		}
 
+		// A hide still running would close the box after this show: it stops here, and its touch
+		// icon goes at once.
+		StopAllCoroutines ();
+		TutorialManagerUI.Instance.HideTouchIcon ();
 		gameObject.SetActive (true);
 		StartCoroutine (ShowMessageAnim (delay));
 	}
