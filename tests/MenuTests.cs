@@ -254,6 +254,9 @@ public class MenuTests
         Assert.Equal(1, PlayerPrefs.GetInt("tutorial_ui_Welcome"));
         Assert.Equal("Canvas", Find<MainMenuStatic>().TaplighButt.transform.parent.name);
         Assert.True(guide.MessageBoxDown.gameObject.activeSelf);
+        Harness.Do("call Canvas/TaplighButton Press");
+        Harness.Do("wait 1");
+        Assert.True(guide.MessageBoxDown.gameObject.activeSelf);
         Harness.Do("call TutorialManagerUI Pass");
         Harness.Do("wait 1");
         Assert.False(guide.MessageBoxDown.gameObject.activeSelf);

@@ -101,12 +101,11 @@ public class TutorialStepUI {
 	}
 
 	/// <summary>
-	/// Pass does not check isPassed, so a repeated click restores the objects again and hides the
-	/// message again. A click before the step has shown does nothing, since it relies on Setup
-	/// having filled activeObjInfo.
+	/// A repeated click does nothing, so it cannot hide another step's message. A click before the
+	/// step has shown does nothing either, since it relies on Setup having filled activeObjInfo.
 	/// </summary>
 	public void Pass () {
-		if (!isInit || activeObjInfo == null) {
+		if (!isInit || isPassed || activeObjInfo == null) {
 			return;
 		}
 
