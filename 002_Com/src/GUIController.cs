@@ -805,7 +805,6 @@ public class GUIController : MonoBehaviour
                 // in first.
                 if (is_play_from_pause_menu)
                 {
-                    TimeFinish();
                     is_play_from_pause_menu = false;
 
                 }
