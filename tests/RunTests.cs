@@ -366,6 +366,7 @@ public class RunTests
         Harness.Do("call ResultMenu GiveUp");
         Harness.Do("wait 1");
         Harness.Do("call GUIController Close_Gambeling");
+        Harness.Do("call GUIController Close_Gambeling");
         Harness.Do("wait 3");
         Assert.True(Build.Find("Chapter/Canvas/GUI/ResultMenu/ResultPanel").activeSelf);
         Assert.Equal("1", Text("Chapter/Canvas/GUI/ResultMenu/ResultPanel/Kills"));

@@ -389,8 +389,8 @@ public class GUIController : MonoBehaviour
         StartCoroutine(Show_Gambeling(_event));
     }
     /// <summary>
-    /// Keeps the game-over callback so Hide_Gambeling can run it once the panel has left. Entry is
-    /// judged on x and exit on y.
+    /// Keeps the game-over callback so Hide_Gambeling can run it once the panel has left, and only
+    /// once however often the panel is hidden. Entry is judged on x and exit on y.
     /// </summary>
     IEnumerator Show_Gambeling(Action _event)
     {
@@ -410,7 +410,11 @@ public class GUIController : MonoBehaviour
             Gambeling.position = Vector3.Lerp(Gambeling.position, GabelingOutPos.position, boostuispeed * Time.deltaTime);
             yield return wait;
         }
-        Call_gameover_event();
+        if (Call_gameover_event != null)
+        {
+            Call_gameover_event();
+            Call_gameover_event = null;
+        }
     }
     /// <summary>
     /// A spin costs 2000 coins. The Rotate button is disabled so the wheel can only be spun once.
