@@ -389,8 +389,8 @@ public class GUIController : MonoBehaviour
         StartCoroutine(Show_Gambeling(_event));
     }
     /// <summary>
-    /// Keeps the game-over callback so Hide_Gambeling can run it once the panel has left. Entry is
-    /// judged on x and exit on y.
+    /// Keeps the game-over callback so Hide_Gambeling can run it once the panel has left, and only
+    /// once however often the panel is hidden. Entry is judged on x and exit on y.
     /// </summary>
     IEnumerator Show_Gambeling(Action _event)
     {
@@ -410,7 +410,11 @@ public class GUIController : MonoBehaviour
             Gambeling.position = Vector3.Lerp(Gambeling.position, GabelingOutPos.position, boostuispeed * Time.deltaTime);
             yield return wait;
         }
-        Call_gameover_event();
+        if (Call_gameover_event != null)
+        {
+            Call_gameover_event();
+            Call_gameover_event = null;
+        }
     }
     /// <summary>
     /// A spin costs 2000 coins. The Rotate button is disabled so the wheel can only be spun once.
@@ -437,10 +441,10 @@ public class GUIController : MonoBehaviour
     {
         // The spin lasts a random 2 to 4 seconds before the result is chosen.
         yield return new WaitForSeconds(Random.Range(2f, 4f));
-        // Random.Range with ints excludes the max, so _temp is 0..63. Band widths out of 64 are:
+        // Random.Range with ints excludes the max, so _temp is 0..62. Band widths out of 63 are:
         // three empty slots at 4 each, then +100 at 10, +200 at 20, +300 at 14, +1000 at 4, +2500
         // at 2 and +5000 at 1.
-        int _temp = Random.Range(0, 64);
+        int _temp = Random.Range(0, 63);
         if (_temp >= 0 && _temp < 4)
             gam.SetInteger("Item", (int)GambelingItems.empty);
         else if (_temp >= 4 && _temp < 8)
@@ -805,7 +809,6 @@ public class GUIController : MonoBehaviour
                 // in first.
                 if (is_play_from_pause_menu)
                 {
-                    TimeFinish();
                     is_play_from_pause_menu = false;
 
                 }
