@@ -25,6 +25,12 @@ public class SavedDataTests
         Assert.Equal(420, loaded.GetHighScore(1));
         Assert.False(loaded.GetMusic());
         Assert.Equal(7u, loaded.GetPlayerStatus(PlayerStatusModel.TotalKill));
+
+        // Achievements restored from the server onto none stored, then onto a shorter list.
+        string detail = "{\"MaxHeart\":\"1\",\"PlayerStatus\":\"\",\"PlayerAchievement\":\"{0}\",\"ProfileStatus\":\"2!rider\",\"PowerupStatus\":\"\"}";
+        loaded.SetDetail(detail.Replace("{0}", "2!"));
+        loaded.SetDetail(detail.Replace("{0}", "0!0!3!"));
+        Assert.Equal(new uint[] { 2, 0, 3 }, loaded.GetAchievementsLevelToUint());
     }
 
     [Fact]

@@ -1405,8 +1405,8 @@ public class Configurables
 
 		uint _maxheart = uint.Parse (_property.MaxHeart);
 		uint[] _PlayerStatus = new uint[_playerStatus.Length];
-		uint[] _achievementlist = GetAchievementsLevelToUint ();
-		uint[] _achievementtemplate = new uint[_achievementlist.Length];
+		uint[] _achievementlist = GetAchievementsLevelToUint () ?? new uint[0];
+		uint[] _achievementtemplate = new uint[_property.PlayerAchievement.Split (_separators, System.StringSplitOptions.RemoveEmptyEntries).Length];
 		PowerupPackage[] _powerup = new PowerupPackage[_powerups.Length];
 
 		// Max heart only ever rises through a merge.
@@ -1423,8 +1423,9 @@ public class Configurables
 
 		MakeStringToValue (_property.PlayerAchievement, ref _achievementtemplate);
 		for (int i = 0; i < _achievementtemplate.Length; i++) {
-			// Only remote levels higher than local ones are written, through SetAchievements.
-			if (_achievementlist [i] < _achievementtemplate [i]) {
+			// Only remote levels higher than local ones, or past the local list, are written,
+			// through SetAchievements.
+			if (i >= _achievementlist.Length || _achievementlist [i] < _achievementtemplate [i]) {
 				SetAchievements (i, _achievementtemplate [i]);
 			}
 		}
