@@ -336,6 +336,13 @@ public class RunTests
         Harness.Do("wait 0.1");
         Assert.Equal(100u, Configurables.Instance.GetPlayerStatus(PlayerStatusModel.TotalCoin));
         Assert.Equal(1, GameManager.Achiveindex[(int)PlayerStatusModel.TotalCoin]);
+
+        // Every stick tier reached, as the menu finds for 200 sticks: a thrown stick still kills.
+        GameManager.Achiveindex[(int)PlayerStatusModel.TotalBreakStick] = 3;
+        GameObject wolf = Place("Wolf_Type_1", 6f, 0.75f);
+        Touch(wolf.transform.position);
+        Harness.Do("wait 0.5");
+        Assert.Equal(1, Object.FindObjectOfType<GameManager>().GetKills());
     }
 
     [Fact]

@@ -935,9 +935,9 @@ public class Configurables
     {
         _playerStatus[(int)Status] += (uint)Amount;
         AchievementProperty prop = Resources.Load<AchievementProperty>("AchievementProperty");
-        // The tier advances only when the counter lands exactly on the current tier's MaxAmount.
-        // That tier is read through GameManager.Achiveindex for this status.
-        if (_playerStatus[(int)Status] == prop.AchievementList[(int)Status].Value[GameManager.Achiveindex[(int)Status]].MaxAmount)
+        // The tier advances when the counter reaches the current tier's MaxAmount, while a tier is
+        // left. That tier is read through GameManager.Achiveindex for this status.
+        if (GameManager.Achiveindex[(int)Status] < prop.AchievementList[(int)Status].Value.Length && _playerStatus[(int)Status] >= prop.AchievementList[(int)Status].Value[GameManager.Achiveindex[(int)Status]].MaxAmount)
         {
             // The index moves to the next tier first, and the notification follows.
             GameManager.Achiveindex[(int)Status]++;
