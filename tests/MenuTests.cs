@@ -93,7 +93,7 @@ public class MenuTests
     [Fact]
     public void NicknameAvatarProfileAndAchievementReward()
     {
-        Fresh(() => PlayerPrefs.SetString("PlayerStatus", "150!0!0!0!0!0!0!0!0!0!"));
+        Fresh(() => PlayerPrefs.SetString("PlayerStatus", "150!60!0!0!0!0!0!0!0!0!"));
         Harness.Do("call MainMenuStatic PlayerTouched");
         Harness.Do("set Canvas/Registry/Nickname/Field \"\"");
         Harness.Do("call Canvas/Registry/Nickname/Submit Press");
@@ -113,6 +113,8 @@ public class MenuTests
         Assert.Equal("rider", Config.GetNickname());
         Assert.Equal("Avatar_3", profile.AvatarField.sprite.name);
         Assert.Equal("150", profile.StatusPanel.TotalCoinField.text);
+        // 60 sticks are past the first two stick tiers (10, 50).
+        Assert.Equal(2, GameManager.Achiveindex[(int)PlayerStatusModel.TotalBreakStick]);
 
         AchievementField coins = profile.GetComponentsInChildren<AchievementField>(true).First(f => f.GetIndex() == 0);
         Assert.True(coins.RewardButton.interactable);

@@ -67,19 +67,18 @@ public class MainMenuDynamic : MonoBehaviour
         // IndexOutOfRangeException.
         for (int i = 0; i < 9; i++)
         {
-            // Both branches break, so only the first threshold is ever checked: the index ends up
-            // 0 below it and 1 at or above it, and stays unchanged for an empty value list.
+            // The index ends up at the first threshold not yet reached, or the tier count once all
+            // are reached, and stays unchanged for an empty value list.
             for (int j = 0; j < achievementProperty.AchievementList[i].Value.Length; j++)
             {
                 if (tempGameMetric[i] < achievementProperty.AchievementList[i].Value[j].MaxAmount)
                 {
-                    GameManager.Achiveindex[i] = 0;
+                    GameManager.Achiveindex[i] = j;
                     break;
                 }
                 else if (tempGameMetric[i] >= achievementProperty.AchievementList[i].Value[j].MaxAmount)
                 {
                     GameManager.Achiveindex[i] = j + 1;
-                    break;
                 }
             }
         }
