@@ -225,6 +225,13 @@ public class MenuTests
         Harness.Do("wait 3");
         Assert.False(credits.gameObject.activeSelf);
         Assert.True(Find<MainMenuStatic>().MainMenuPanel.gameObject.activeSelf);
+
+        // A move's finish callback that moves on still gets the next move's callback.
+        MainMenuController menu = Find<MainMenuController>();
+        bool chained = false;
+        menu.MoveTo(MainMenuStatic.UiStatus.Credits, () => menu.MoveTo(MainMenuStatic.UiStatus.MainMenu, () => chained = true));
+        Harness.Do("wait 2");
+        Assert.True(chained);
     }
 
     [Fact]

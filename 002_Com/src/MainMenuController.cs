@@ -33,9 +33,11 @@ public class MainMenuController : MonoBehaviour
     {
         if (_delFinishMove != null)
         {
-            _delFinishMove();
-            // Cleared after the call, so each callback runs at most once per MoveTo.
+            Delegates.NoneValue finished = _delFinishMove;
+            // Cleared before the call, so each callback runs at most once per MoveTo and a
+            // callback that moves again keeps the next move's callback.
             _delFinishMove = null;
+            finished();
         }
     }
 }
