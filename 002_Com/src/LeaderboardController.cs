@@ -267,7 +267,7 @@ public class LeaderboardController : UiPanel
 		Vector3 tempPos = ScrollRight.localPosition;
 		tempPos.x = 250f;
 		ScrollRight.localPosition = tempPos;
-		for (int i = 0; i < LosersFields.Length && i < RankList.Length; i++) {
+		for (int i = 0; i < WinnersFields.Length && i < RankList.Length; i++) {
 			WinnerIcons[i].enabled = true;
 			WinnersFields[i].SetInfo(NameList[i], AvatarList[i]);
 			WinnersFields[i].SetRank(RankList[i], ScoreList[i]);
