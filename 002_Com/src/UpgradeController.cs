@@ -204,8 +204,9 @@ public class UpgradeController : UiPanel
                 PowerupFieldList[i].Setup(i, ItemTypeList[i], ItemTitleList[i], ItemDescriptionList[i],
                     LargSpriteList[i], ItemSpriteList[i]);
 
-                // Each call adds another subscription, so calling SetupAgain again adds one more
-                // handler to a row that already has one.
+                // The row's earlier subscription is dropped first, so SetupAgain leaves at most one
+                // handler and none on a maxed row.
+                PowerupFieldList[i].ItemSelected -= ItemSelect;
                 if (ItemDescriptionList[i] != string.Empty)
                     PowerupFieldList[i].ItemSelected += ItemSelect;
             }
