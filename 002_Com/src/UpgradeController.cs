@@ -450,8 +450,8 @@ public class UpgradeController : UiPanel
             if (!PowerupFieldList[i].gameObject.activeSelf) continue;
 
             PowerupFieldList[i].SetPrice(ItemPriceList[i]);
-            // This affordability test compares the price with the heart count.
-            if (ItemPriceList[i] < 0 || ItemPriceList[i] < _config.GetHeart())
+            // This affordability test compares the price with the coin balance.
+            if (ItemPriceList[i] < 0 || ItemPriceList[i] < _config.GetCoin())
                 PowerupFieldList[i].SetCanBuy(true);
             else
                 PowerupFieldList[i].SetCanBuy(false);
