@@ -101,6 +101,7 @@ public class UpgradeField : MonoBehaviour
         else
         {
             CompletedField.enabled = false;
+            PriceField.enabled = true;
             _price = Amount;
             PriceField.text = Amount.ToString("###,###,###,##0");
         }
