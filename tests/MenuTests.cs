@@ -94,7 +94,7 @@ public class MenuTests
     [Fact]
     public void NicknameAvatarProfileAndAchievementReward()
     {
-        Fresh(() => PlayerPrefs.SetString("PlayerStatus", "150!0!0!0!0!0!0!0!0!0!"));
+        Fresh(() => PlayerPrefs.SetString("PlayerStatus", "150!60!0!0!0!0!0!0!0!0!"));
         Resources.Load<RegistryProperty>("RegistryProperty").DialogsClip.length = 30f;
         Harness.Do("call MainMenuStatic PlayerTouched");
         Harness.Do("set Canvas/Registry/Nickname/Field \"\"");
@@ -116,6 +116,8 @@ public class MenuTests
         Assert.Equal("rider", Config.GetNickname());
         Assert.Equal("Avatar_3", profile.AvatarField.sprite.name);
         Assert.Equal("150", profile.StatusPanel.TotalCoinField.text);
+        // 60 sticks are past the first two stick tiers (10, 50).
+        Assert.Equal(2, GameManager.Achiveindex[(int)PlayerStatusModel.TotalBreakStick]);
 
         AchievementField coins = profile.GetComponentsInChildren<AchievementField>(true).First(f => f.GetIndex() == 0);
         Assert.True(coins.RewardButton.interactable);
@@ -226,6 +228,13 @@ public class MenuTests
         Harness.Do("wait 3");
         Assert.False(credits.gameObject.activeSelf);
         Assert.True(Find<MainMenuStatic>().MainMenuPanel.gameObject.activeSelf);
+
+        // A move's finish callback that moves on still gets the next move's callback.
+        MainMenuController menu = Find<MainMenuController>();
+        bool chained = false;
+        menu.MoveTo(MainMenuStatic.UiStatus.Credits, () => menu.MoveTo(MainMenuStatic.UiStatus.MainMenu, () => chained = true));
+        Harness.Do("wait 2");
+        Assert.True(chained);
     }
 
     [Fact]

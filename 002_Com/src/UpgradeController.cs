@@ -204,8 +204,9 @@ public class UpgradeController : UiPanel
                 PowerupFieldList[i].Setup(i, ItemTypeList[i], ItemTitleList[i], ItemDescriptionList[i],
                     LargSpriteList[i], ItemSpriteList[i]);
 
-                // Each call adds another subscription, so calling SetupAgain again adds one more
-                // handler to a row that already has one.
+                // The row's earlier subscription is dropped first, so SetupAgain leaves at most one
+                // handler and none on a maxed row.
+                PowerupFieldList[i].ItemSelected -= ItemSelect;
                 if (ItemDescriptionList[i] != string.Empty)
                     PowerupFieldList[i].ItemSelected += ItemSelect;
             }
@@ -449,8 +450,8 @@ public class UpgradeController : UiPanel
             if (!PowerupFieldList[i].gameObject.activeSelf) continue;
 
             PowerupFieldList[i].SetPrice(ItemPriceList[i]);
-            // This affordability test compares the price with the heart count.
-            if (ItemPriceList[i] < 0 || ItemPriceList[i] < _config.GetHeart())
+            // This affordability test compares the price with the coin balance.
+            if (ItemPriceList[i] < 0 || ItemPriceList[i] < _config.GetCoin())
                 PowerupFieldList[i].SetCanBuy(true);
             else
                 PowerupFieldList[i].SetCanBuy(false);
