@@ -99,7 +99,10 @@ public class ChestPanel : MonoBehaviour
         // Only the day of month is saved; a smaller day now means the month has turned since.
         int pastDay = DateTime.Now.Day - _config.GetDay();
         if (pastDay < 0)
-            pastDay += DateTime.DaysInMonth(DateTime.Now.AddMonths(-1).Year, DateTime.Now.AddMonths(-1).Month);
+        {
+            DateTime lastMonth = DateTime.Now.AddMonths(-1);
+            pastDay += DateTime.DaysInMonth(lastMonth.Year, lastMonth.Month);
+        }
         int minutes = 0;
         int lastMinutes = _config.GetMinute();
         int RightNow = DateTime.Now.Minute;
