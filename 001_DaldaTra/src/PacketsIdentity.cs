@@ -82,8 +82,8 @@ namespace DaldaTra
         {
             try
             {
-                using (AndroidJavaClass clssName = new AndroidJavaClass("android.os.Build$VERSION"))
-                    return ((AndroidJavaObject)clssName).GetStatic<int>("SDK_INT");
+                using (AndroidJavaClass versionClass = new AndroidJavaClass("android.os.Build$VERSION"))
+                    return versionClass.GetStatic<int>("SDK_INT");
 
             }
             catch

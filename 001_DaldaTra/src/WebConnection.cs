@@ -8,7 +8,7 @@ namespace DaldaTra
     {
         public  const string CLASS_NAME = "com.norrira.dalrinixlib.HttpManager";
 
-        static AndroidJavaClass clssName;
+        static AndroidJavaClass httpManager;
        
         public static event Action<string> OnEroor;
 
@@ -20,25 +20,24 @@ namespace DaldaTra
         }
         public static void SendPacket(string data)
         {
-            WebPacketInfo k = new WebPacketInfo(data);
-            k.Send();
+            new WebPacketInfo(data).Send();
         }
        
         public static void Init()
         {
             if (Application.platform == RuntimePlatform.Android)
             {
-                clssName = new AndroidJavaClass(CLASS_NAME);
-                clssName.CallStatic("init");
+                httpManager = new AndroidJavaClass(CLASS_NAME);
+                httpManager.CallStatic("init");
             }
         }
         public static void Send(WebPacketInfo info)
         {
             try
             {
-                // A failure, including Init never having run off Android (clssName null), drops
+                // A failure, including Init never having run off Android (httpManager null), drops
                 // the packet and is raised as OnEroor.
-                clssName.CallStatic("addRequest",info.id, info.data);
+                httpManager.CallStatic("addRequest",info.id, info.data);
             }
             catch (Exception e)
             {
@@ -50,7 +49,7 @@ namespace DaldaTra
         {
             try
             {
-                string val = clssName.CallStatic<string>("getRows");
+                string val = httpManager.CallStatic<string>("getRows");
                 return Spliter(val);
             }
             catch
@@ -64,7 +63,7 @@ namespace DaldaTra
         {
             try
             {
-                clssName.CallStatic("deleteAllRequests");
+                httpManager.CallStatic("deleteAllRequests");
                 
             }
             catch (Exception e)

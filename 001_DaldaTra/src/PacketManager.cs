@@ -50,8 +50,8 @@ namespace DaldaTra
             get
             {
                 // The leading comma and #player# key rely on the header having just been emitted;
-                // this string is only valid as the third JoinerPart1 argument.
-                return ",#player#:[" + JoinerPart2(new CustomEventInfo[]
+                // this string is only valid as the third JoinPacket argument.
+                return ",#player#:[" + JoinFields(new CustomEventInfo[]
                 {
                 	new CustomEventInfo() {key="os", value = PacketsIdentity.os.ToString()},
 				    new CustomEventInfo() {key="model", value = PacketsIdentity.mobilemodel},
@@ -65,7 +65,7 @@ namespace DaldaTra
         {
             // The header object is left open after "}" for identify, so the event body that
             // follows sits beside "identify" in the same object.
-            return "#:{#identify#:" + JoinerPart2(new CustomEventInfo[]
+            return "#:{#identify#:" + JoinFields(new CustomEventInfo[]
             {
                 new CustomEventInfo() {key = "secretkey", value = PacketsIdentity.secretKey},
                 new CustomEventInfo() {key = "game_version", value = PacketsIdentity.gameVersion},
@@ -81,7 +81,7 @@ namespace DaldaTra
         
         public static string activeHistoryString(string ecode)
         {
-            return ",#active_history#:[" + JoinerPart2(new CustomEventInfo[]
+            return ",#active_history#:[" + JoinFields(new CustomEventInfo[]
             {
                 new CustomEventInfo() {key = "enter_date", value = PacketsIdentity.startTime},
                 new CustomEventInfo() {key = "exit_date", value = PacketsIdentity.time},
@@ -91,7 +91,7 @@ namespace DaldaTra
        
         public static string PaymentString(string sku,string token, CustomEventInfo[] customInfo = null)
         {
-             return ",#payment#:[" + JoinerPart2(new CustomEventInfo[]
+             return ",#payment#:[" + JoinFields(new CustomEventInfo[]
             {
                 new CustomEventInfo() {key = "sku", value = sku},
                 new CustomEventInfo() {key = "token", value = token},
@@ -99,14 +99,14 @@ namespace DaldaTra
         }
         public static string LevelStartString(string levelName, CustomEventInfo[] customInfo = null)
         {
-             return ",#levelstart#:[" + JoinerPart2(new CustomEventInfo[]
+             return ",#levelstart#:[" + JoinFields(new CustomEventInfo[]
             {
                 new CustomEventInfo() {key = "levelname", value = levelName},
             },customInfo) + "}]";
         }
         public static string LevelEndString(string levelName,double score,bool sucsess,CustomEventInfo[] customInfo = null)
         {
-             return ",#levelend#:[" + JoinerPart2(new CustomEventInfo[]
+             return ",#levelend#:[" + JoinFields(new CustomEventInfo[]
             {
                 new CustomEventInfo() {key = "levelname", value = levelName},
                 new CustomEventInfo() {key = "score", value = score.ToString()},
@@ -115,7 +115,7 @@ namespace DaldaTra
         }
         public static string ContentViewString(string contentType,string result,CustomEventInfo[] customInfo = null)
         {
-             return ",#contentview#:[" + JoinerPart2(new CustomEventInfo[]
+             return ",#contentview#:[" + JoinFields(new CustomEventInfo[]
             {
                 new CustomEventInfo() {key = "contenttype", value = contentType},
                 new CustomEventInfo() {key = "result", value = result},
@@ -123,7 +123,7 @@ namespace DaldaTra
         }
         public static string SharedString(string method, string sharedName,CustomEventInfo[] customInfo = null)
         {
-             return ",#shared#:[" + JoinerPart2(new CustomEventInfo[]
+             return ",#shared#:[" + JoinFields(new CustomEventInfo[]
             {
                 new CustomEventInfo() {key = "method", value = method},
                 new CustomEventInfo() {key = "shareName", value = sharedName},
@@ -131,7 +131,7 @@ namespace DaldaTra
         }
         public static string RatedString(string ratedName, int rate, CustomEventInfo[] customInfo = null)
         {
-             return ",#rated#:[" + JoinerPart2(new CustomEventInfo[]
+             return ",#rated#:[" + JoinFields(new CustomEventInfo[]
             {
                 new CustomEventInfo() {key = "rateName", value = ratedName},
                 new CustomEventInfo() {key = "rate", value = rate.ToString()},
@@ -140,67 +140,67 @@ namespace DaldaTra
         public static string CustomString(CustomEventInfo[] parametes,string eventName)
         {
              // The event name is escaped because it becomes a JSON key; in the header it is passed
-             // unescaped as a value and escaped there by JoinerPart2.
-             return ",#"+EscapeJson(eventName)+"#:[" + JoinerPart2(parametes) + "}]";
+             // unescaped as a value and escaped there by JoinFields.
+             return ",#"+EscapeJson(eventName)+"#:[" + JoinFields(parametes) + "}]";
         }
 
         public static string GetActiveHistoryPacket(bool force)
         {
             // force selects exit code 900 instead of 920.
-            return JoinerPart1(
+            return JoinPacket(
                 PacketsIdentity.productName,headerString(SENDDATA_TYPE_ACTIVEHISTORY,SENDDATA_JNAME_ACTIVEHISTORY),activeHistoryString(force ? EXITCODE_FORCE : EXITCODE_NORMAL)
             );
         }
         public static string GetPlayerPacket()
         {
-            return JoinerPart1(
+            return JoinPacket(
                 PacketsIdentity.productName,headerString(SENDDATA_TYPE_INTRODUCTION,SENDDATA_JNAME_PLAYER),introductionString
             );
         }
         public static string GetPurchasePacket(string sku,string token,CustomEventInfo[] infos = null)
         {
-            return JoinerPart1(
+            return JoinPacket(
                 PacketsIdentity.productName,headerString(SENDDATA_TYPE_PURCHASEDATA,SENDDATA_JNAME_payment),PaymentString(sku,token,infos)
             );
         }
         public static string GetLevelStartPacket(string levelName, CustomEventInfo[] infos = null)
         {
             
-            return JoinerPart1(
+            return JoinPacket(
                 PacketsIdentity.productName,headerString(SENDDATA_TYPE_EVENT,SENDDATA_JNAME_LEVELSTART),LevelStartString(levelName,infos)
             );
         }
         public static string GetLevelEndPacket(string levelName,double score,bool success, CustomEventInfo[] infos = null)
         {
-            return JoinerPart1(
+            return JoinPacket(
                 PacketsIdentity.productName,headerString(SENDDATA_TYPE_EVENT,SENDDATA_JNAME_LEVELEND),LevelEndString(levelName,score,success,infos)
             );
         }
         public static string GetContentViewPacket(string contentType,string result, CustomEventInfo[] infos = null)
         {
-            return JoinerPart1(
+            return JoinPacket(
                 PacketsIdentity.productName,headerString(SENDDATA_TYPE_EVENT,SENDDATA_JNAME_CONTENTVIEW),ContentViewString(contentType,result,infos)
             );
         }
         public static string GetSharedPacket(string method, string sharedName, CustomEventInfo[] infos = null)
         {
-            return JoinerPart1(
+            return JoinPacket(
                 PacketsIdentity.productName,headerString(SENDDATA_TYPE_EVENT,SENDDATA_JNAME_SHARED),SharedString(method,sharedName,infos)
             );
         }
         public static string GetRatedPacket(string ratedName, int rate, CustomEventInfo[] infos = null)
         {
-            return JoinerPart1(
+            return JoinPacket(
                 PacketsIdentity.productName,headerString(SENDDATA_TYPE_EVENT,SENDDATA_JNAME_RATED),RatedString(ratedName,rate,infos)
             );
         }
         /// <summary>
-        /// infos must not be null; CustomString passes it as parm, which JoinerPart2 reads
+        /// infos must not be null; CustomString passes it as parm, which JoinFields reads
         /// directly.
         /// </summary>
         public static string GetCustomEventPacket(string eventName,CustomEventInfo[] infos)
         {
-            return JoinerPart1(
+            return JoinPacket(
                 PacketsIdentity.productName,headerString(SENDDATA_TYPE_CUSTOMEVENT,eventName),CustomString(infos,eventName)
             );
         }
@@ -220,51 +220,51 @@ namespace DaldaTra
         /// Builds an unterminated object body: "{" plus "key":"value" pairs. Callers close it with
         /// "}" or "}]". parm must not be null.
         /// </summary>
-        public static string JoinerPart2(CustomEventInfo[] parm,CustomEventInfo[] info = null)
+        public static string JoinFields(CustomEventInfo[] parm,CustomEventInfo[] info = null)
         {
-            string sms = "{";
+            string body = "{";
             for (int i = 0; i < parm.Length; i++)
             {
                 string part =  '"' + EscapeJson(parm[i].key) + '"' + ':' + '"' + EscapeJson(parm[i].value) + '"' + ',';
-                sms += part;
+                body += part;
             }
             if(info != null)
             {
                 // The limit applies only when extra info is passed; the built-in fields alone are
                 // never counted, so CustomString with eleven parameters and no info is not
                 // rejected.
-                int totalLenght = parm.Length + info.Length;
-                if(totalLenght > MAX_PARAMETER)
-                throw new Exception("Sry Youre Parametes Largere Than Max Paramentes ("+MAX_PARAMETER+") Youre Parameters now is : ="+totalLenght);
+                int totalLength = parm.Length + info.Length;
+                if(totalLength > MAX_PARAMETER)
+                throw new Exception("Sry Youre Parametes Largere Than Max Paramentes ("+MAX_PARAMETER+") Youre Parameters now is : ="+totalLength);
 
                 for (int i = 0; i < info.Length; i++)
                 {
                     string part =  '"' + EscapeJson(info[i].key) + '"' + ':' + '"' + EscapeJson(info[i].value) + '"' + ',';
-                    sms += part;
+                    body += part;
                 }
             }
             // Only the trailing comma is removed; the caller appends the closing brace. An empty
             // parm with no info yields just "{".
-            sms = sms.TrimEnd(',');
-            return sms;
+            body = body.TrimEnd(',');
+            return body;
         }
 
         /// <summary>
         /// Concatenates the parts in order; each body helper starts with a comma, so order must be
         /// product name, header, then body.
         /// </summary>
-        public static string JoinerPart1(params string[] parames)
+        public static string JoinPacket(params string[] parames)
         {
             // Opens with {" so the first argument (product name) becomes the top-level key;
             // headerString starts with #: to close that key. The final "}}" closes both the
             // header-wrapped object and the outer object.
-            string sms = "{#";
+            string packet = "{#";
            for (int i = 0; i < parames.Length; i++)
             {
-                sms += parames[i];
+                packet += parames[i];
             }
-            sms += "}}";
-            return sms.Replace('#', '"');
+            packet += "}}";
+            return packet.Replace('#', '"');
         }
 
         private static string EscapeJson(string text)
