@@ -73,13 +73,13 @@ public class ChunkGenerator : MonoBehaviour
 
     private void ChunkInitialization()
     {
-        GameObject[] _list = _refObjectPool.GetObjectList("Chunk").ToArray();
-        for (int a = 0; a < _list.Length; a++)
+        GameObject[] chunkObjects = _refObjectPool.GetObjectList("Chunk").ToArray();
+        for (int a = 0; a < chunkObjects.Length; a++)
         {
-            ChunkController сhunkController = _list[a].GetComponent<ChunkController>();
-            сhunkController.FindEndPoint += SetEndPoint;
-            сhunkController.DestroyEvent += GeneratingChunk;
-            сhunkController.SetDefaultValue(DefaultValue);
+            ChunkController chunkController = chunkObjects[a].GetComponent<ChunkController>();
+            chunkController.FindEndPoint += SetEndPoint;
+            chunkController.DestroyEvent += GeneratingChunk;
+            chunkController.SetDefaultValue(DefaultValue);
         }
     }
 
@@ -199,13 +199,13 @@ public class ChunkGenerator : MonoBehaviour
                 }
             }
 
-            int _temp = -1;
+            int childIndex = -1;
 
             // Once distance reaches the threshold, one random coin is spawned as a "Child" pickup.
             if (indexes.Count > 0 && _refGamemanager.Get_curDistanc()>= _PoChStep)
             {
-                _temp = indexes[Random.Range(0, indexes.Count)];
-                tempDynamicProperty[_temp].Tag = "Child";
+                childIndex = indexes[Random.Range(0, indexes.Count)];
+                tempDynamicProperty[childIndex].Tag = "Child";
             }
 
 
@@ -221,7 +221,7 @@ public class ChunkGenerator : MonoBehaviour
             {
                 // The tag is restored because the property array is shared with the chunk
                 // definition and reused later. The threshold then moves by _step, e.g. 200 to 400.
-                tempDynamicProperty[_temp].Tag = "Coin";
+                tempDynamicProperty[childIndex].Tag = "Coin";
                 _PoChStep += _step;
             }
 
