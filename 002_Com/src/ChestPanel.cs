@@ -228,13 +228,13 @@ public class ChestPanel : MonoBehaviour
 
     private IEnumerator TimerCheck()
     {
-        // Waits 30 seconds between refreshes even though the variable says one minute.
-        WaitForSeconds OneMinute = new WaitForSeconds(30);
+        // Waits 30 seconds between refreshes.
+        WaitForSeconds halfMinute = new WaitForSeconds(30);
         Timer.text = GetTime();
         while (_timerVideo)
         {
             Timer.text = GetTime();
-            yield return OneMinute;
+            yield return halfMinute;
         }
     }
 
