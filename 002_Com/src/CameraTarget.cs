@@ -37,8 +37,7 @@ public class CameraTarget : MonoBehaviour
         nodeList[0] = transform.GetChild(0);
         for (int i = 1; i < nodeList.Length; i++)
         {
-            GameObject go = Instantiate(transform.GetChild(0).gameObject) as GameObject;
-            nodeList[i] = go.transform;
+            nodeList[i] = Instantiate(transform.GetChild(0).gameObject).transform;
         }
         curAddIndex = 0;
         curIndex = 0;
@@ -58,7 +57,7 @@ public class CameraTarget : MonoBehaviour
         // Parented to the platform so the markers follow it if it moves.
         nodeList[curAddIndex].SetParent(t);
         nodeList[curAddIndex].position = new Vector2(px, py);
-        Transform t1 = nodeList[curAddIndex];
+        Transform startNode = nodeList[curAddIndex];
         curAddIndex++;
         if (curAddIndex >= nodeList.Length)
         {
@@ -69,13 +68,13 @@ public class CameraTarget : MonoBehaviour
         py = t.position.y + t.localScale.y / 2;
         nodeList[curAddIndex].SetParent(t);
         nodeList[curAddIndex].position = new Vector2(px, py);
-        Transform t2 = nodeList[curAddIndex];
+        Transform endNode = nodeList[curAddIndex];
         curAddIndex++;
         if (curAddIndex >= nodeList.Length)
         {
             curAddIndex = 0;
         }
-        SectionList.Add(new Section() { Start = t1, End = t2 });
+        SectionList.Add(new Section() { Start = startNode, End = endNode });
         t.transform.rotation = curTRot;
         doUpdate = true;
     }
