@@ -45,7 +45,7 @@ public class DebugController : MonoBehaviour
 
         for (Int32 index = 1; index < Lenght + 1; index++)
         {
-            GameObject container = (GameObject)Instantiate(LogItem);
+            GameObject container = Instantiate(LogItem);
             container.GetComponent<RectTransform>().SetParent(LogList);
             container.GetComponent<RectTransform>().localScale = Vector3.one;
             // A missing key shows a placeholder text instead of an empty row.
