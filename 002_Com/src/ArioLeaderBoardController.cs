@@ -29,8 +29,8 @@ public class ArioLeaderBoardController : MonoBehaviour {
 		get{ 
 			if (instance == null) {
 
-				GameObject obj = new GameObject ("UnityTestObject");
-				instance = obj.AddComponent<ArioLeaderBoardController>();
+				GameObject instanceObject = new GameObject ("UnityTestObject");
+				instance = instanceObject.AddComponent<ArioLeaderBoardController>();
 			}
 			return instance;	
 		}
