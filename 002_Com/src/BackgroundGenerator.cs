@@ -67,13 +67,13 @@ public class BackgroundGenerator : MonoBehaviour
 
         for (int i = 0; i < _objectPool.Length; i++)
         {
-            GameObject Tmp = Instantiate(BackgroundPrefab, transform.position, transform.rotation);
+            GameObject background = Instantiate(BackgroundPrefab, transform.position, transform.rotation);
             _objectPool[i] = new BackgroundProperty();
-            _objectPool[i].SetObject(Tmp);
-            Tmp.transform.SetParent(transform);
+            _objectPool[i].SetObject(background);
+            background.transform.SetParent(transform);
 
 
-            Tmp.SetActive(false);
+            background.SetActive(false);
         }
 
         if (RightToLeft)
@@ -203,13 +203,13 @@ public class BackgroundGenerator : MonoBehaviour
     {
         Vector3 TitleAreaCenter    = transform.position;
         Vector3 TitleAreaSize       = Boundary;
-        float temp = Boundary.x;
+        float centerX = Boundary.x;
         if (RightToLeft)
         {
-            temp *= -1;
+            centerX *= -1;
         }
-        temp = (temp / 2) + transform.position.x;
-        TitleAreaCenter.x = temp;
+        centerX = (centerX / 2) + transform.position.x;
+        TitleAreaCenter.x = centerX;
 
         Gizmos.color = Color.yellow; 
         Gizmos.DrawWireCube(TitleAreaCenter, TitleAreaSize);
@@ -230,9 +230,9 @@ public class BackgroundProperty
     }
     public void SetAlpha(float Value)
     {
-        Color Tmp = Renderer.color;
-        Tmp.a = Value;
-        Renderer.color = Tmp;
+        Color color = Renderer.color;
+        color.a = Value;
+        Renderer.color = color;
     }
     public void SetSprite(Sprite sprite)
     {
