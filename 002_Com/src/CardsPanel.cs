@@ -108,10 +108,10 @@ public class CardsPanel : MonoBehaviour
             // ceil(1.5) = 12.
             if (PercentBonus > 0)
             {
-                float temp = firstValue / 100f;
-                firstValue += Mathf.CeilToInt(temp * PercentBonus);
-                temp = lastValue / 100f;
-                lastValue += Mathf.CeilToInt(temp * PercentBonus);
+                float onePercent = firstValue / 100f;
+                firstValue += Mathf.CeilToInt(onePercent * PercentBonus);
+                onePercent = lastValue / 100f;
+                lastValue += Mathf.CeilToInt(onePercent * PercentBonus);
             }
 
             // The {0} argument is the item name. The Persian text shows the bonus-adjusted range
@@ -137,8 +137,8 @@ public class CardsPanel : MonoBehaviour
             _rewardCombo[i] = GetCombo(_rewardType[i]);
             if (_bonusePercent > 0)
             {
-                float temp = _rewardCombo[i] / 100f;
-                _rewardCombo[i] += Mathf.CeilToInt(temp * _bonusePercent);
+                float onePercent = _rewardCombo[i] / 100f;
+                _rewardCombo[i] += Mathf.CeilToInt(onePercent * _bonusePercent);
             }
             Cards[i].Setup(Items[(int)_rewardType[i]].CardImage, _rewardCombo[i]);
         }
