@@ -111,7 +111,7 @@ public class ChunkController : MonoBehaviour
         int CountAllObject;
         int StaticCount = 0;
         int DynamicCount = 0;
-        int number = 0;
+        int index = 0;
 
         if (DynamicObjects.Length > StaticObjects.Length)
         {
@@ -125,37 +125,37 @@ public class ChunkController : MonoBehaviour
         while (CountAllObject >= 0)
         {
             
-            if (StaticObjects.Length > number)
+            if (StaticObjects.Length > index)
             {
-                StaticObjects[number].SetActive(true);
-                StaticObjects[number].transform.SetParent(transform);
-                StaticObjects[number].GetComponent<ObjectController>().SetProperty(StaticProperties[number]);
-                if (StaticProperties[number].Tag == "Finish")
+                StaticObjects[index].SetActive(true);
+                StaticObjects[index].transform.SetParent(transform);
+                StaticObjects[index].GetComponent<ObjectController>().SetProperty(StaticProperties[index]);
+                if (StaticProperties[index].Tag == "Finish")
                 {
                     // The "Finish" object becomes this chunk's end point and is reported so the
                     // generator knows where to place the next chunk.
-                    FindEndPoint(StaticObjects[number].transform);
-                    _refEndPoint = StaticObjects[number].transform;
+                    FindEndPoint(StaticObjects[index].transform);
+                    _refEndPoint = StaticObjects[index].transform;
                 }
             }
-            else if (DynamicObjects.Length > number)
+            else if (DynamicObjects.Length > index)
             {
-                DynamicObjects[number].SetActive(true);
-                DynamicObjects[number].transform.SetParent(transform);
-                DynamicObjects[number].GetComponent<ObjectController>().SetProperty(DynamicProperties[number]);
+                DynamicObjects[index].SetActive(true);
+                DynamicObjects[index].transform.SetParent(transform);
+                DynamicObjects[index].GetComponent<ObjectController>().SetProperty(DynamicProperties[index]);
                 // When statics are exhausted, two dynamic objects may be attached in one pass, so
                 // the index advances twice.
-                number++;
+                index++;
                 CountAllObject--;
             }
 
-            if (DynamicObjects.Length > number)
+            if (DynamicObjects.Length > index)
             {
-                DynamicObjects[number].SetActive(true);
-                DynamicObjects[number].transform.SetParent(transform);
-                DynamicObjects[number].GetComponent<ObjectController>().SetProperty(DynamicProperties[number]);
+                DynamicObjects[index].SetActive(true);
+                DynamicObjects[index].transform.SetParent(transform);
+                DynamicObjects[index].GetComponent<ObjectController>().SetProperty(DynamicProperties[index]);
             }
-            number++;
+            index++;
             CountAllObject--;
             yield return new WaitForEndOfFrame();
         }
