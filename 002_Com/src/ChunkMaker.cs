@@ -177,11 +177,11 @@ public class ChunkMaker : MonoBehaviour
     List<ObjectProperty> SortingStaticObjects(ObjectProperty[] ObjectsArray)
     {
         List<ObjectProperty> newArray = new List<ObjectProperty>();
-        int[] arrayC= new int[5];
+        int[] groupCounts= new int[5];
         int currentIndex = 0;
-        for (int i = 0; i < arrayC.Length; i++)
+        for (int i = 0; i < groupCounts.Length; i++)
         {
-            arrayC[i] = 0;
+            groupCounts[i] = 0;
         }
         for (int ii=0;ii<ObjectsArray.Length;ii++)
         {
@@ -207,15 +207,15 @@ public class ChunkMaker : MonoBehaviour
             // group plus all earlier ones, so inserting there keeps same-kind objects in gathering
             // order. For example, with Finish, Ground, Finish the counts after two items are
             // [1,1], so the second Finish goes in at 1, giving F, F, G.
-            if (newArray.Count > GetArraySizeInIndex(arrayC, currentIndex))
+            if (newArray.Count > GetArraySizeInIndex(groupCounts, currentIndex))
             {
-                newArray.Insert(GetArraySizeInIndex(arrayC, currentIndex), ObjectsArray[ii]);
+                newArray.Insert(GetArraySizeInIndex(groupCounts, currentIndex), ObjectsArray[ii]);
             }
             else
             {
                 newArray.Add(ObjectsArray[ii]);
             }
-            arrayC[currentIndex]++;
+            groupCounts[currentIndex]++;
         }
         return newArray;
     }
@@ -223,11 +223,11 @@ public class ChunkMaker : MonoBehaviour
     List<ObjectProperty> SortingDynamicObjects(ObjectProperty[] ObjectsArray)
     {
         List<ObjectProperty> newArray = new List<ObjectProperty>();
-        int[] arrayC = new int[17];
+        int[] groupCounts = new int[17];
         int currentIndex = 0;
-        for (int i = 0; i < arrayC.Length; i++)
+        for (int i = 0; i < groupCounts.Length; i++)
         {
-            arrayC[i] = 0;
+            groupCounts[i] = 0;
         }
         for (int ii = 0; ii < ObjectsArray.Length; ii++)
         {
@@ -287,15 +287,15 @@ public class ChunkMaker : MonoBehaviour
             }
             // Same grouping as the fixed sort, with 17 groups. Any tag not listed falls into group
             // 16, after Coin.
-            if (newArray.Count > GetArraySizeInIndex(arrayC, currentIndex))
+            if (newArray.Count > GetArraySizeInIndex(groupCounts, currentIndex))
             {
-                newArray.Insert(GetArraySizeInIndex(arrayC, currentIndex), ObjectsArray[ii]);
+                newArray.Insert(GetArraySizeInIndex(groupCounts, currentIndex), ObjectsArray[ii]);
             }
             else
             {
                 newArray.Add(ObjectsArray[ii]);
             }
-            arrayC[currentIndex]++;
+            groupCounts[currentIndex]++;
         }
         return newArray;
     }
@@ -405,18 +405,18 @@ public class ChunkMaker : MonoBehaviour
     }
     void InsertInArray(Transform layer)
     {
-        List<ChunkLayer> List = new List<ChunkLayer>();
+        List<ChunkLayer> layerList = new List<ChunkLayer>();
         for (int i = 0; i < Properties.Layers.Length; i++)
         {
-            List.Add(Properties.Layers[i]);
+            layerList.Add(Properties.Layers[i]);
         }
         ChunkLayer newLayer = new ChunkLayer
         {
             LayerTransform = layer,
             Depth = (int)layer.position.z
         };
-        List.Add(newLayer);
-        Properties.Layers = List.ToArray();
+        layerList.Add(newLayer);
+        Properties.Layers = layerList.ToArray();
     }
     /// <summary>
     /// The layer stays in Properties.Layers and is only deactivated. CreateChunk still gathers its
