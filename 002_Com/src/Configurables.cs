@@ -872,7 +872,7 @@ public class Configurables
 	/// <param name="Value">If set to <c>true</c> value.</param>
 	public void SetLanguage (LanguageType Value)
 	{
-		_playerData [2] = 1;
+		_playerData [2] = (uint)LanguageType.Persian;
 	}
 
 	/// <summary>
