@@ -995,39 +995,39 @@ public class Configurables
 	/// <param name="Level">Level.</param>
 	public void SetAchievements (int Index, uint Level)
 	{
-		string _temp = _playerAchievement;
-		if (_temp == string.Empty) {
+		string _data = _playerAchievement;
+		if (_data == string.Empty) {
 			// With nothing stored, earlier indices are padded with 0. For example, Index 2 with
 			// Level 3 gives "0!0!3!".
 			for (int i = 0; i < Index; i++) {
-				_temp += "0";
-				_temp += _separators [0];
+				_data += "0";
+				_data += _separators [0];
 			}
-			_temp += Level.ToString ();
-			_temp += _separators [0];
+			_data += Level.ToString ();
+			_data += _separators [0];
 		} else {
 			string[] _values = _playerAchievement.Split (_separators, System.StringSplitOptions.RemoveEmptyEntries);
 			// Writing past the end pads the gap with zeros. For example, "1!2!" with Index 4 and
 			// Level 5 gives "1!2!0!0!5!".
 			if (Index >= _values.Length) {
 				for (int i = 0, _length = Index - _values.Length; i < _length; i++) {
-					_temp += "0";
-					_temp += _separators [0];
+					_data += "0";
+					_data += _separators [0];
 				}
-				_temp += Level.ToString ();
-				_temp += _separators [0];
+				_data += Level.ToString ();
+				_data += _separators [0];
 			} else {
 				// For an existing index the value is replaced and the whole list is rewritten with
 				// "!", which normalises any other separator.
 				_values [Index] = Level.ToString ();
-				_temp = string.Empty;
+				_data = string.Empty;
 				for (int i = 0; i < _values.Length; i++) {
-					_temp += _values [i];
-					_temp += _separators [0];
+					_data += _values [i];
+					_data += _separators [0];
 				}
 			}
 		}
-		_playerAchievement = _temp;
+		_playerAchievement = _data;
 	}
 
 	/// <summary>
@@ -1404,7 +1404,7 @@ public class Configurables
 		UpgradeProperty _properties = Resources.Load<UpgradeProperty> ("UpgradeProperty");
 
 		uint _maxheart = uint.Parse (_property.MaxHeart);
-		uint[] _PlayerStatus = new uint[_playerStatus.Length];
+		uint[] _remoteStatus = new uint[_playerStatus.Length];
 		uint[] _achievementlist = GetAchievementsLevelToUint () ?? new uint[0];
 		uint[] _achievementtemplate = new uint[_property.PlayerAchievement.Split (_separators, System.StringSplitOptions.RemoveEmptyEntries).Length];
 		PowerupPackage[] _powerup = new PowerupPackage[_powerups.Length];
@@ -1415,10 +1415,10 @@ public class Configurables
 			SavePlayerData ();
 		}
 
-		MakeStringToValue (_property.PlayerStatus, ref _PlayerStatus);
-		for (int i = 0; i < _PlayerStatus.Length; i++) {
+		MakeStringToValue (_property.PlayerStatus, ref _remoteStatus);
+		for (int i = 0; i < _remoteStatus.Length; i++) {
 			// Counters are summed, not maxed: local 4 kills plus remote 6 gives 10.
-			_playerStatus [i] += _PlayerStatus [i];
+			_playerStatus [i] += _remoteStatus [i];
 		}
 
 		MakeStringToValue (_property.PlayerAchievement, ref _achievementtemplate);
