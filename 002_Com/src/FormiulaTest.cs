@@ -76,8 +76,7 @@ public class FormiulaTest : MonoBehaviour
 
 	private void AddPoint(float X, float Y)
 	{
-		Vector2 temp = new Vector2(X, Y);
-		_pointsList.Add(temp);
+		_pointsList.Add(new Vector2(X, Y));
 		ShowDiagram();
 	}
 
