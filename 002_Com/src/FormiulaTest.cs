@@ -42,15 +42,15 @@ public class FormiulaTest : MonoBehaviour
 		{
 			ClearDate();
 
-			int temp = 1;
+			int value = 1;
 
 			for (int i = 1; i < 21; i++)
 			{
 				// For i 3 this gives 9 minus 2 equals 7, then Base is added.
-				temp = Mathf.FloorToInt((Mathf.Pow(i, 2) - (i-1)));
-				temp += Base;
+				value = Mathf.FloorToInt((Mathf.Pow(i, 2) - (i-1)));
+				value += Base;
 
-				AddPoint(i, temp);
+				AddPoint(i, value);
 			}
 		}
 
@@ -58,13 +58,13 @@ public class FormiulaTest : MonoBehaviour
 		{
 			ClearDate();
 
-			int temp = Mathf.FloorToInt(GemRequireBase);
+			int value = Mathf.FloorToInt(GemRequireBase);
 
 			for (int i = 1; i < 21; i++)
 			{
-				temp = Mathf.FloorToInt(3 * i) ; 
+				value = Mathf.FloorToInt(3 * i) ; 
 
-				AddPoint(i, temp);
+				AddPoint(i, value);
 			}
 		}
 
@@ -104,10 +104,10 @@ public class FormiulaTest : MonoBehaviour
 
 			if (i != 0)
 			{
-				float line = _pointsList[i - 1].y;
-				line /= 100;
+				float onePercent = _pointsList[i - 1].y;
+				onePercent /= 100;
 				float sum = _pointsList[i].y - _pointsList[i - 1].y;
-				addApercent = sum / line;
+				addApercent = sum / onePercent;
 			}
 
 			endHigth += addApercent;
@@ -123,21 +123,21 @@ public class FormiulaTest : MonoBehaviour
 		// Labels are made up front, capping the plot at 100 points.
 		for(int i=0;i<100;i++)
 		{
-			GameObject temp = Instantiate(Text);
-			_textList.Add(temp);
-			temp.SetActive(false);
+			GameObject label = Instantiate(Text);
+			_textList.Add(label);
+			label.SetActive(false);
 		}
 	}
 
 	private void ShowText(int Index, Vector3 Pos, string Text)
 	{
-		GameObject temp = _textList[Index];
+		GameObject label = _textList[Index];
 		// Pulls the label one unit toward the camera so it draws in front of the line.
 		Pos.z -= 1;
 
-		temp.transform.position = Pos;
-		temp.GetComponent<TextMesh>().text =Text;
-		temp.SetActive(true);
+		label.transform.position = Pos;
+		label.GetComponent<TextMesh>().text =Text;
+		label.SetActive(true);
 	}
 
 	private void Calling()
