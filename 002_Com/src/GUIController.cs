@@ -422,14 +422,14 @@ public class GUIController : MonoBehaviour
     /// </summary>
     public void StartGambeling(Button Rotate)
     {
-        int nomre = 2000;
-        if (_config.GetCoin() >= nomre)
+        int spinPrice = 2000;
+        if (_config.GetCoin() >= spinPrice)
         {
-            Animator _ref = Gardoone.GetComponent<Animator>();
-            _ref.Play("Rotate");
-            StartCoroutine(gambeling_chans(_ref));
+            Animator wheelAnimator = Gardoone.GetComponent<Animator>();
+            wheelAnimator.Play("Rotate");
+            StartCoroutine(gambeling_chans(wheelAnimator));
             Rotate.interactable = false;
-            _config.TakeCoin(nomre);
+            _config.TakeCoin(spinPrice);
         }
         else//show shop coin
         {
@@ -437,49 +437,49 @@ public class GUIController : MonoBehaviour
 
         }
     }
-    IEnumerator gambeling_chans(Animator gam)
+    IEnumerator gambeling_chans(Animator wheel)
     {
         // The spin lasts a random 2 to 4 seconds before the result is chosen.
         yield return new WaitForSeconds(Random.Range(2f, 4f));
-        // Random.Range with ints excludes the max, so _temp is 0..62. Band widths out of 63 are:
+        // Random.Range with ints excludes the max, so roll is 0..62. Band widths out of 63 are:
         // three empty slots at 4 each, then +100 at 10, +200 at 20, +300 at 14, +1000 at 4, +2500
         // at 2 and +5000 at 1.
-        int _temp = Random.Range(0, 63);
-        if (_temp >= 0 && _temp < 4)
-            gam.SetInteger("Item", (int)GambelingItems.empty);
-        else if (_temp >= 4 && _temp < 8)
-            gam.SetInteger("Item", (int)GambelingItems.empty1);
-        else if (_temp >= 8 && _temp < 12)
-            gam.SetInteger("Item", (int)GambelingItems.empty2);
-        else if (_temp >= 12 && _temp < 22)
-            gam.SetInteger("Item", (int)GambelingItems.one);
-        else if (_temp >= 22 && _temp < 42)
-            gam.SetInteger("Item", (int)GambelingItems.two);
-        else if (_temp >= 42 && _temp < 56)
-            gam.SetInteger("Item", (int)GambelingItems.three);
-        else if (_temp >= 56 && _temp < 60)
-            gam.SetInteger("Item", (int)GambelingItems.four);
-        else if (_temp >= 60 && _temp < 62)
-            gam.SetInteger("Item", (int)GambelingItems.five);
-        else if (_temp >= 62 && _temp < 63)
-            gam.SetInteger("Item", (int)GambelingItems.six);
+        int roll = Random.Range(0, 63);
+        if (roll >= 0 && roll < 4)
+            wheel.SetInteger("Item", (int)GambelingItems.empty);
+        else if (roll >= 4 && roll < 8)
+            wheel.SetInteger("Item", (int)GambelingItems.empty1);
+        else if (roll >= 8 && roll < 12)
+            wheel.SetInteger("Item", (int)GambelingItems.empty2);
+        else if (roll >= 12 && roll < 22)
+            wheel.SetInteger("Item", (int)GambelingItems.one);
+        else if (roll >= 22 && roll < 42)
+            wheel.SetInteger("Item", (int)GambelingItems.two);
+        else if (roll >= 42 && roll < 56)
+            wheel.SetInteger("Item", (int)GambelingItems.three);
+        else if (roll >= 56 && roll < 60)
+            wheel.SetInteger("Item", (int)GambelingItems.four);
+        else if (roll >= 60 && roll < 62)
+            wheel.SetInteger("Item", (int)GambelingItems.five);
+        else if (roll >= 62 && roll < 63)
+            wheel.SetInteger("Item", (int)GambelingItems.six);
 
 
         // Gives the wheel 4.5 seconds to land on the chosen slot before the prize is applied.
         yield return new WaitForSeconds(4.5f);
-        if (_temp >= 0 && _temp < 4)
+        if (roll >= 0 && roll < 4)
         {
             StartCoroutine(Hide_Gambeling());
         }
-        else if (_temp >= 4 && _temp < 8)
+        else if (roll >= 4 && roll < 8)
         {
             StartCoroutine(Hide_Gambeling());
         }
-        else if (_temp >= 8 && _temp < 12)
+        else if (roll >= 8 && roll < 12)
         {
             StartCoroutine(Hide_Gambeling());
         }
-        else if (_temp >= 12 && _temp < 22)
+        else if (roll >= 12 && roll < 22)
         {
             // For winning slots, the panel hides only after Call_increas reports that the distance
             // has been added.
@@ -490,7 +490,7 @@ public class GUIController : MonoBehaviour
                 DistancePanel.gameObject.SetActive(false);
             });
         }
-        else if (_temp >= 22 && _temp < 42)
+        else if (roll >= 22 && roll < 42)
         {
             DistancePanel.Play("DistancePanel");
             _refGameManager.Call_increas(200, () =>
@@ -500,7 +500,7 @@ public class GUIController : MonoBehaviour
 
             });
         }
-        else if (_temp >= 42 && _temp < 56)
+        else if (roll >= 42 && roll < 56)
         {
             DistancePanel.Play("DistancePanel");
             _refGameManager.Call_increas(300, () =>
@@ -509,7 +509,7 @@ public class GUIController : MonoBehaviour
                 DistancePanel.gameObject.SetActive(false);
             });
         }
-        else if (_temp >= 56 && _temp < 60)
+        else if (roll >= 56 && roll < 60)
         {
             DistancePanel.Play("DistancePanel");
             _refGameManager.Call_increas(1000, () =>
@@ -518,7 +518,7 @@ public class GUIController : MonoBehaviour
                 DistancePanel.gameObject.SetActive(false);
             });
         }
-        else if (_temp >= 60 && _temp < 62)
+        else if (roll >= 60 && roll < 62)
         {
             DistancePanel.Play("DistancePanel");
             _refGameManager.Call_increas(2500, () =>
@@ -527,7 +527,7 @@ public class GUIController : MonoBehaviour
                 DistancePanel.gameObject.SetActive(false);
             });
         }
-        else if (_temp >= 62 && _temp < 63)
+        else if (roll >= 62 && roll < 63)
         {
             DistancePanel.Play("DistancePanel");
             _refGameManager.Call_increas(5000, () =>
@@ -702,17 +702,17 @@ public class GUIController : MonoBehaviour
     /// </summary>
     void HorizontalMirror(RectTransform RefRect)
     {
-        Vector2 a = Vector2.zero;
-        Vector2 b = Vector2.zero;
+        Vector2 current = Vector2.zero;
+        Vector2 mirrored = Vector2.zero;
 
-        a.x = RefRect.anchorMin.x;
-        a.y = RefRect.anchorMax.x;
+        current.x = RefRect.anchorMin.x;
+        current.y = RefRect.anchorMax.x;
 
-        b.x = 1 - a.y;
-        b.y = 1 - a.x;
+        mirrored.x = 1 - current.y;
+        mirrored.y = 1 - current.x;
 
-        RefRect.anchorMin = new Vector2(b.x, RefRect.anchorMin.y);
-        RefRect.anchorMax = new Vector2(b.y, RefRect.anchorMax.y);
+        RefRect.anchorMin = new Vector2(mirrored.x, RefRect.anchorMin.y);
+        RefRect.anchorMax = new Vector2(mirrored.y, RefRect.anchorMax.y);
     }
     #endregion
 
