@@ -25,23 +25,23 @@ public class GetVersion : MonoBehaviour
         WWW www = new WWW(URL + GameName);
         StartCoroutine(Query(www));
     }
-    IEnumerator Query(WWW Q)
+    IEnumerator Query(WWW request)
     {
-        yield return Q;
+        yield return request;
         // On a request error neither panel opens and play continues.
-        if (Q.error == null)
+        if (request.error == null)
         {
             JsonReader reader = new JsonReader();
             // The JSON keys must match the field names "version" and "forceUpdate".
-            Detail Det = reader.Read<Detail>(Q.text);
+            Detail detail = reader.Read<Detail>(request.text);
 
             // Any version mismatch opens a panel, whether the release is older or newer;
             // forceUpdate picks which panel.
-            if (Application.version != Det.version && Det.forceUpdate)
+            if (Application.version != detail.version && detail.forceUpdate)
             {
                 GameForceUpdatePanel.SetActive(true);
             }
-            else if(Application.version != Det.version && Det.forceUpdate == false)
+            else if(Application.version != detail.version && detail.forceUpdate == false)
             {
                 GameUpdatePanel.SetActive(true);
             }
