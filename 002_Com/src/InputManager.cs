@@ -38,8 +38,8 @@ public class InputManager : MonoBehaviour
         // fingers give several attacks.
         for (int i = 0; i < Input.touchCount; i++)
         {
-            var touch = Input.GetTouch(i).phase;
-            if (touch == TouchPhase.Began)
+            var phase = Input.GetTouch(i).phase;
+            if (phase == TouchPhase.Began)
             {
                 TapToAttack(Input.GetTouch(i).position);
             }
