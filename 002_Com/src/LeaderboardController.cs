@@ -146,40 +146,40 @@ public class LeaderboardController : UiPanel
 			// Brackets are inclusive on both ends and each one starts one above the previous end,
 			// so every score of 200 or more maps to one tab. For example, 1500 selects index 1 and
 			// 100001 selects index 7. This needs at least 8 tabs.
-			int a = -1;
+			int tabIndex = -1;
 			if( highScore >= 200 && highScore <= 1000) {
-				a = 0;
+				tabIndex = 0;
 				ScoreRangeToggleTabs[0].isOn = true;
 			}
 			else if( highScore >= 1001 && highScore <= 2000) {
-				a = 1;
+				tabIndex = 1;
 				ScoreRangeToggleTabs[1].isOn = true;
 			}
 			else if( highScore >= 2001 && highScore <= 5000) {
-				a = 2;
+				tabIndex = 2;
 				ScoreRangeToggleTabs[2].isOn = true;
 			}
 			else if( highScore >= 5001 && highScore <= 10000) {
-				a = 3;
+				tabIndex = 3;
 				ScoreRangeToggleTabs[3].isOn = true;
 			}
 			else if( highScore >= 10001 && highScore <= 20000) {
-				a = 4;
+				tabIndex = 4;
 				ScoreRangeToggleTabs[4].isOn = true;
 			}
 			else if( highScore >= 20001 && highScore <= 50000) {
-				a = 5;
+				tabIndex = 5;
 				ScoreRangeToggleTabs[5].isOn = true;
 			}
 			else if( highScore >= 50001 && highScore <= 100000) {
-				a = 6;
+				tabIndex = 6;
 				ScoreRangeToggleTabs[6].isOn = true;
 			}
 			else if( highScore >= 100001) {
-				a = 7;
+				tabIndex = 7;
 				ScoreRangeToggleTabs[7].isOn = true;
 			}
-			ScoreRangeToggleTabs[a].transform.GetChild(0).GetComponent<LeaderboardToggleAnim>().SetGreenText();
+			ScoreRangeToggleTabs[tabIndex].transform.GetChild(0).GetComponent<LeaderboardToggleAnim>().SetGreenText();
 		}
 	}
 	public override void Hide ()
