@@ -22,8 +22,7 @@ public class LeaderboardToggleAnim : MonoBehaviour
 		// grandparent and the rest reuse it.
 		if (CoverImage == null)
 		{
-			Transform findImage = transform.parent.parent.GetChild(transform.parent.parent.childCount - 1);
-			CoverImage = findImage.GetComponent<Image>();
+			CoverImage = transform.parent.parent.GetChild(transform.parent.parent.childCount - 1).GetComponent<Image>();
 		}
 
 		from = transform.localPosition.y;
