@@ -47,8 +47,7 @@ public class LoadingSystem : MonoBehaviour
     public void LoadChapterNumber(int ChapterIndex)
     {
         ChapterProperty _chapterProperty = Resources.Load<ChapterProperty>("ChapterProperty");
-        string _levelName = _chapterProperty.GetChapterName(ChapterIndex);
-        LoadLevelWithName(_levelName);
+        LoadLevelWithName(_chapterProperty.GetChapterName(ChapterIndex));
     }
 
     public void ResetRoom()
