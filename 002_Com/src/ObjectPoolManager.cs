@@ -79,7 +79,7 @@ public class ObjectPoolManager : MonoBehaviour
         {
             // New instances start 100 units left of the origin and inactive, keeping them out of
             // view until taken from the pool.
-            GameObject temp_object = (GameObject)Instantiate(Info.Prefab, Vector2.left * 100, Info.Prefab.transform.rotation);
+            GameObject temp_object = Instantiate(Info.Prefab, Vector2.left * 100, Info.Prefab.transform.rotation);
             temp_object.name = temp_object.name + "_" + i;
             temp_list.Add(temp_object);
             temp_object.SetActive(false);
@@ -93,7 +93,7 @@ public class ObjectPoolManager : MonoBehaviour
         List<GameObject> temp_list = new List<GameObject>();
         for (int i = 0; i < Info.MaxAmount; i++)
         {
-            GameObject temp_object = (GameObject)Instantiate(Info.Prefab, Vector2.left * 100, Info.Prefab.transform.rotation);
+            GameObject temp_object = Instantiate(Info.Prefab, Vector2.left * 100, Info.Prefab.transform.rotation);
             temp_object.name = temp_object.name + "_" + i;
             // Every init prefab needs a StaticObjectController component, or this line throws.
             temp_object.GetComponent<StaticObjectController>().Setup(this, Audio, Player);
@@ -110,7 +110,7 @@ public class ObjectPoolManager : MonoBehaviour
     /// </summary>
     public GameObject CreateObject(GameObject Info)
     {
-        GameObject temp_object = (GameObject)Instantiate(Info, Vector2.left * 100, Info.transform.rotation);
+        GameObject temp_object = Instantiate(Info, Vector2.left * 100, Info.transform.rotation);
         // Suffix is the list size before the add, so a pool of 5 names the copy "_5".
         temp_object.name = temp_object.name + "_" + _refObjectsPool[Info.tag].Count;
 
