@@ -32,10 +32,10 @@ public class ObjectPoolManager : MonoBehaviour
         AudioController audio = FindObjectOfType<AudioController>();
         Transform player = GameObject.FindWithTag("Player").transform;
         // Sized to hold both init arrays; enemies fill the first slots, then init objects follow
-        // from temp_index.
+        // from tagIndex.
         _initTagList = new string[InitObjPrefab.Length + InitEnemyPrefab.Length];
 
-        int temp_index = 0;
+        int tagIndex = 0;
 
         // The chunk prefab is pooled first, before the enemy and object lists.
         CreateObjectList(ChunkObjPrefab);
@@ -45,13 +45,13 @@ public class ObjectPoolManager : MonoBehaviour
         {
             CreateInitObjectList(InitEnemyPrefab[i], audio, player);
             _initTagList[i] = InitEnemyPrefab[i].Prefab.tag;
-            temp_index++;
+            tagIndex++;
         }
         for (int j = 0; j < InitObjPrefab.Length; j++)
         {
             CreateInitObjectList(InitObjPrefab[j], audio, player);
-            _initTagList[temp_index] = InitObjPrefab[j].Prefab.tag;
-            temp_index++;
+            _initTagList[tagIndex] = InitObjPrefab[j].Prefab.tag;
+            tagIndex++;
         }
 
         for (int i = 0; i < EnemyObjPrefab.Length; i++)
@@ -74,33 +74,33 @@ public class ObjectPoolManager : MonoBehaviour
 
     public void CreateObjectList(ObjectValue Info)
     {
-        List<GameObject> temp_list = new List<GameObject>();
+        List<GameObject> units = new List<GameObject>();
         for (int i = 0; i < Info.MaxAmount; i++)
         {
             // New instances start 100 units left of the origin and inactive, keeping them out of
             // view until taken from the pool.
-            GameObject temp_object = Instantiate(Info.Prefab, Vector2.left * 100, Info.Prefab.transform.rotation);
-            temp_object.name = temp_object.name + "_" + i;
-            temp_list.Add(temp_object);
-            temp_object.SetActive(false);
+            GameObject unit = Instantiate(Info.Prefab, Vector2.left * 100, Info.Prefab.transform.rotation);
+            unit.name = unit.name + "_" + i;
+            units.Add(unit);
+            unit.SetActive(false);
         }
         // Throws if the tag is already pooled, so this can only be called once per tag.
-        _refObjectsPool.Add(Info.Prefab.tag, temp_list);
+        _refObjectsPool.Add(Info.Prefab.tag, units);
     }
 
     public void CreateInitObjectList(ObjectValue Info, AudioController Audio, Transform Player)
     {
-        List<GameObject> temp_list = new List<GameObject>();
+        List<GameObject> units = new List<GameObject>();
         for (int i = 0; i < Info.MaxAmount; i++)
         {
-            GameObject temp_object = Instantiate(Info.Prefab, Vector2.left * 100, Info.Prefab.transform.rotation);
-            temp_object.name = temp_object.name + "_" + i;
+            GameObject unit = Instantiate(Info.Prefab, Vector2.left * 100, Info.Prefab.transform.rotation);
+            unit.name = unit.name + "_" + i;
             // Every init prefab needs a StaticObjectController component, or this line throws.
-            temp_object.GetComponent<StaticObjectController>().Setup(this, Audio, Player);
-            temp_list.Add(temp_object);
-            temp_object.SetActive(false);
+            unit.GetComponent<StaticObjectController>().Setup(this, Audio, Player);
+            units.Add(unit);
+            unit.SetActive(false);
         }
-        _refObjectsPool.Add(Info.Prefab.tag, temp_list);
+        _refObjectsPool.Add(Info.Prefab.tag, units);
     }
 
 
@@ -110,9 +110,9 @@ public class ObjectPoolManager : MonoBehaviour
     /// </summary>
     public GameObject CreateObject(GameObject Info)
     {
-        GameObject temp_object = Instantiate(Info, Vector2.left * 100, Info.transform.rotation);
+        GameObject unit = Instantiate(Info, Vector2.left * 100, Info.transform.rotation);
         // Suffix is the list size before the add, so a pool of 5 names the copy "_5".
-        temp_object.name = temp_object.name + "_" + _refObjectsPool[Info.tag].Count;
+        unit.name = unit.name + "_" + _refObjectsPool[Info.tag].Count;
 
         // Copies of init prefabs get the same Setup call as the ones created in Awake.
         for (int i = 0; i < _initTagList.Length; i++)
@@ -121,14 +121,14 @@ public class ObjectPoolManager : MonoBehaviour
             {
                 AudioController Audio = FindObjectOfType<AudioController>();
                 Transform player = GameObject.FindWithTag("Player").transform;
-                temp_object.GetComponent<StaticObjectController>().Setup(this, Audio, player);
+                unit.GetComponent<StaticObjectController>().Setup(this, Audio, player);
                 break;
             }
         }
 
-        temp_object.SetActive(false);
-        _refObjectsPool[Info.tag].Add(temp_object);
-        return temp_object;
+        unit.SetActive(false);
+        _refObjectsPool[Info.tag].Add(unit);
+        return unit;
     }
 
     /// <summary>
@@ -139,9 +139,9 @@ public class ObjectPoolManager : MonoBehaviour
     {
         for (int i = 0; i < _refObjectsPool[TagName].Count; i++)
         {
-            GameObject temp_object = _refObjectsPool[TagName][i];
-            if ((temp_object.activeSelf == ActiveSelf))
-                return temp_object;
+            GameObject unit = _refObjectsPool[TagName][i];
+            if ((unit.activeSelf == ActiveSelf))
+                return unit;
         }
         return CreateObject(_refObjectsPool[TagName][0]);
     }
@@ -152,21 +152,21 @@ public class ObjectPoolManager : MonoBehaviour
     {
         for (int i = 0; i < _refObjectsPool[TagName].Count; i++)
         {
-            GameObject temp_object = _refObjectsPool[TagName][i];
-            if (temp_object.activeSelf == ActiveSelf)
+            GameObject unit = _refObjectsPool[TagName][i];
+            if (unit.activeSelf == ActiveSelf)
             {
                 if (!isChild)
                 {
-                    if (temp_object.transform.parent == null)
+                    if (unit.transform.parent == null)
                     {
-                        return temp_object;
+                        return unit;
 
                     }
                 }
                 else
                 {
-                    if (temp_object.transform.parent != null)
-                        return temp_object;
+                    if (unit.transform.parent != null)
+                        return unit;
                 }
             }
         }
@@ -180,9 +180,9 @@ public class ObjectPoolManager : MonoBehaviour
     {
         for (int i = 0; i < _refObjectsPool[TagName].Count; i++)
         {
-            GameObject temp_object = _refObjectsPool[TagName][i];
-            if ((temp_object.activeSelf == ActiveSelf) && (temp_object.transform.childCount == ChildCount))
-                return temp_object;
+            GameObject unit = _refObjectsPool[TagName][i];
+            if ((unit.activeSelf == ActiveSelf) && (unit.transform.childCount == ChildCount))
+                return unit;
         }
         return CreateObject(_refObjectsPool[TagName][0]);
     }
@@ -191,16 +191,16 @@ public class ObjectPoolManager : MonoBehaviour
     /// </summary>
     public GameObject GetFreeUnitLimited(string TagName)
     {
-        GameObject temp_object = null;
+        GameObject unit = null;
         for (int i = 0; i < _refObjectsPool[TagName].Count; i++)
         {
             if (_refObjectsPool[TagName][i].activeSelf == false)
             {
-                temp_object = _refObjectsPool[TagName][i];
+                unit = _refObjectsPool[TagName][i];
                 break;
             }
         }
-        return temp_object;
+        return unit;
     }
     public List<GameObject> GetObjectList(string TagName)
     {
