@@ -563,10 +563,10 @@ public class PlayerController : MonoBehaviour
     {
         // The pooled object is placed at the hero's center before it is handed out, so a stick
         // always starts from the hero.
-        StickController Temp= _delGiveStick("Stick", false).GetComponent<StickController>();
+        StickController stick= _delGiveStick("Stick", false).GetComponent<StickController>();
 
-        Temp.transform.position = CenterOfCharacter.position;
-        return Temp;
+        stick.transform.position = CenterOfCharacter.position;
+        return stick;
     }
 
     public void DieAnimationFinish()
