@@ -24,15 +24,15 @@ public struct PlayerStatusUi
         // Slot order is fixed: 0 coins, 1 sticks, 2 kills, 3 to 5 wolf types, 6 squirrel, 7 saw, 8
         // mushroom. The array needs at least 9 entries. The format writes 0 as "0", not as an
         // empty string.
-        TotalCoinField.text = StatusList[0].ToString("###,###,###,##0");
-        TotalBreakStickField.text = StatusList[1].ToString("###,###,###,##0");
-        TotalKillField.text = StatusList[2].ToString("###,###,###,##0");
-        WolfTypeOneKillField.text = StatusList[3].ToString("###,###,###,##0");
-        WolfTypeTwoKillField.text = StatusList[4].ToString("###,###,###,##0");
-        WolfTypeThreeKillField.text = StatusList[5].ToString("###,###,###,##0");
-        SquirrelKillField.text = StatusList[6].ToString("###,###,###,##0");
-        SawKillField.text = StatusList[7].ToString("###,###,###,##0");
-        MushroomKillField.text = StatusList[8].ToString("###,###,###,##0");
+        TotalCoinField.text = StatusList[(int)PlayerStatusModel.TotalCoin].ToString("###,###,###,##0");
+        TotalBreakStickField.text = StatusList[(int)PlayerStatusModel.TotalBreakStick].ToString("###,###,###,##0");
+        TotalKillField.text = StatusList[(int)PlayerStatusModel.TotalKill].ToString("###,###,###,##0");
+        WolfTypeOneKillField.text = StatusList[(int)PlayerStatusModel.WolfTypeOneKill].ToString("###,###,###,##0");
+        WolfTypeTwoKillField.text = StatusList[(int)PlayerStatusModel.WolfTypeTwoKill].ToString("###,###,###,##0");
+        WolfTypeThreeKillField.text = StatusList[(int)PlayerStatusModel.WolfTypeThreeKill].ToString("###,###,###,##0");
+        SquirrelKillField.text = StatusList[(int)PlayerStatusModel.SquirrelKill].ToString("###,###,###,##0");
+        SawKillField.text = StatusList[(int)PlayerStatusModel.SawKill].ToString("###,###,###,##0");
+        MushroomKillField.text = StatusList[(int)PlayerStatusModel.MushroomKill].ToString("###,###,###,##0");
     }
     public void SetHighScore(string Value)
     {
