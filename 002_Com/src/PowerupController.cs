@@ -57,19 +57,19 @@ public class PowerupController : MonoBehaviour
                 case PowerupType.Magnet:
                     // Button indices are fixed: 0 shield, 1 bolt, 2 dunky, 3 magnet. They must
                     // match the order of GUIController's powerupsButt array.
-                    GUIController.instanc.powerupsButt[3].interactable = false;
+                    GUIController.instanc.powerupsButt[(int)PowerupType.Magnet].interactable = false;
                 break;
 
                 case PowerupType.Shield:
-                    GUIController.instanc.powerupsButt[0].interactable = false;
+                    GUIController.instanc.powerupsButt[(int)PowerupType.Shield].interactable = false;
                 break;
 
                 case PowerupType.Bolt:
-                    GUIController.instanc.powerupsButt[1].interactable = false;
+                    GUIController.instanc.powerupsButt[(int)PowerupType.Bolt].interactable = false;
                 break;
 
                 case PowerupType.Dunky:
-                    GUIController.instanc.powerupsButt[2].interactable = false;
+                    GUIController.instanc.powerupsButt[(int)PowerupType.Dunky].interactable = false;
                 break;
             }
 
@@ -82,28 +82,28 @@ public class PowerupController : MonoBehaviour
             StopCoroutine(_updates[(int)Type]);
             switch (Type){
                     case PowerupType.Magnet:
-                        GUIController.instanc.powerupsButt[3].interactable = false;
+                        GUIController.instanc.powerupsButt[(int)PowerupType.Magnet].interactable = false;
                         _magnetTimer = 0;
                         var packageMagpet = _config.GetPowerup(Type);
                         _updates[(int)Type] = StartCoroutine(MagnetUpdate(packageMagpet.Package.Time, 1));
                     break;
 
                     case PowerupType.Shield:
-                        GUIController.instanc.powerupsButt[0].interactable = false;
+                        GUIController.instanc.powerupsButt[(int)PowerupType.Shield].interactable = false;
                         _shieldTimer = 0;
                         var packageShild = _config.GetPowerup(Type);
                         _updates[(int)Type] = StartCoroutine(ShieldUpdate(packageShild.Package.Time, 1));
                     break;
 
                     case PowerupType.Bolt:
-                        GUIController.instanc.powerupsButt[1].interactable = false;
+                        GUIController.instanc.powerupsButt[(int)PowerupType.Bolt].interactable = false;
                         _boltTimer = 0;
                         var packageBolt = _config.GetPowerup(Type);
                         _updates[(int)Type] = StartCoroutine(BoltUpdate(packageBolt.Package.Time, 1));
                     break;
 
                     case PowerupType.Dunky:
-                        GUIController.instanc.powerupsButt[2].interactable = false;
+                        GUIController.instanc.powerupsButt[(int)PowerupType.Dunky].interactable = false;
                         _dunkyTimer = 0;
                         var packageDunky = _config.GetPowerup(Type);
                         _updates[(int)Type] = StartCoroutine(DunkyUpdate(packageDunky.Package.Time, 1));
@@ -226,7 +226,7 @@ public class PowerupController : MonoBehaviour
             _shieldTimer = 0;
             _shieldEnabled = true;
 
-            GUIController.instanc.powerupsButt[0].interactable = true;
+            GUIController.instanc.powerupsButt[(int)PowerupType.Shield].interactable = true;
         }
         _inReviveShield = false;
     }
@@ -335,7 +335,7 @@ public class PowerupController : MonoBehaviour
 
             _boltTimer = 0;
             _boltEnabled = true;
-            GUIController.instanc.powerupsButt[1].interactable = true;
+            GUIController.instanc.powerupsButt[(int)PowerupType.Bolt].interactable = true;
 
         }
 
@@ -385,7 +385,7 @@ public class PowerupController : MonoBehaviour
 
             _dunkyTimer = 0;
             _dunkyEnabled = true;
-            GUIController.instanc.powerupsButt[2].interactable = true;
+            GUIController.instanc.powerupsButt[(int)PowerupType.Dunky].interactable = true;
         }
     }
 
@@ -451,7 +451,7 @@ public class PowerupController : MonoBehaviour
 
             _magnetTimer = 0;
             _magnetEnabled = true;
-            GUIController.instanc.powerupsButt[3].interactable = true;
+            GUIController.instanc.powerupsButt[(int)PowerupType.Magnet].interactable = true;
         }
     }
 
