@@ -28,7 +28,7 @@ public class UpgradeController : UiPanel
     /// <summary>
     /// Blend value for the fully hidden panel; SetupMenu treats reaching it as the end of a hide.
     /// </summary>
-    private const int _zeroBlend = -2;
+    private const int _hiddenBlend = -2;
 
     public event Delegates.NoneValue EvnBuy;
 
@@ -52,17 +52,17 @@ public class UpgradeController : UiPanel
         // the name and description lookups below use this language.
         var properties = Resources.Load<UpgradeProperty>("UpgradeProperty").Instance(Config.GetLanguage());
 
-        var priceList = new int[5];
-        var maxLevel = new int[5];
-        var currentLevel = new int[5];
-        var smallSpriteList = new Sprite[5];
-        var largeSpriteList = new Sprite[5];
-        var nameList = new string[5];
-        var descriptionList = new string[5];
+        var priceList = new int[UpgradeProperty.NumberOfPowerups];
+        var maxLevel = new int[UpgradeProperty.NumberOfPowerups];
+        var currentLevel = new int[UpgradeProperty.NumberOfPowerups];
+        var smallSpriteList = new Sprite[UpgradeProperty.NumberOfPowerups];
+        var largeSpriteList = new Sprite[UpgradeProperty.NumberOfPowerups];
+        var nameList = new string[UpgradeProperty.NumberOfPowerups];
+        var descriptionList = new string[UpgradeProperty.NumberOfPowerups];
 
-        var powerupType = new PowerupType[5];
+        var powerupType = new PowerupType[UpgradeProperty.NumberOfPowerups];
 
-        for (var i = 0; i < 5; i++)
+        for (var i = 0; i < UpgradeProperty.NumberOfPowerups; i++)
         {
             // Powerup rows read level and price from the config; the heart row reads them from
             // UpgradeProperty.
@@ -130,17 +130,17 @@ public class UpgradeController : UiPanel
     {
         var properties = Resources.Load<UpgradeProperty>("UpgradeProperty").Instance(_config.GetLanguage());
 
-        var priceList = new int[5];
-        var maxLevel = new int[5];
-        var currentLevel = new int[5];
-        var smallSpriteList = new Sprite[5];
-        var largeSpriteList = new Sprite[5];
-        var nameList = new string[5];
-        var descriptionList = new string[5];
+        var priceList = new int[UpgradeProperty.NumberOfPowerups];
+        var maxLevel = new int[UpgradeProperty.NumberOfPowerups];
+        var currentLevel = new int[UpgradeProperty.NumberOfPowerups];
+        var smallSpriteList = new Sprite[UpgradeProperty.NumberOfPowerups];
+        var largeSpriteList = new Sprite[UpgradeProperty.NumberOfPowerups];
+        var nameList = new string[UpgradeProperty.NumberOfPowerups];
+        var descriptionList = new string[UpgradeProperty.NumberOfPowerups];
 
-        var powerupType = new PowerupType[5];
+        var powerupType = new PowerupType[UpgradeProperty.NumberOfPowerups];
 
-        for (var i = 0; i < 5; i++)
+        for (var i = 0; i < UpgradeProperty.NumberOfPowerups; i++)
         {
             if (i < 4)
             {
@@ -301,10 +301,9 @@ public class UpgradeController : UiPanel
     /// Maps horizontal scroll position to the blend so the panel tracks the scroll; x = 0.25 gives
     /// a blend of 0.75.
     /// </summary>
-    public void Scrolling(Vector2 V2)
+    public void Scrolling(Vector2 Position)
     {
-        var value = 1 - V2.x;
-        _animator.SetFloat("Blend", value);
+        _animator.SetFloat("Blend", 1 - Position.x);
     }
 
     public override void HidePanelCompleted()
@@ -331,7 +330,7 @@ public class UpgradeController : UiPanel
         CheckAllPrice();
         var from = 1 - ItemsScroll.normalizedPosition.x;
 
-        StartCoroutine(SetupMenu(_zeroBlend, from));
+        StartCoroutine(SetupMenu(_hiddenBlend, from));
     }
 
         public override void Hide()
@@ -343,7 +342,7 @@ public class UpgradeController : UiPanel
         CloseButton.interactable = false;
 
         // A coarser 0.1 threshold ends the close sooner than the default 0.01.
-        StartCoroutine(SetupMenu(_animator.GetFloat("Blend"), _zeroBlend, 0.1f));
+        StartCoroutine(SetupMenu(_animator.GetFloat("Blend"), _hiddenBlend, 0.1f));
     }
 
         /// <summary>
@@ -414,7 +413,7 @@ public class UpgradeController : UiPanel
 
     /// <summary>
     /// Eases the blend from From towards To by Lerp each frame until they are within Sensitive,
-    /// then snaps to To. Reaching _zeroBlend counts as a finished hide; any other target counts as
+    /// then snaps to To. Reaching _hiddenBlend counts as a finished hide; any other target counts as
     /// a finished show.
     /// </summary>
     private IEnumerator SetupMenu(float From, float To, float Sensitive = 0.01f)
@@ -431,7 +430,7 @@ public class UpgradeController : UiPanel
         _animator.SetFloat("Blend", To);
         _inProgress = false;
 
-        if (To == _zeroBlend)
+        if (To == _hiddenBlend)
             HidePanelCompleted();
         else
         {
