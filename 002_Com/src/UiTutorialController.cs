@@ -56,8 +56,7 @@ public class UiTutorialController : MonoBehaviour
 				TutorialList[i].SetOpenEvent();
 			}
 
-			Graphic[] graphics = TutorialList[i].GetGraphics();
-			SetAlpha(graphics, 0f);
+			SetAlpha(TutorialList[i].GetGraphics(), 0f);
 			TutorialList[i].TutorialField.SetActive(false);
 		}
 
@@ -124,19 +123,19 @@ public class UiTutorialController : MonoBehaviour
 
 		_backgroundRect.sizeDelta = maxSize;
 
-		Graphic[] tempGraphics = Tutorial.GetGraphics();
+		Graphic[] graphics = Tutorial.GetGraphics();
 		timer = 0;
-		SetAlpha(tempGraphics, timer);
+		SetAlpha(graphics, timer);
 		Tutorial.TutorialField.SetActive(true);
 
 		while(timer<1f)
 		{
 			timer += Time.unscaledDeltaTime * ShowSpeed;
-			SetAlpha(tempGraphics, timer);
+			SetAlpha(graphics, timer);
 			yield return new WaitForEndOfFrame();
 		}
 
-		SetAlpha(tempGraphics, 1f);
+		SetAlpha(graphics, 1f);
 		_state = ScreenStatus.Show;
 	}
 
@@ -146,16 +145,16 @@ public class UiTutorialController : MonoBehaviour
 	private IEnumerator HideTutorial(UiTutorialProperty Tutorial)
 	{
 		float timer = 0;
-		Graphic[] tempGraphics = Tutorial.GetGraphics();
+		Graphic[] graphics = Tutorial.GetGraphics();
 
 		timer = 1f;
 		while (timer > 0)
 		{
 			timer -= Time.unscaledDeltaTime * HideSpeed ;
-			SetAlpha(tempGraphics, timer);
+			SetAlpha(graphics, timer);
 			yield return new WaitForEndOfFrame();
 		}
-		SetAlpha(tempGraphics, 0);
+		SetAlpha(graphics, 0);
 		Tutorial.TutorialField.SetActive(false);
 
 		// Timer starts near zero after the fade, so shrinking also lasts about one second whatever
@@ -184,7 +183,7 @@ public class UiTutorialController : MonoBehaviour
 
 	private void SetAlpha(Graphic[] GraphicList, float Value)
 	{
-		Color temp = Color.white;
+		Color color = Color.white;
 		// Clamps to 0..1 because the fade loops overshoot on their last step.
 		if(Value<0)
 		{
@@ -197,9 +196,9 @@ public class UiTutorialController : MonoBehaviour
 
 		for(int i=0;i<GraphicList.Length;i++)
 		{
-			temp = GraphicList[i].color;
-			temp.a = Value;
-			GraphicList[i].color = temp;
+			color = GraphicList[i].color;
+			color.a = Value;
+			GraphicList[i].color = color;
 		}
 	}
 
