@@ -45,9 +45,9 @@ public class WeatherController : MonoBehaviour
 			yield return new WaitForSeconds(RepeatTime);
 			// Sum of two 0..49 rolls gives 0..98 weighted toward 49, so PercentChanse is not a
 			// linear percentage; 50 passes roughly half the time.
-			int temp = Random.Range(0, 50) + Random.Range(0, 50);
+			int roll = Random.Range(0, 50) + Random.Range(0, 50);
 
-			if(temp<PercentChanse)
+			if(roll<PercentChanse)
 			{
 				float vol = 1f;
 				WaitForEndOfFrame Step = new WaitForEndOfFrame();
