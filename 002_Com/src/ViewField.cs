@@ -187,9 +187,9 @@ public struct TutorialProperty
         UiController.Setup(Config);
     }
 
-    public void ShowTutorial(int num)
+    public void ShowTutorial(int Number)
     {
-        UiController.MakeTutorial(num);
+        UiController.MakeTutorial(Number);
     }
 }
 
