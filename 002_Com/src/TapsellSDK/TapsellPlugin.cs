@@ -307,7 +307,7 @@ public class TapsellPlugin : MonoBehaviour
             EvnStatusAd(TapsellStatus.NoAvailable);
     }
 
-    private void onNoNetworkAd(string zoneType)
+    private void onNoNetworkAd(string zoneId)
     {
         _availableAd = false;
 
