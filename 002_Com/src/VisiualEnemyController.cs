@@ -42,9 +42,8 @@ public class VisiualEnemyController : EnemyController {
     //
     protected void IntroFinish()
     {
-        // Status 0 is passed as a plain number. Colliders are enabled only here after the intro,
-        // so the enemy can't be hit while waking.
-        PlayAnimation(0);
+        // Colliders are enabled only here after the intro, so the enemy can't be hit while waking.
+        PlayAnimation(Status.Idle);
         SetCollidersEnabled(true);
     }
 
