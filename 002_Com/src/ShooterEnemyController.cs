@@ -85,7 +85,7 @@ public class ShooterEnemyController : EnemyController
         axe.transform.SetParent(transform.parent);
         axe.Activated(ShootingPoint.position, BulletSpeed);
 
-        // Shooting is not called in these files; after a shot the animation goes back to Idle.
+        // An event of the attack animation calls Shooting; after a shot the animation goes back to Idle.
         PlayAnimation(Status.Idle);
     }
 
