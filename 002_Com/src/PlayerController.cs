@@ -75,9 +75,6 @@ public class PlayerController : MonoBehaviour
     [HideInInspector]
     public CameraController CamController;
 
-    private static Dictionary<string, int> kg;
-    private static Dictionary<string, int> kh;
-
     public  status      _state;
     private status      _curState
     {

@@ -77,8 +77,6 @@ public class ShopController : MonoBehaviour
     public const String HEART_CURRENCY_PACK_6_ID = "heart_pack_6";
     public const String HEART_CURRENCY_PACK_ID = "heart_pack_";
 
-    private static Dictionary<string, int> km;
-
     /**
      * Events
      * 
