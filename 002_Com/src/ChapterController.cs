@@ -47,7 +47,7 @@ public class ChapterController : UiPanel
     {
         // Refreshes high scores only for items whose id was assigned, which happens only during
         // Setup.
-        for (int i = 0; i < Items.Length && i < Items.Length; i++)
+        for (int i = 0; i < Items.Length; i++)
         {
             if (Items[i].GetId() >= 0)
                 Items[i].SetHighScore(_config.GetHighScore(i));

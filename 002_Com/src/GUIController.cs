@@ -562,7 +562,7 @@ public class GUIController : MonoBehaviour
         #endregion
 
         #region karbar gharar nist
-        Timer.SetActive((true)); //KARBAR_GHARAR_NIST
+        Timer.SetActive(true); //KARBAR_GHARAR_NIST
         #endregion
 
         #region Setup In Game Panels
